@@ -1,0 +1,13 @@
+namespace Sage.ComponentServices
+{
+	/// <summary>
+	/// Lists the COM components of a category. There is no COM registry here, so it lists none.
+	/// </summary>
+	public static class ComCategoryLister
+	{
+		public static string ComponentsInCategory(string categoryName)
+		{
+			return "<Components/>";
+		}
+	}
+}

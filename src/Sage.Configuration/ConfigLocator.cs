@@ -1,0 +1,16 @@
+namespace Sage.Configuration
+{
+	/// <summary>
+	/// Where the product's configuration is found under the shared root.
+	/// </summary>
+	public static class ConfigLocator
+	{
+		/// <summary>
+		/// The product's folder under the shared configuration root.
+		/// </summary>
+		public static string BaseConfigPath
+		{
+			get { return ShellSettings.Value("BaseConfigPath", "Config"); }
+		}
+	}
+}
