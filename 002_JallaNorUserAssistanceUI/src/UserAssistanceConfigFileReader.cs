@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Xml;
 using System.IO;
-using ValvoFen;
+using Sage.Xml;
 
 namespace JallaNor.UserAssistanceUI
 {
