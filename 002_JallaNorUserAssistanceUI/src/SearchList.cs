@@ -82,7 +82,7 @@ namespace JallaNor.UserAssistanceUI
                 // Without an index search the list holds only the broaden row.
                 searchLst.Items.Clear();
                 ListViewItem fullListItem = new ListViewItem();
-                fullListItem.Text = "Click to broaden search results";
+                fullListItem.Text = Strings.ClickToBroadenSearchResults;
                 fullListItem.Tag = "Click to broaden search results";
                 fullListItem.ForeColor = Color.Blue; //Select the color as Blue by default.
                 searchLst.Items.Add(fullListItem);
@@ -212,7 +212,7 @@ namespace JallaNor.UserAssistanceUI
                 // From now on both handlers cast every selected Tag to HitEventArgs, so the
                 // listener must fill the list with full-text results before the next activation.
                 FullTextFlg = true;
-                SearchListClickedEvent(sender,e);
+                SearchListClickedEvent?.Invoke(sender, e);
                 return;
             }
    
@@ -224,7 +224,7 @@ namespace JallaNor.UserAssistanceUI
                 _title = ((IndexTopic)searchLst.SelectedItems[0].Tag).Title;
 
                 //SendSearchListViewEvent
-                SearchListClickedEvent(sender, e);  
+                SearchListClickedEvent?.Invoke(sender, e);  
             }          
         }
 
@@ -275,7 +275,7 @@ namespace JallaNor.UserAssistanceUI
             if (searchLst.SelectedItems[0].Tag.Equals("Click to broaden search results"))
             {
                 FullTextFlg = true;
-                SearchListClickedEvent(sender,e);
+                SearchListClickedEvent?.Invoke(sender, e);
                 Cursor.Current = Cursors.Default;
                 return;
             }
@@ -286,7 +286,7 @@ namespace JallaNor.UserAssistanceUI
                 _title = ((IndexTopic)searchLst.SelectedItems[0].Tag).Title;
 
                 //SendSearchListViewEvent
-                SearchListClickedEvent(sender, e);  
+                SearchListClickedEvent?.Invoke(sender, e);  
             }          
             Cursor.Current = Cursors.Default;
         }
@@ -316,12 +316,14 @@ namespace JallaNor.UserAssistanceUI
         private ListView searchLst;
         private ColumnHeader Title;
         private ColumnHeader location;
+        private ColumnHeader rating;
 
         private void InitializeComponent()
         {
             this.searchLst = new ListView();
             this.Title = new ColumnHeader();
             this.location = new ColumnHeader();
+            this.rating = new ColumnHeader();
             this.SuspendLayout();
             // 
             // searchLst
@@ -329,7 +331,8 @@ namespace JallaNor.UserAssistanceUI
             this.searchLst.BackColor = Color.White;
             this.searchLst.Columns.AddRange(new ColumnHeader[] {
             this.Title,
-            this.location});
+            this.location,
+            this.rating});
             this.searchLst.Dock = DockStyle.Fill;
             this.searchLst.Location = new Point(0, 0);
             this.searchLst.Name = "searchLst";
@@ -350,6 +353,10 @@ namespace JallaNor.UserAssistanceUI
             // 
             this.location.Text = Strings.Location;
             this.location.Width = 160;
+            // 
+            // rating
+            // 
+            this.rating.Text = "Rating";
             // 
             // SearchList
             // 

@@ -260,25 +260,17 @@ namespace JallaNor.UserAssistanceUI
         /// <returns></returns>
         public AssistancePaneAtrributesCollection GetPropertyCollection(bool sConfig)
         {
-            // The collection is created once and kept for the life of this reader.
-            if (_UserAssistAttrCollection == null)
+            // Each call fills a new collection, so the flag picks the attribute set every time.
+            _UserAssistAttrCollection = new AssistancePaneAtrributesCollection();
+            // true loads view name, position and size; false loads assembly name, path and
+            // class name.
+            if (sConfig)
             {
-                _UserAssistAttrCollection = new AssistancePaneAtrributesCollection();
+                LoadConfigValues();
             }
-            // Items load only while the collection is empty. A later call with the other flag
-            // returns the items already loaded, not the other attribute set.
-            if (_UserAssistAttrCollection.Count <= 0)
+            else
             {
-                // true loads view name, position and size; false loads assembly name, path and
-                // class name.
-                if (sConfig)
-                {
-                    LoadConfigValues();
-                }
-                else
-                {
-                    LoadControlAttributeCollection();
-                }
+                LoadControlAttributeCollection();
             }
             return _UserAssistAttrCollection;
         }
