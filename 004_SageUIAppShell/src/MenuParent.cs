@@ -247,6 +247,8 @@ namespace Sage.UI.AppShell
 		public int Append(IMenuElement element)
 		{
 			ArgumentValidator.ValidateNonNullReference(element, "element", this.GetType().Name);
+			// Registered first, so that an element whose ID is taken is refused before it is added.
+			FireMenuElementAdded(element);
 
 			int count = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
@@ -257,7 +259,6 @@ namespace Sage.UI.AppShell
 					_parentBar.BeginGroupAt(((MenuBase)element).InternalItem);					
 				}
 			}
-			FireMenuElementAdded(element);
 			return count;
 		}
 		

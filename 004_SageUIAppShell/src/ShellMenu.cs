@@ -175,6 +175,12 @@ namespace Sage.UI.AppShell
 			
 			// Remove element from collection
 			_elements.RemoveAt(index);
+			// Unregister it, and for a submenu its children, so that their IDs can be used again.
+			if (element is IParentMenuItem)
+			{
+				((IParentMenuItem)element).Clear();
+			}
+			MenuElementRemovedHandler(element.ID);
 		}
 
 		/// <summary>

@@ -11,6 +11,12 @@ namespace AppShell.Tests
 	{
 		public readonly ShellForm Shell = new ShellForm();
 
+		public ShellFixture()
+		{
+			Shell.Show();
+			System.Windows.Forms.Application.DoEvents();
+		}
+
 		public void Dispose()
 		{
 			Shell.Dispose();
