@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Sage.Configuration;
-using JallaNor.Messaging.Interfaces;
 using Sage.UI.Themes;
 using Sage.UI.Help;
 

@@ -9,7 +9,7 @@ using Syncfusion.Windows.Forms.Tools;
 using Sage.UI.Controls;
 using Sage.UI.AppShell.Controls;
 using Sage.Messaging;
-using Sage.Application;
+using Sage.AppShell.Messages;
 using Sage.Diagnostics;
 
 namespace Sage.UI.AppShell
@@ -238,7 +238,7 @@ namespace Sage.UI.AppShell
 				RegisterMessageHandler(ON_SHELL_CATALOG_TASK_MENU_SELECT, new MessageHandler(this.OnCatalogTaskMenuSelect));
 			}
 			// MainMenu is read here without a null check, unlike the block above.
-			IMenuItem viewCatalogItem = MainMenu.GetMenuItem(View_CATALOG_MENU_ITEM);
+			IMenuItem viewCatalogItem = (IMenuItem)MainMenu.GetMenuItem(View_CATALOG_MENU_ITEM);
 			viewCatalogItem.Visible = true;
 			viewCatalogItem.Text = catalogMenuName;
 			viewCatalogItem.Checked = true;
@@ -248,7 +248,7 @@ namespace Sage.UI.AppShell
 			IMainMenu mainMenu = _hostWindow.MainMenu;
 			if (mainMenu != null)
 			{
-				IMenuItem viewFavoritesItem = mainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM);
+				IMenuItem viewFavoritesItem = (IMenuItem)mainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM);
                 // With no task bar style, the View entry for the task bar is hidden. Otherwise it
                 // is labelled with the application's task bar name and checked.
                 if (_style == TaskBarStyle.NONE)
@@ -272,7 +272,7 @@ namespace Sage.UI.AppShell
             // exists only then.
             if (Style != TaskBarStyle.NONE && mainMenu != null && !(bool)_hostWindow.ApplicationInfo.GetPropertyValue("AllowStartupTaskSelecting"))
             {
-                IMenuItem setStartupTaskItem =  mainMenu.GetMenuItem(SET_STARTUP_TASK_MENU_ITEM);
+                IMenuItem setStartupTaskItem =  (IMenuItem)mainMenu.GetMenuItem(SET_STARTUP_TASK_MENU_ITEM);
                 setStartupTaskItem.Visible = false;
             }
         }

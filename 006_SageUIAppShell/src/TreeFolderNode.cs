@@ -5,7 +5,6 @@ using System.Diagnostics;
 using Sage.Diagnostics;
 using Sage.Messaging;
 using Sage.UI.Controls;
-using Sage.UI.Controls.ImageManager;
 
 namespace Sage.UI.AppShell
 {

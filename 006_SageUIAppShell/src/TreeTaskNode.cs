@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Sage.Messaging;
+using Sage.AppShell.Messages;
 
 namespace Sage.UI.AppShell
 {

@@ -12,5 +12,13 @@ namespace Sage.Configuration
 		{
 			get { return ShellSettings.Value("BaseConfigPath", "Config"); }
 		}
+
+		/// <summary>
+		/// The folder of the help file and other resources: the program's Help folder unless set.
+		/// </summary>
+		public static string ResourceFolder
+		{
+			get { return ShellSettings.FullPath("ResourceFolder", "Help"); }
+		}
 	}
 }

@@ -82,4 +82,42 @@ namespace Sage.UI.AppShell
 	{
 		string DisplayName { get; }
 	}
+
+	/// <summary>
+	/// A folder or task of the catalog.
+	/// </summary>
+	public interface ICatalogNode
+	{
+		string Text { get; }
+
+		int IconIndex { get; }
+
+		bool Enabled { get; }
+
+		bool Visible { get; }
+	}
+
+	public interface ICatalogFolder : ICatalogNode
+	{
+		ICatalogNodes SubNodes { get; }
+	}
+
+	public interface ICatalogTask : ICatalogNode
+	{
+		ITask Task { get; }
+	}
+
+	/// <summary>
+	/// The nodes of a catalog folder.
+	/// </summary>
+	public interface ICatalogNodes : System.Collections.IEnumerable
+	{
+		int Add(ICatalogNode node);
+
+		int Count { get; }
+
+		ICatalogNode Item(int index);
+
+		void Clear();
+	}
 }

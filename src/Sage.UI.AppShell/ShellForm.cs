@@ -1,8 +1,12 @@
 using System;
 using System.Configuration;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using System.Xml;
+using Sage.AppShell.Messages;
 using Sage.Messaging;
+using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
 namespace Sage.UI.AppShell
@@ -14,6 +18,7 @@ namespace Sage.UI.AppShell
 	{
 		#region Constants
 		private const string OWNER_ID = "AppShell";
+		private const string TASKBAR_STATE_KEY = "TaskBarState.xml";
 		#endregion
 
 		#region Private Members
@@ -28,8 +33,10 @@ namespace Sage.UI.AppShell
 		private readonly ImageManager _imageManager;
 		private readonly ShellStatusBar _statusBar = new ShellStatusBar();
 		private readonly BarManager _barManager;
+		private readonly DockingManager _dockingManager;
 		private readonly ShellMenu _mainMenu;
 		private readonly ShellToolBar _toolBar;
+		private readonly TaskBarManager _taskBarManager;
 		#endregion
 
 		#region Constructor
@@ -58,9 +65,19 @@ namespace Sage.UI.AppShell
 			_barManager.Bars.Add(menuBar);
 			_mainMenu = new ShellMenu(menuBar, this);
 			_toolBar = new ShellToolBar("Standard", "STANDARD_TOOLBAR", OWNER_ID, _barManager, this);
+			_dockingManager = new DockingManager(this);
+			_dockingManager.ImageList = _smallAppImages;
 			CreateMenus();
-			CreateToolBar();
 			RegisterMessageHandler("EXIT_SHELL", delegate { Close(); });
+
+			// The task pane, its Tasks menu and their handlers.
+			_taskBarManager = new TaskBarManager(this);
+			_taskBarManager.CatalogName = (string)_applicationInfo.GetPropertyValue("CatalogName");
+			_taskBarManager.ShowCatalog = Convert.ToBoolean(ConfigurationManager.AppSettings["ShowCatalog"]);
+			_taskBarManager.Style = (TaskBarStyle)Enum.Parse(typeof(TaskBarStyle), ConfigurationManager.AppSettings["TaskBarStyle"]);
+			_taskBarManager.InitializeCatalog();
+			CreateToolBar();
+			LoadTaskBar();
 		}
 		#endregion
 
@@ -105,12 +122,12 @@ namespace Sage.UI.AppShell
 
 		public ITaskBar TaskBar
 		{
-			get { return null; }
+			get { return _taskBarManager.TaskBar; }
 		}
 
 		public ICatalog Catalog
 		{
-			get { return null; }
+			get { return _taskBarManager.Catalog; }
 		}
 		#endregion
 
@@ -118,6 +135,21 @@ namespace Sage.UI.AppShell
 		public ImageList SmallAppImages
 		{
 			get { return _smallAppImages; }
+		}
+
+		public ImageList LargeAppImages
+		{
+			get { return _largeAppImages; }
+		}
+
+		public DockingManager DockingManager
+		{
+			get { return _dockingManager; }
+		}
+
+		public Control.ControlCollection WindowControls
+		{
+			get { return Controls; }
 		}
 
 		public BarManager BarManager
@@ -157,12 +189,96 @@ namespace Sage.UI.AppShell
 		/// </summary>
 		private void CreateToolBar()
 		{
-			_toolBar.Append(_toolBar.CreateButton(-1, "Add To...", "ADD_TO_TASKS", OWNER_ID, "ADD_TO_TASKS_BUTTON"));
-			_toolBar.Append(_toolBar.CreateButton(-1, "Organize...", "ORGANIZE_TASKS", OWNER_ID, "ORGANIZE_TASKS_BUTTON"));
+			_toolBar.Append(_toolBar.CreateButton(_imageManager.IndexOfIcon("AddTask"), "Add To...", "ADD_TO_TASKS", OWNER_ID, "ADD_TO_TASKS_BUTTON"));
+			_toolBar.Append(_toolBar.CreateButton(_imageManager.IndexOfIcon("OrganizeTasks"), "Organize...", "ORGANIZE_TASKS", OWNER_ID, "ORGANIZE_TASKS_BUTTON"));
 			_toolBar.Append(_toolBar.CreateSeparator(OWNER_ID));
-			_toolBar.Append(_toolBar.CreateButton(-1, "My Tasks", "TOGGLE_FAVORITES_MENU", OWNER_ID, "MY_TASKS_BUTTON"));
+			_toolBar.Append(_toolBar.CreateButton(_imageManager.IndexOfIcon("TaskBar"), "My Tasks", "TOGGLE_FAVORITES_MENU", OWNER_ID, "MY_TASKS_BUTTON"));
 			_toolBar.Activate();
 			_toolBar.Visible = true;
+		}
+
+		/// <summary>
+		/// The user's layout of the task pane, then the shipped defaults, and which groups were
+		/// expanded.
+		/// </summary>
+		private void LoadTaskBar()
+		{
+			if (TaskBar == null)
+				return;
+			if (File.Exists(TaskBarFile))
+				TaskBar.LoadFromXml(File.ReadAllText(TaskBarFile));
+			TaskBar.DefaultTasks = File.ReadAllText(Path.Combine((string)_applicationInfo.GetPropertyValue("BaseSharedConfigPath"), "DefaultTasks.xml"));
+			TaskBar.LoadState(TASKBAR_STATE_KEY);
+		}
+
+		/// <summary>
+		/// The panes as they were left, or shown on the first run; then the catalog and the
+		/// startup tasks.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (File.Exists(DockStateFile))
+			{
+				XmlDocument dockState = new XmlDocument();
+				dockState.Load(DockStateFile);
+				foreach (XmlElement pane in dockState.DocumentElement.ChildNodes)
+				{
+					Control control = pane.Name == "TaskBar" ? (Control)TaskBar : (Control)Catalog;
+					if (control != null)
+						_dockingManager.SetDockVisibility(control, Convert.ToBoolean(pane.GetAttribute("Visible")));
+				}
+			}
+			else
+				SendMessage(tsAppShellMessages.NO_PERSISTED_SHELL_DOCK_STATE_FOUND);
+			SendMessage(tsAppShellMessages.LOAD_CATALOG);
+			if (TaskBar != null)
+			{
+				TaskBar.ExecuteStartupTask();
+				TaskBar.ExecuteSecondaryStartupTask();
+			}
+		}
+
+		/// <summary>
+		/// Keeps the task pane's layout, its expanded groups and which panes are shown.
+		/// </summary>
+		protected override void OnClosed(EventArgs e)
+		{
+			if (TaskBar != null)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(TaskBarFile));
+				File.WriteAllText(TaskBarFile, TaskBar.ToXml());
+				TaskBar.SaveState(TASKBAR_STATE_KEY);
+			}
+			XmlDocument dockState = new XmlDocument();
+			dockState.AppendChild(dockState.CreateElement("DockState"));
+			foreach (Control control in new Control[] { (Control)TaskBar, (Control)Catalog })
+			{
+				if (control != null)
+				{
+					XmlElement pane = dockState.CreateElement(control == TaskBar ? "TaskBar" : "Catalog");
+					pane.SetAttribute("Visible", _dockingManager.GetDockVisibility(control).ToString());
+					dockState.DocumentElement.AppendChild(pane);
+				}
+			}
+			Directory.CreateDirectory(Path.GetDirectoryName(DockStateFile));
+			dockState.Save(DockStateFile);
+			base.OnClosed(e);
+		}
+
+		private string TaskBarFile
+		{
+			get { return Path.Combine((string)_applicationInfo.GetPropertyValue("BaseUserConfigPath"), "TaskBar.xml"); }
+		}
+
+		private string DockStateFile
+		{
+			get { return Path.Combine((string)_applicationInfo.GetPropertyValue("BaseUserConfigPath"), "DockState.xml"); }
+		}
+
+		private void SendMessage(string messageID)
+		{
+			_localMessageBoard.SendMessage(new MessageTypeDescriptor(messageID).Xml, null);
 		}
 
 		/// <summary>

@@ -12,11 +12,12 @@ using Syncfusion.Windows.Forms.Tools;
 using Sage.Diagnostics;
 using Sage.Xml;
 using Sage.UI.Themes;
-using Sage.UI.AppShell.Interfaces;
 using Sage.Activation;
 
 namespace Sage.UI.AppShell.Controls
 {
+	using MenuItem = System.Windows.Forms.MenuItem;
+
 
 	#region Global Constants and Enums
 

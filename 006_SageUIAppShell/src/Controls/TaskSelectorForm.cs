@@ -255,7 +255,7 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		private void ApplyTheme()
 		{
-			Sage.UI.Themes.ITheme theme = _appshell.Theme;
+			ITheme theme = _appshell.Theme;
 
 			if (theme != null)
 			{

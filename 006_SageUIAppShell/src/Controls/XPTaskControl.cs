@@ -20,6 +20,8 @@ using Sage.UI.WindowsAPI;
 
 namespace Sage.UI.AppShell.Controls
 {
+	using MenuItem = System.Windows.Forms.MenuItem;
+
 	/// <summary>
 	/// Control that hosts a task bar on an app shell interface.
 	/// </summary>
@@ -1988,7 +1990,7 @@ namespace Sage.UI.AppShell.Controls
 					{
 						// Dragging a header passes the box itself, which is the data
 						// OnTaskBarDragOver and OnTaskBarDragDrop look for.
-						sender.DoDragDrop(sender, DragDropEffects.Move);
+						group.DoDragDrop(group, DragDropEffects.Move);
 						return;
 					}
 				}

@@ -122,7 +122,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			if (button != null)
 			{
 				button.Checked = _checked;
-				button.DisplayStyle = image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.Text;
+				button.DisplayStyle = image != null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Text;
 			}
 			ToolStripMenuItem menuItem = view as ToolStripMenuItem;
 			if (menuItem != null && !HasEntries) menuItem.Checked = _checked;
