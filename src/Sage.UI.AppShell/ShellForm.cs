@@ -61,6 +61,7 @@ namespace Sage.UI.AppShell
 			CreateMenus();
 			CreateToolBar();
 			RegisterMessageHandler("EXIT_SHELL", delegate { Close(); });
+			ShellServer.Publish(this, _globalDataStore, _themeManager, _localMessageBoard);
 		}
 		#endregion
 

@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.Remoting;
+using Sage.UI.AppShell;
+using Xunit;
+
+namespace AppShell.Tests
+{
+	/// <summary>
+	/// The shell's objects as another process reaches them: through AppShellClientActivator's
+	/// proxies over the shell's IPC channel.
+	/// </summary>
+	[Collection("Shell")]
+	public class RemotingTests
+	{
+		private readonly ShellForm _shell;
+		private readonly AppShellClientActivator _activator = new AppShellClientActivator();
+
+		public RemotingTests(ShellFixture fixture)
+		{
+			_shell = fixture.Shell;
+		}
+
+		[Fact]
+		public void ShellsStoreIsWrittenAndReadThroughTheProxy()
+		{
+			IGlobalDataStore store = _activator.GlobalDataStore;
+			Assert.True(RemotingServices.IsTransparentProxy(store));
+			store.AddData(_shell.ID + "LastAddToGroup", 1);
+			store.UpdateData(_shell.ID + "LastAddToGroup", 2);
+			Assert.Equal(2, (int)store.GetData(_shell.ID + "LastAddToGroup"));
+			Assert.Equal(2, (int)_shell.GlobalDataStore.GetData(_shell.ID + "LastAddToGroup"));
+			Assert.Throws<ArgumentException>(() => store.GetData("Missing"));
+		}
+
+		[Fact]
+		public void ShellsThemesAreListedAndReadThroughTheProxy()
+		{
+			IThemeManager themes = _activator.ThemeManager;
+			Assert.True(RemotingServices.IsTransparentProxy(themes));
+			Assert.Contains("<Theme Name=\"Default.vtf\" />", themes.GetThemeList());
+			Assert.StartsWith("<Dialog", themes.GetTheme("Default").GetInfo("Dialog"));
+		}
+
+		[Fact]
+		public void AnotherShellInTheProcessLeavesTheFirstServing()
+		{
+			new ShellForm().Dispose();
+			_activator.GlobalDataStore.AddData("AnotherShell", true);
+			Assert.True(_shell.GlobalDataStore.Contains("AnotherShell"));
+		}
+
+		[Fact]
+		public void UrisCarryTheShellsID()
+		{
+			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_GLOBAL_DATA_STORE.REM", _activator.GlobalDataStoreUri);
+			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_THEME_MANAGER.REM", _activator.ThemeManagerUri);
+			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_BROADCAST_CHANNEL.REM", _activator.BroadcastChannelUri);
+			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_WINDOW_LAUNCHER.REM", _activator.DesktopWindowManagerUri);
+		}
+	}
+}
