@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
+using Sage.Diagnostics;
 using Sage.Messaging;
 using Sage.Remoting;
 
@@ -30,11 +31,20 @@ namespace Sage.UI.AppShell
 			{
 				if (!_channelRegistered)
 				{
+					_channelRegistered = true;
 					// Named after its port: on Mono an unnamed IPC server channel takes the name
 					// of the client channel ("unix"), and a name is registered once.
 					string portName = formatter.Format(DataStoreUrlReader.PORT_NAME);
-					ChannelServices.RegisterChannel(new IpcServerChannel(portName, portName), false);
-					_channelRegistered = true;
+					try
+					{
+						ChannelServices.RegisterChannel(new IpcServerChannel(portName, portName), false);
+					}
+					catch (Exception e)
+					{
+						// Another process of this shell ID has the port: that one serves, this one
+						// runs without serving.
+						EventLogger.WriteMessage("ShellServer", e.GetBaseException().Message, MessageType.Error);
+					}
 				}
 				if (_publishing)
 					return;

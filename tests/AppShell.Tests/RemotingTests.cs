@@ -25,10 +25,11 @@ namespace AppShell.Tests
 		{
 			IGlobalDataStore store = _activator.GlobalDataStore;
 			Assert.True(RemotingServices.IsTransparentProxy(store));
-			store.AddData(_shell.ID + "LastAddToGroup", 1);
-			store.UpdateData(_shell.ID + "LastAddToGroup", 2);
-			Assert.Equal(2, (int)store.GetData(_shell.ID + "LastAddToGroup"));
-			Assert.Equal(2, (int)_shell.GlobalDataStore.GetData(_shell.ID + "LastAddToGroup"));
+			string key = "RemotingTestsGroup";
+			store.AddData(key, 1);
+			store.UpdateData(key, 2);
+			Assert.Equal(2, (int)store.GetData(key));
+			Assert.Equal(2, (int)_shell.GlobalDataStore.GetData(key));
 			Assert.Throws<ArgumentException>(() => store.GetData("Missing"));
 		}
 
