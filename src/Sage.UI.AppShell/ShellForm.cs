@@ -78,6 +78,7 @@ namespace Sage.UI.AppShell
 			_taskBarManager.InitializeCatalog();
 			CreateToolBar();
 			LoadTaskBar();
+			ShellServer.Publish(this, _globalDataStore, _themeManager, _localMessageBoard);
 		}
 		#endregion
 
