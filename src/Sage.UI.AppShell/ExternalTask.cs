@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Xml;
@@ -49,7 +50,8 @@ namespace Sage.UI.AppShell
 		}
 
 		/// <summary>
-		/// Starts the file or program as the desktop opens it.
+		/// Starts the file or program as the desktop opens it. One that cannot be started makes
+		/// the task unavailable, with the reason.
 		/// </summary>
 		public override void Execute()
 		{
@@ -57,7 +59,14 @@ namespace Sage.UI.AppShell
 			startInfo.UseShellExecute = true;
 			if (_workingDirectory != null)
 				startInfo.WorkingDirectory = _workingDirectory;
-			System.Diagnostics.Process.Start(startInfo);
+			try
+			{
+				System.Diagnostics.Process.Start(startInfo);
+			}
+			catch (Exception e)
+			{
+				SetEnabled(this, false, string.Format("{0}: {1}", _process, e.Message));
+			}
 		}
 
 		protected override string GetTypeDescription()
