@@ -66,7 +66,6 @@ namespace Sage.UI.AppShell.Controls
 		private TaskBarIconSize _defaultIconSize;
         private GroupBar _taskBar;
 		private string _startupTaskID;
-		private ITask _startupTask;
         private ITask _SecondaryStartupTask;
 		private ContextMenu _groupBarMenu;
 		private ContextMenu _taskItemMenu;
@@ -118,17 +117,18 @@ namespace Sage.UI.AppShell.Controls
 
 
 		/// <summary>
-		/// Gets or sets the task that should be executed on Startup.
+		/// Gets or sets the task that should be executed on Startup: the bar's task with the
+		/// startup ID, which the menu, this setter and a loaded layout set.
 		/// </summary>
 		public ITask StartupTask
 		{
 			get
 			{
-				return _startupTask;
+				return _startupTaskID != null && _tasks.Contains(_startupTaskID) ? (ITask)_tasks[_startupTaskID] : null;
 			}
 			set
 			{
-				_startupTask = value;
+				_startupTaskID = value != null ? value.ID : null;
 			}
 		}
 
@@ -285,6 +285,10 @@ namespace Sage.UI.AppShell.Controls
 			ArgumentValidator.ValidateNonNullReference(appshell, "appshell", "ShellTaskBar-O");
 
 			_appShell = appshell;
+			// The items' icons come from the shell's image lists, as on the XP task bar.
+			_smallTaskImages = ((IShellHost)_appShell).SmallAppImages;
+			_largeTaskImages = ((IShellHost)_appShell).LargeAppImages;
+			ApplyApplicationSettings();
 
 			ApplyTheme();
 		}
@@ -542,6 +546,12 @@ namespace Sage.UI.AppShell.Controls
 				{
 					_startupTaskID = tasksNode.Attributes.GetNamedItem("StartupTask").Value;
 				}
+				// The XP task bar writes its startup task as a StartupTask element holding the task.
+				XmlNode startupTaskID = tasksNode.SelectSingleNode("StartupTask/Task/TaskInfo/@ID");
+				if (startupTaskID != null)
+				{
+					_startupTaskID = startupTaskID.Value;
+				}
 			}
 			foreach (XmlNode group in xml.SelectNodes("//Tasks/Group"))
 			{
@@ -550,7 +560,8 @@ namespace Sage.UI.AppShell.Controls
 				AddGroup(groupName);
 				foreach (XmlNode child in group.SelectNodes("child::Task"))
 				{
-					ITask newTask = (ITask)TypeFactory.CreateObject(child);
+					// Each task is new and held by a task reference, as the dialogs take them.
+					ITask newTask = new TaskReference((ITask)TypeFactory.CreateObject(child));
 					newTask.InitializeFromXml(_appShell, child.InnerXml);
 					// The task is placed by group name. With duplicate group names, AddTask fills
 					// the first matching group.
@@ -621,6 +632,7 @@ namespace Sage.UI.AppShell.Controls
 			// _startupTaskID is not reset here. A later load without a StartupTask attribute keeps
 			// the previous ID.
 			this._taskBar.GroupBarItems.Clear();
+			_taskGroups.Clear();
 			_tasks.Clear();
 			_tasksLoaded = false;
 		}
@@ -669,6 +681,7 @@ namespace Sage.UI.AppShell.Controls
 			barItem.Text = groupName;
 			barItem.BackColor = _theme.GroupBackColor;
 			this._taskBar.GroupBarItems.Add(barItem);
+			_taskGroups.Add(new OutlookTaskGroup(this, _taskBar, barItem));
 		}
 
 
@@ -704,10 +717,21 @@ namespace Sage.UI.AppShell.Controls
 
 
 		/// <summary>
-		/// Removing a task by its ID is not supported by this taskbar; does nothing.
+		/// Removes the first task with this ID from its group.
 		/// </summary>
 		public void RemoveTask(string taskId)
 		{
+			foreach (ITaskGroup group in _taskGroups)
+			{
+				foreach (ITaskItem item in group.Items)
+				{
+					if (item.ID == taskId)
+					{
+						group.Items.Remove(item);
+						return;
+					}
+				}
+			}
 		}
 
 
@@ -731,9 +755,9 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		public void ExecuteStartupTask() 
 		{
-			if (_startupTask != null) 
+			if (StartupTask != null) 
 			{
-				_startupTask.Execute();
+				StartupTask.Execute();
 			}
 		}
 
@@ -815,8 +839,8 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		private void AddNewGroupMnu_Click(object sender, System.EventArgs arguments)
 		{
-			// A newly added group always starts with the base name.
-			AddGroup(Strings.NewGroup);
+			// A new group gets the first default name not in use.
+			AddGroup(DefaultGroupName());
 			// AddGroup appends, so the new group is the last item. It is selected and then opened
 			// for in-place rename.
 			this._taskBar.SelectedItem = this._taskBar.GroupBarItems.Count - 1;
@@ -837,8 +861,7 @@ namespace Sage.UI.AppShell.Controls
 			int barSelectedItem = barControl.ContextMenuItem;
 			if (barSelectedItem >= 0 && barSelectedItem < barControl.GroupBarItems.Count)
 			{
-				GroupBarItem barItem = barControl.GroupBarItems[barSelectedItem];
-				barControl.GroupBarItems.Remove(barItem);
+				((ITaskGroup)_taskGroups[barSelectedItem]).Delete();
 			}
 		}
 
@@ -945,9 +968,9 @@ namespace Sage.UI.AppShell.Controls
 				if (itemIndex >= 0 && itemIndex < groupView.GroupViewItems.Count)
 				{
 					GroupViewItem groupItem = groupView.GroupViewItems[itemIndex];
-					// The task is taken from the item before the item is removed from the view.
-					OnRemovedTask((ITask)groupItem.Tag);
 					groupView.GroupViewItems.RemoveAt(itemIndex);
+					// The task list is rebuilt from the views, so the item leaves its view first.
+					OnRemovedTask((ITask)groupItem.Tag);
 					// The view is repainted so the removed item disappears at once.
 					groupView.Invalidate();
 				}
@@ -969,8 +992,7 @@ namespace Sage.UI.AppShell.Controls
 				if (itemIndex >= 0 && itemIndex < groupView.GroupViewItems.Count)
 				{
 					GroupViewItem groupItem = groupView.GroupViewItems[itemIndex];
-					// Only the ID is recorded here; StartupTask is left unchanged. The ID is
-					// persisted by the next ToXml call.
+					// Only the ID is recorded; it is persisted by the next ToXml call.
 					_startupTaskID = ((ITask)groupItem.Tag).ID;
 				}
 			}
@@ -1090,7 +1112,7 @@ namespace Sage.UI.AppShell.Controls
 				SDIDocumentWindowTask documentWindowTask = new SDIDocumentWindowTask();
 				documentWindowTask.Initialize(_appShell, fileName);
 				documentWindowTask.ShortName = Path.GetFileNameWithoutExtension(fileName);
-				return documentWindowTask;
+				return new TaskReference(documentWindowTask);
 			}
 			else
 			{
@@ -1099,7 +1121,7 @@ namespace Sage.UI.AppShell.Controls
 				// The file name without its extension becomes the caption; for example,
 				// "C:\Reports\Sales.xlsx" gives "Sales".
 				extTask.ShortName = Path.GetFileNameWithoutExtension(fileName);
-				return extTask;
+				return new TaskReference(extTask);
 			}
 		}
 
@@ -1154,8 +1176,13 @@ namespace Sage.UI.AppShell.Controls
 		/// <summary>
 		/// Sends a notificaton event indicating that a change has been made to the taskbar.
 		/// </summary>
-		private void OnTaskBarModified() 
+		internal void OnTaskBarModified() 
 		{
+			// The task list follows the items the groups hold, so removed tasks are forgotten.
+			_tasks.Clear();
+			foreach (GroupBarItem barItem in _taskBar.GroupBarItems)
+				foreach (GroupViewItem item in ((GroupView)barItem.Client).GroupViewItems)
+					_tasks[((ITask)item.Tag).ID] = item.Tag;
 			if (TaskBarModified != null) 
 			{
 				// Subscribers should persist the layout here, for example through ToXml.
