@@ -107,7 +107,7 @@ namespace Sage.UI.AppShell.Controls
 	}
 
 	/// <summary>
-	/// A task of an Outlook group, over its item; the item's text is the task's short name.
+	/// A task of an Outlook group, over its item; the item's text is the task reference's name.
 	/// </summary>
 	internal class OutlookTaskItem : ITaskItem
 	{

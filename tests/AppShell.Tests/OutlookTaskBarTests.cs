@@ -18,7 +18,6 @@ namespace AppShell.Tests
 	{
 		private readonly ShellForm _shell;
 		private readonly TaskBarManager _manager;
-		private readonly ITaskBar _bar;
 		private static readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
 
 		public OutlookTaskBarTests(ShellFixture fixture)
@@ -26,8 +25,7 @@ namespace AppShell.Tests
 			_shell = fixture.Shell;
 			_manager = (TaskBarManager)typeof(ShellForm).GetField("_taskBarManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_shell);
 			_manager.Style = TaskBarStyle.OUTLOOK;
-			_bar = _shell.TaskBar;
-			_bar.LoadFromXml(string.Format("<Tasks StartupTask=\"Outlook.Write\"><Group Name=\"Sales\">{0}{1}</Group><Group Name=\"New Group\"/></Tasks>",
+			Bar.LoadFromXml(string.Format("<Tasks StartupTask=\"Outlook.Write\"><Group Name=\"Sales\">{0}{1}</Group><Group Name=\"New Group\"/></Tasks>",
 				TaskXml("Outlook.Write", "Write", "/bin/sh", "-c 'echo ran &gt;&gt; " + _file + "'"), TaskXml("Outlook.List", "List", "/bin/ls", "")));
 		}
 
@@ -43,9 +41,14 @@ namespace AppShell.Tests
 				id, name, process, arguments);
 		}
 
+		private ITaskBar Bar
+		{
+			get { return _shell.TaskBar; }
+		}
+
 		private ITaskGroup Group(int index)
 		{
-			return (ITaskGroup)_bar.TaskGroups[index];
+			return (ITaskGroup)Bar.TaskGroups[index];
 		}
 
 		private static ITaskItem Item(ITaskGroup group, int index)
@@ -70,53 +73,54 @@ namespace AppShell.Tests
 		[Fact]
 		public void LayoutAndStartupTaskComeBackThroughTheirXmlAndTheStartupTaskRuns()
 		{
-			Assert.Equal("OutlookTaskBar", _bar.GetType().Name);
+			Assert.Equal("OutlookTaskBar", Bar.GetType().Name);
 			Assert.Equal(new[] { "Sales", "New Group" }, new[] { Group(0).Name, Group(1).Name });
 			Assert.Equal(new[] { "Write", "List" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
-			GroupBar groups = (GroupBar)((Control)_bar).Controls[0];
+			GroupBar groups = (GroupBar)((Control)Bar).Controls[0];
 			Assert.Same(_shell.LargeAppImages, ((GroupView)groups.GroupBarItems[0].Client).LargeImageList);
 			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Sales", "List"));
 
-			_bar.ExecuteStartupTask();
+			Bar.ExecuteStartupTask();
 			Assert.Equal("ran", Ran());
-			_bar.StartupTask = Item(Group(0), 1).InternalTask;
-			_bar.LoadFromXml(_bar.ToXml());
-			Assert.Equal("Outlook.List", _bar.StartupTask.ID);
-			Assert.IsAssignableFrom<ITaskReference>(_bar.StartupTask);
+			Bar.StartupTask = Item(Group(0), 1).InternalTask;
+			Bar.LoadFromXml(Bar.ToXml());
+			Assert.Equal("Outlook.List", Bar.StartupTask.ID);
+			Assert.IsAssignableFrom<ITaskReference>(Bar.StartupTask);
 		}
 
 		[Fact]
 		public void GroupsAndTasksAreAddedRenamedAndRemoved()
 		{
-			Assert.Equal("New Group 2", _bar.DefaultGroupName());
-			_bar.AddGroup(_bar.DefaultGroupName());
-			Assert.True(_bar.ContainsGroup("New Group 2"));
+			Assert.Equal("New Group 2", Bar.DefaultGroupName());
+			Bar.AddGroup(Bar.DefaultGroupName());
+			Assert.True(Bar.ContainsGroup("New Group 2"));
 			Group(2).Name = "Support";
 			Item(Group(0), 1).Name = "Listing";
-			Assert.Equal("Listing", _bar.GetTask("Outlook.List").ShortName);
+			Assert.Equal("Listing", ((ITaskReference)Bar.GetTask("Outlook.List")).Name);
 
-			ITask write = _bar.GetTask("Outlook.Write");
-			_bar.RemoveTask("Outlook.Write");
-			Assert.Throws<ArgumentException>(() => _bar.GetTask("Outlook.Write"));
-			Assert.Null(_bar.StartupTask);
-			_bar.AddTask("Support", write);
+			ITask write = Bar.GetTask("Outlook.Write");
+			Bar.RemoveTask("Outlook.Write");
+			Assert.Throws<ArgumentException>(() => Bar.GetTask("Outlook.Write"));
+			Assert.Null(Bar.StartupTask);
+			Bar.AddTask("Support", write);
 			Group(0).Delete();
-			Assert.Throws<ArgumentException>(() => _bar.GetTask("Outlook.List"));
+			Assert.Throws<ArgumentException>(() => Bar.GetTask("Outlook.List"));
 
-			Assert.Equal("<Tasks StartupTask=\"Outlook.Write\"><Group Name=\"New Group\" /><Group Name=\"Support\">" + write.Xml + "</Group></Tasks>", _bar.ToXml());
+			Assert.Equal("<Tasks StartupTask=\"Outlook.Write\"><Group Name=\"New Group\" /><Group Name=\"Support\">" + write.Xml + "</Group></Tasks>", Bar.ToXml());
 		}
 
 		[Fact]
-		public void SwitchingToXpAndBackKeepsTheGroupsTasksAndStartupTask()
+		public void SwitchingToXpAndBackKeepsTheGroupsTasksTheirNamesAndTheStartupTask()
 		{
 			_manager.Style = TaskBarStyle.XP;
-			Assert.Equal("Outlook.Write", _shell.TaskBar.StartupTask.ID);
+			Assert.Equal("Outlook.Write", Bar.StartupTask.ID);
+			Item(Group(0), 1).Name = "Listing";
 			_manager.Style = TaskBarStyle.OUTLOOK;
 
-			ITaskBar bar = _shell.TaskBar;
-			Assert.Equal("Outlook.Write", bar.StartupTask.ID);
-			Assert.Equal(new[] { "Sales", "New Group" }, new[] { ((ITaskGroup)bar.TaskGroups[0]).Name, ((ITaskGroup)bar.TaskGroups[1]).Name });
-			Assert.Equal(2, ((ITaskGroup)bar.TaskGroups[0]).Items.Count);
+			Assert.Equal("OutlookTaskBar", Bar.GetType().Name);
+			Assert.Equal("Outlook.Write", Bar.StartupTask.ID);
+			Assert.Equal(new[] { "Sales", "New Group" }, new[] { Group(0).Name, Group(1).Name });
+			Assert.Equal(new[] { "Write", "Listing" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
 		}
 	}
 }

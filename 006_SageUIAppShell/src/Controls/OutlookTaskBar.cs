@@ -697,7 +697,8 @@ namespace Sage.UI.AppShell.Controls
 				if (barItem.Text == groupName)
 				{
 					GroupViewItem newTaskItem = new GroupViewItem();
-					newTaskItem.Text = newTask.ShortName;
+					// The item shows the task reference's own name, as on the XP task bar.
+					newTaskItem.Text = ((ITaskReference)newTask).Name;
 					// This index is resolved against the group view's image lists, small or large
 					// depending on the view mode.
 					newTaskItem.ImageIndex = newTask.IconIndex;
@@ -775,13 +776,13 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		private void TaskItemChangedHandler(object sender, System.ComponentModel.PropertyChangedEventArgs arguments)
 		{
-			// Only Text changes, such as in-place renames, are copied back to the task's
-			// ShortName.
+			// Only Text changes, such as in-place renames, are copied back to the task
+			// reference's own name, which the XP task bar shows too.
 			if (arguments.PropertyName == "Text")
 			{
 				GroupViewItem item = sender as GroupViewItem;
 				ITask task = (ITask)item.Tag;
-				task.ShortName = item.Text;
+				((ITaskReference)task).Name = item.Text;
 				OnTaskUpdated(task);
 			}
 		}
