@@ -1,3 +1,4 @@
+// Stand-in for the COM component-category registry, which does not exist here: it lists no COM components.
 namespace Sage.ComponentServices
 {
 	/// <summary>

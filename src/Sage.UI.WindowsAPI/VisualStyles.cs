@@ -1,3 +1,4 @@
+// Stand-in for the uxtheme visual-styles API, which does not exist here: XPThemes reports no active theme, so nothing draws through it.
 using System;
 using System.Drawing;
 

@@ -1,3 +1,4 @@
+// Stand-in for the uxtheme visual-styles state, which does not exist here: no theme is active.
 namespace Sage.UI.WindowsAPI
 {
 	/// <summary>
