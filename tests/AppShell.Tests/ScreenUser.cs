@@ -25,11 +25,11 @@ namespace AppShell.Tests
 					foreach (Control control in form.Controls)
 					{
 						if (control is CommandBar && control.Visible && found == null)
-							found = Match(((CommandBar)control).Items, path[i]);
+							found = Match(((CommandBar)control).Items, path[i], i < path.Length - 1);
 					}
 				}
 				else
-					found = Match(items, path[i]);
+					found = Match(items, path[i], i < path.Length - 1);
 				if (found != null && i < path.Length - 1)
 				{
 					ToolStripMenuItem menu = (ToolStripMenuItem)found;
@@ -48,11 +48,14 @@ namespace AppShell.Tests
 			Find(form, path).PerformClick();
 		}
 
-		private static ToolStripItem Match(ToolStripItemCollection items, string text)
+		/// <summary>
+		/// The entry of that text; one to be opened must be a menu.
+		/// </summary>
+		private static ToolStripItem Match(ToolStripItemCollection items, string text, bool menu)
 		{
 			foreach (ToolStripItem item in items)
 			{
-				if (item.Available && item.Text != null && item.Text.Replace("&", "") == text)
+				if (item.Available && item.Text != null && item.Text.Replace("&", "") == text && (!menu || item is ToolStripMenuItem))
 					return item;
 			}
 			return null;
