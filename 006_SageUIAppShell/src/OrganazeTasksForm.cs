@@ -433,7 +433,7 @@ namespace Sage.UI.AppShell
         private void _taskTree_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {               
             // A null label means the edit was cancelled. Only a non-empty label is written back to
-            // the group or task.
+            // the group or task; an empty one is refused, and the node keeps its name.
             if ((e.Label != null) && (e.Label.Length > 0))
             {
                 if (e.Node.Tag is ITaskGroup)
@@ -478,6 +478,8 @@ namespace Sage.UI.AppShell
                     _taskTypeLbl.Text = ((ITaskItem)e.Node.Tag).TypeDescription;
                 }
             }
+            else if (e.Label != null)
+                e.CancelEdit = true;
         }
 
         private void _renameBtn_Click(object sender, EventArgs e)

@@ -80,6 +80,31 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
+		public void OrganizeRefusesADuplicateOrEmptyGroupName()
+		{
+			ITaskGroup group = NewGroup();
+			string taken = ((ITaskGroup)_shell.TaskBar.TaskGroups[0]).Name;
+			OrganazeTasksForm form = new OrganazeTasksForm(_shell.TaskBar, _shell);
+			form.Show();
+			TreeView tree = Find<TreeView>(form, "_taskTree");
+			TreeNode node = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag == group);
+			string name = group.Name;
+
+			WhenOpen<Form>(box => box.Close(), form);
+			foreach (string label in new[] { taken.ToUpper(), "" })
+			{
+				node.BeginEdit();
+				tree.Controls.OfType<TextBox>().Single().Text = label;
+				node.EndEdit(false);
+			}
+			form.Close();
+
+			Assert.Equal(name, group.Name);
+			Assert.Equal(name, node.Text);
+			group.Delete();
+		}
+
+		[Fact]
 		public void StartupTaskChosenInTheSelectorIsTheOneTheTaskBarKeeps()
 		{
 			ITaskGroup group = NewGroup();
