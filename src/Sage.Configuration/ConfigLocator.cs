@@ -14,6 +14,15 @@ namespace Sage.Configuration
 		}
 
 		/// <summary>
+		/// The language of the product's task files: the name of their folder under Tasks; 1033
+		/// unless set.
+		/// </summary>
+		public static string LangId
+		{
+			get { return ShellSettings.Value("LangId", "1033"); }
+		}
+
+		/// <summary>
 		/// The folder of the help file and other resources: the program's Help folder unless set.
 		/// </summary>
 		public static string ResourceFolder

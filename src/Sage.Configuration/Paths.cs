@@ -14,5 +14,13 @@ namespace Sage.Configuration
 		{
 			return Path.Combine(Path.Combine(LibraryManager.SharedConfigLocation, ConfigLocator.BaseConfigPath), name);
 		}
+
+		/// <summary>
+		/// The full path of a module file of the program: in the program's folder.
+		/// </summary>
+		public static string AssemblyFullPath(string assemblyFile)
+		{
+			return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, assemblyFile);
+		}
 	}
 }

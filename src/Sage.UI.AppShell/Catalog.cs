@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Sage.Desktop;
 using Sage.UI.Catalog;
 
 namespace Sage.UI.AppShell
@@ -118,7 +119,9 @@ namespace Sage.UI.AppShell
 		/// </summary>
 		private ITaskElements LoadTasks()
 		{
-			return new TaskElements();
+			ITaskProvider provider = new DesktopTaskProvider();
+			provider.Iniitialize(_appshell);
+			return provider.Tasks;
 		}
 
 		private ITask SelectedTask

@@ -39,7 +39,7 @@ namespace AppShell.Tests
 			string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "Categories");
 			XmlNodeList components = Components(CategorizedComponentFinder.ComponentsInCategory("EVNONOR_TASK_CREATOR", folder));
 
-			Assert.Equal(3, components.Count);
+			Assert.Equal(4, components.Count);
 			foreach (XmlNode component in components)
 				Assert.IsAssignableFrom<IUserSelectTaskFactory>(Sage.Activation.TypeFactory.CreateObject(component));
 		}
