@@ -316,6 +316,7 @@ namespace Sage.Desktop
                 {
                     // remove nodes that come from modules not installed.
                     FilterMissingAssemblyNodes(currentNode);
+                    if (currentNode.ParentNode == null) continue;
                 }
 
                 // use the Type Factory to create the ITaskElement 
@@ -557,7 +558,7 @@ namespace Sage.Desktop
             else
             {
                 // It's a file. See if it's a real file on disk
-                if (sAssembly.EndsWith("DLL") || sAssembly.EndsWith("EXE"))
+                if (sAssembly.EndsWith("DLL", StringComparison.OrdinalIgnoreCase) || sAssembly.EndsWith("EXE", StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {

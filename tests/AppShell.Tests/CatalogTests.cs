@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using Sage.Desktop;
+using Sage.UI.AppShell;
+using Xunit;
+
+namespace AppShell.Tests
+{
+	[Collection("Shell")]
+	public class CatalogTests
+	{
+		private readonly ShellForm _shell;
+
+		public CatalogTests(ShellFixture fixture)
+		{
+			_shell = fixture.Shell;
+		}
+
+		private static string[] Names(ITaskElements elements)
+		{
+			ArrayList names = new ArrayList();
+			foreach (ITaskElement element in elements)
+				names.Add(element is ITask ? ((ITask)element).ShortName : ((ITaskFolder)element).Name);
+			return (string[])names.ToArray(typeof(string));
+		}
+
+		[Fact]
+		public void ProviderLoadsTheShippedTasksInSortOrderSkippingWhatItCannotUse()
+		{
+			string broken = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/Providers/Utilities/Broken.xml");
+			File.WriteAllText(broken, "<TaskSource><Common>");
+			TextWriter error = Console.Error;
+			StringWriter log = new StringWriter();
+			Console.SetError(log);
+			ITaskProvider provider = new DesktopTaskProvider();
+			try
+			{
+				provider.Iniitialize(_shell);
+			}
+			finally
+			{
+				Console.SetError(error);
+				File.Delete(broken);
+			}
+
+			Assert.Equal(new[] { "Example Web Site", "Disk Usage", "News", "About the Shell", "Utilities" }, Names(provider.Tasks));
+			ArrayList root = new ArrayList();
+			foreach (ITaskElement element in provider.Tasks)
+				root.Add(element);
+			// A top task, then old and new format alike by name; not the task of a missing module.
+			Assert.Equal(new[] { "Utilities Guide", "Free Memory", "Mono Project", "Uptime" }, Names(((ITaskFolder)root[4]).SubElements));
+			Assert.Contains("Broken.xml", log.ToString());
+		}
+	}
+}
