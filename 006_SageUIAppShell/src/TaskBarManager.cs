@@ -617,7 +617,7 @@ namespace Sage.UI.AppShell
                         }
                         else if (catalogNode is ICatalogTask)
                         {
-	                    	IMenuItem menuItem = MenuElementFactory.CreateMenuItem(itemName, ON_SHELL_CATALOG_TASK_MENU_SELECT, _id, ((ICatalogTask) catalogNode).Task.ID);
+	                    	IMenuItem menuItem = MenuElementFactory.CreateMenuItem(itemName, ON_SHELL_CATALOG_TASK_MENU_SELECT, _id);
                             menuItem.ImageIndex = catalogNode.IconIndex;
                             menuItem.Enabled = catalogNode.Enabled;
                             menuItem.Attachment = catalogNode;

@@ -53,5 +53,40 @@ namespace AppShell.Tests
 			Assert.Equal(new[] { "Utilities Guide", "Free Memory", "Mono Project", "Uptime" }, Names(((ITaskFolder)root[4]).SubElements));
 			Assert.Contains("Broken.xml", log.ToString());
 		}
+
+		[Fact]
+		public void CatalogMenuListsTheCatalogAndRunsTheChosenTask()
+		{
+			Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Utilities", "Mono Project"));
+
+			ScreenUser.Click(_shell, "Catalog", "News");
+
+			Form window = Application.OpenForms[Application.OpenForms.Count - 1];
+			Assert.Equal("News", window.Text);
+			window.Close();
+		}
+
+		[Fact]
+		public void CatalogTaskAlsoInTheTaskPaneLeavesBothMenusWhole()
+		{
+			// The toolbar has a "My Tasks" button too; hidden, the text finds the menu.
+			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
+			Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Example Web Site"));
+			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Getting Started", "Example Web Site"));
+			Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Example Web Site"));
+			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
+		}
+
+		[Fact]
+		public void ViewCatalogHidesAndShowsThePanel()
+		{
+			Control catalog = (Control)_shell.Catalog;
+			bool shown = _shell.DockingManager.GetDockVisibility(catalog);
+
+			ScreenUser.Click(_shell, "View", "Catalog");
+			Assert.Equal(!shown, _shell.DockingManager.GetDockVisibility(catalog));
+			ScreenUser.Click(_shell, "View", "Catalog");
+			Assert.Equal(shown, _shell.DockingManager.GetDockVisibility(catalog));
+		}
 	}
 }
