@@ -234,7 +234,7 @@ namespace Sage.UI.AppShell
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 
-			using( Stream stream = GetTaskStream( providerPath ) )
+			using( Stream stream = Sage.Desktop.DesktopTaskProvider.GetTaskStream( providerPath ) )
 			{
 				doc.Load( stream );
 			}

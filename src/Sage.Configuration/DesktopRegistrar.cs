@@ -22,12 +22,29 @@ namespace Sage.Configuration
 			/// </summary>
 			public static ITaskInfoSetReadable[] GetRegisteredTaskInfoByCategory(string category)
 			{
+				return Find("Category", category);
+			}
+
+			/// <summary>
+			/// The provider registered under the key, or null.
+			/// </summary>
+			public static ITaskInfoSetReadable GetRegisteredTaskInfo(string key)
+			{
+				ITaskInfoSetReadable[] providers = Find("Key", key);
+				return providers.Length > 0 ? providers[0] : null;
+			}
+
+			/// <summary>
+			/// The providers whose attribute has the value.
+			/// </summary>
+			private static ITaskInfoSetReadable[] Find(string attribute, string value)
+			{
 				XmlDocument document = new XmlDocument();
 				document.Load(Path.Combine(Path.Combine(LibraryManager.SharedConfigLocation, ConfigLocator.BaseConfigPath), "TaskProviders.xml"));
 				ArrayList providers = new ArrayList();
 				foreach (XmlElement provider in document.DocumentElement.SelectNodes("TaskInfoSet"))
 				{
-					if (provider.GetAttribute("Category") == category)
+					if (provider.GetAttribute(attribute) == value)
 						providers.Add(new TaskInfoSet(provider.GetAttribute("Key"), provider.GetAttribute("Path")));
 				}
 				return (ITaskInfoSetReadable[])providers.ToArray(typeof(ITaskInfoSetReadable));

@@ -69,6 +69,7 @@ namespace Sage.UI.AppShell
 			_dockingManager.ImageList = _smallAppImages;
 			CreateMenus();
 			RegisterMessageHandler("EXIT_SHELL", delegate { Close(); });
+			_localMessageBoard.TargetCache.AddRunningTarget(Sage.Desktop.ProviderKeyResolver.MessageId, new Sage.Desktop.ProviderKeyResolver());
 
 			// The task pane, its Tasks menu and their handlers.
 			_taskBarManager = new TaskBarManager(this);

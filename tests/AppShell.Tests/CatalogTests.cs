@@ -88,5 +88,17 @@ namespace AppShell.Tests
 			ScreenUser.Click(_shell, "View", "Catalog");
 			Assert.Equal(shown, _shell.DockingManager.GetDockVisibility(catalog));
 		}
+
+		[Fact]
+		public void TaskIsBuiltFromItsProviderKeyFileAndId()
+		{
+			TaskReferenceFactory factory = new TaskReferenceFactory();
+			factory.Initialize(_shell);
+
+			ITask task = factory.CreateTaskFromProvider("Utilities", "Tasks.xml", "AppShell.Utilities.ReleaseNotes");
+
+			Assert.Equal("Release Notes", task.ShortName);
+			Assert.Equal("Web Address: http://www.example.com/release.htm", task.TypeDescription);
+		}
 	}
 }
