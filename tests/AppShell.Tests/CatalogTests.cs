@@ -69,12 +69,11 @@ namespace AppShell.Tests
 		[Fact]
 		public void CatalogTaskAlsoInTheTaskPaneLeavesBothMenusWhole()
 		{
-			// The toolbar has a "My Tasks" button too; hidden, the text finds the menu.
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
+			_shell.TaskBar.LoadFromXml("<Tasks><Group Name=\"Links\"><Task Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.WebLinkTask\"><TaskInfo ID=\"AppShell.Default.Example\"/></Task></Group></Tasks>");
+
 			Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Example Web Site"));
-			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Getting Started", "Example Web Site"));
+			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Links", "Example Web Site"));
 			Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Example Web Site"));
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
 		}
 
 		[Fact]
