@@ -36,7 +36,8 @@ namespace Sage.UI.AppShell
 			_tree.BeforeExpand += delegate(object sender, TreeViewCancelEventArgs e) { TreeFolderNode.ExpandNode(_appshell, e.Node); };
 			_tree.AfterCollapse += delegate(object sender, TreeViewEventArgs e) { ((TreeFolderNode)e.Node).SetCollapsedState(); };
 			_tree.AfterSelect += delegate(object sender, TreeViewEventArgs e) { if (SelectionChanged != null) SelectionChanged(this, e); };
-			_tree.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { _tree.SelectedNode = e.Node; };
+			// On press, so that a right-click's menu is for the node under the pointer.
+			_tree.MouseDown += delegate(object sender, MouseEventArgs e) { if (_tree.GetNodeAt(e.X, e.Y) != null) _tree.SelectedNode = _tree.GetNodeAt(e.X, e.Y); };
 			_tree.DoubleClick += delegate { RunSelectedTask(); };
 			_tree.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) RunSelectedTask(); };
 			_tree.ItemDrag += OnItemDrag;
