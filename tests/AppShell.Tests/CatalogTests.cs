@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Windows.Forms;
+using Sage.AppShell.Messages;
 using Sage.Desktop;
+using Sage.Messaging;
 using Sage.UI.AppShell;
 using Xunit;
 
@@ -86,6 +88,24 @@ namespace AppShell.Tests
 			Assert.Equal(!shown, _shell.DockingManager.GetDockVisibility(catalog));
 			ScreenUser.Click(_shell, "View", "Catalog");
 			Assert.Equal(shown, _shell.DockingManager.GetDockVisibility(catalog));
+		}
+
+		[Fact]
+		public void ReloadCatalogMessageLoadsTheProvidersAgain()
+		{
+			string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/Providers/Utilities/Extra.xml");
+			File.WriteAllText(file, "<TaskSource><All><WebLink ID=\"Test.Extra\" Name=\"Extra\" Url=\"http://www.example.com/extra.htm\"/></All></TaskSource>");
+			try
+			{
+				_shell.LocalMessageBoard.SendMessage(new MessageTypeDescriptor(tsAppShellMessages.RELOAD_CATALOG).Xml, null);
+				Assert.NotNull(ScreenUser.Find(_shell, "Catalog", "Utilities", "Extra"));
+			}
+			finally
+			{
+				File.Delete(file);
+				_shell.LocalMessageBoard.SendMessage(new MessageTypeDescriptor(tsAppShellMessages.RELOAD_CATALOG).Xml, null);
+			}
+			Assert.Null(ScreenUser.Find(_shell, "Catalog", "Utilities", "Extra"));
 		}
 
 		[Fact]
