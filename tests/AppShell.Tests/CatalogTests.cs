@@ -119,5 +119,31 @@ namespace AppShell.Tests
 			Assert.Equal("Release Notes", task.ShortName);
 			Assert.Equal("Web Address: http://www.example.com/release.htm", task.TypeDescription);
 		}
+
+		[Fact]
+		public void CatalogKindGivesTheTaskChosenInSelectTaskForm()
+		{
+			IUserSelectTaskFactory kind = new CatalogTaskSelectorUIFactory();
+			kind.Initialize(_shell);
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				Form form = Application.OpenForms[Application.OpenForms.Count - 1];
+				if (form is SelectTaskForm)
+				{
+					timer.Stop();
+					TreeView tree = (TreeView)form.Controls.Find("_catalog", true)[0].Controls[0];
+					tree.SelectedNode = tree.Nodes[2];
+					((Button)form.Controls.Find("_okBtn", true)[0]).PerformClick();
+				}
+			};
+			timer.Start();
+
+			ITaskReference task = (ITaskReference)kind.SelectTask(_shell.Handle);
+
+			Assert.Equal("News", task.Name);
+			Assert.IsType<WebLinkTask>(task.ReferencedTask);
+		}
 	}
 }
