@@ -26,19 +26,13 @@ namespace AppShell.Tests
 			_manager = (TaskBarManager)typeof(ShellForm).GetField("_taskBarManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_shell);
 			_manager.Style = TaskBarStyle.OUTLOOK;
 			Bar.LoadFromXml(string.Format("<Tasks StartupTask=\"Outlook.Write\"><Group Name=\"Sales\">{0}{1}</Group><Group Name=\"New Group\"/></Tasks>",
-				TaskXml("Outlook.Write", "Write", "/bin/sh", "-c 'echo ran &gt;&gt; " + _file + "'"), TaskXml("Outlook.List", "List", "/bin/ls", "")));
+				PaneTasks.TaskXml("Outlook.Write", "Write", "/bin/sh", "-c 'echo ran &gt;&gt; " + _file + "'"), PaneTasks.TaskXml("Outlook.List", "List", "/bin/ls", "")));
 		}
 
 		public void Dispose()
 		{
 			_manager.Style = TaskBarStyle.XP;
 			_shell.DockingManager.SetDockVisibility((Control)_shell.TaskBar, true);
-		}
-
-		private static string TaskXml(string id, string name, string process, string arguments)
-		{
-			return string.Format("<Task Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.ExternalTask\"><TaskInfo ID=\"{0}\" ShortName=\"{1}\" Process=\"{2}\" Arguments=\"{3}\"/></Task>",
-				id, name, process, arguments);
 		}
 
 		private ITaskBar Bar
@@ -51,38 +45,19 @@ namespace AppShell.Tests
 			return (ITaskGroup)Bar.TaskGroups[index];
 		}
 
-		private static ITaskItem Item(ITaskGroup group, int index)
-		{
-			foreach (ITaskItem item in group.Items)
-			{
-				if (index-- == 0)
-					return item;
-			}
-			return null;
-		}
-
-		private static string Ran()
-		{
-			for (int i = 0; i < 50 && !File.Exists(_file); i++)
-				Thread.Sleep(100);
-			string text = File.Exists(_file) ? File.ReadAllText(_file).Trim() : null;
-			File.Delete(_file);
-			return text;
-		}
-
 		[Fact]
 		public void LayoutAndStartupTaskComeBackThroughTheirXmlAndTheStartupTaskRuns()
 		{
 			Assert.Equal("OutlookTaskBar", Bar.GetType().Name);
 			Assert.Equal(new[] { "Sales", "New Group" }, new[] { Group(0).Name, Group(1).Name });
-			Assert.Equal(new[] { "Write", "List" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
+			Assert.Equal(new[] { "Write", "List" }, new[] { PaneTasks.Item(Group(0), 0).Name, PaneTasks.Item(Group(0), 1).Name });
 			GroupBar groups = (GroupBar)((Control)Bar).Controls[0];
 			Assert.Same(_shell.LargeAppImages, ((GroupView)groups.GroupBarItems[0].Client).LargeImageList);
 			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Sales", "List"));
 
 			Bar.ExecuteStartupTask();
-			Assert.Equal("ran", Ran());
-			Bar.StartupTask = Item(Group(0), 1).InternalTask;
+			Assert.Equal("ran", PaneTasks.Ran(_file));
+			Bar.StartupTask = PaneTasks.Item(Group(0), 1).InternalTask;
 			Bar.LoadFromXml(Bar.ToXml());
 			Assert.Equal("Outlook.List", Bar.StartupTask.ID);
 			Assert.IsAssignableFrom<ITaskReference>(Bar.StartupTask);
@@ -95,7 +70,7 @@ namespace AppShell.Tests
 			Bar.AddGroup(Bar.DefaultGroupName());
 			Assert.True(Bar.ContainsGroup("New Group 2"));
 			Group(2).Name = "Support";
-			Item(Group(0), 1).Name = "Listing";
+			PaneTasks.Item(Group(0), 1).Name = "Listing";
 			Assert.Equal("Listing", ((ITaskReference)Bar.GetTask("Outlook.List")).Name);
 
 			ITask write = Bar.GetTask("Outlook.Write");
@@ -114,13 +89,13 @@ namespace AppShell.Tests
 		{
 			_manager.Style = TaskBarStyle.XP;
 			Assert.Equal("Outlook.Write", Bar.StartupTask.ID);
-			Item(Group(0), 1).Name = "Listing";
+			PaneTasks.Item(Group(0), 1).Name = "Listing";
 			_manager.Style = TaskBarStyle.OUTLOOK;
 
 			Assert.Equal("OutlookTaskBar", Bar.GetType().Name);
 			Assert.Equal("Outlook.Write", Bar.StartupTask.ID);
 			Assert.Equal(new[] { "Sales", "New Group" }, new[] { Group(0).Name, Group(1).Name });
-			Assert.Equal(new[] { "Write", "Listing" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
+			Assert.Equal(new[] { "Write", "Listing" }, new[] { PaneTasks.Item(Group(0), 0).Name, PaneTasks.Item(Group(0), 1).Name });
 		}
 	}
 }

@@ -19,37 +19,12 @@ namespace AppShell.Tests
 			_shell = fixture.Shell;
 			_bar = _shell.TaskBar;
 			_bar.LoadFromXml(string.Format("<Tasks><Group Name=\"Sales\">{0}{1}</Group><Group Name=\"R&amp;D\"/></Tasks>",
-				TaskXml("Pane.Write", "Write", "/bin/sh", "-c 'echo ran &gt;&gt; " + _file + "'"), TaskXml("Pane.List", "List", "/bin/ls", "")));
-		}
-
-		private static string TaskXml(string id, string name, string process, string arguments)
-		{
-			return string.Format("<Task Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.ExternalTask\"><TaskInfo ID=\"{0}\" ShortName=\"{1}\" Process=\"{2}\" Arguments=\"{3}\"/></Task>",
-				id, name, process, arguments);
+				PaneTasks.TaskXml("Pane.Write", "Write", "/bin/sh", "-c 'echo ran &gt;&gt; " + _file + "'"), PaneTasks.TaskXml("Pane.List", "List", "/bin/ls", "")));
 		}
 
 		private ITaskGroup Group(int index)
 		{
 			return (ITaskGroup)_bar.TaskGroups[index];
-		}
-
-		private static ITaskItem Item(ITaskGroup group, int index)
-		{
-			foreach (ITaskItem item in group.Items)
-			{
-				if (index-- == 0)
-					return item;
-			}
-			return null;
-		}
-
-		private string Ran()
-		{
-			for (int i = 0; i < 50 && !File.Exists(_file); i++)
-				Thread.Sleep(100);
-			string text = File.Exists(_file) ? File.ReadAllText(_file).Trim() : null;
-			File.Delete(_file);
-			return text;
 		}
 
 		[Fact]
@@ -64,10 +39,10 @@ namespace AppShell.Tests
 			_bar.LoadFromXml(xml);
 
 			Assert.Equal(new[] { "Sales", "R&D" }, new[] { Group(0).Name, Group(1).Name });
-			Assert.Equal(new[] { "Write", "Listing" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
+			Assert.Equal(new[] { "Write", "Listing" }, new[] { PaneTasks.Item(Group(0), 0).Name, PaneTasks.Item(Group(0), 1).Name });
 			Assert.Equal("Pane.Write", _bar.StartupTask.ID);
 			_bar.ExecuteStartupTask();
-			Assert.Equal("ran", Ran());
+			Assert.Equal("ran", PaneTasks.Ran(_file));
 		}
 
 		[Fact]
@@ -92,18 +67,18 @@ namespace AppShell.Tests
 		[Fact]
 		public void TasksAreMovedBetweenGroupsAndARemovedTaskCanBeAddedAgain()
 		{
-			ITaskItem list = Item(Group(0), 1);
+			ITaskItem list = PaneTasks.Item(Group(0), 1);
 			Group(0).Items.Remove(list);
 			Group(1).Items.Add(list);
-			Group(0).Items.Insert(0, Item(Group(1), 0));
-			Assert.Equal(new[] { "List", "Write" }, new[] { Item(Group(0), 0).Name, Item(Group(0), 1).Name });
+			Group(0).Items.Insert(0, PaneTasks.Item(Group(1), 0));
+			Assert.Equal(new[] { "List", "Write" }, new[] { PaneTasks.Item(Group(0), 0).Name, PaneTasks.Item(Group(0), 1).Name });
 			Assert.Equal(0, Group(1).Items.Count);
 
 			ITask write = _bar.GetTask("Pane.Write");
 			_bar.RemoveTask("Pane.Write");
 			Assert.Throws<ArgumentException>(() => _bar.GetTask("Pane.Write"));
 			_bar.AddTask("R&D", write);
-			Assert.Same(write, Item(Group(1), 0).InternalTask);
+			Assert.Same(write, PaneTasks.Item(Group(1), 0).InternalTask);
 		}
 
 		[Fact]
@@ -112,7 +87,7 @@ namespace AppShell.Tests
 			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "R&D"));
 			Assert.Null(ScreenUser.Find(_shell, "My Tasks", "Support"));
 			ScreenUser.Click(_shell, "My Tasks", "Sales", "Write");
-			Assert.Equal("ran", Ran());
+			Assert.Equal("ran", PaneTasks.Ran(_file));
 
 			_bar.AddGroup("Support");
 			Assert.NotNull(ScreenUser.Find(_shell, "My Tasks", "Support"));

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using Sage.UI.AppShell;
 using Xunit;
@@ -19,18 +18,12 @@ namespace AppShell.Tests
 			_factory.Initialize(_shell);
 		}
 
-		private static string ExternalTaskXml(string id, string process, string arguments)
-		{
-			return string.Format("<Task Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.ExternalTask\"><TaskInfo ID=\"{0}\" ShortName=\"Echo\" Process=\"{1}\" Arguments=\"{2}\"/></Task>",
-				id, process, arguments);
-		}
-
 		[Fact]
 		public void TaskBuiltFromXmlIsSharedByIdAndRuns()
 		{
 			string id = Guid.NewGuid().ToString();
 			string file = Path.Combine(Path.GetTempPath(), id + ".txt");
-			string xml = ExternalTaskXml(id, "/bin/sh", "-c 'echo ran &gt; " + file + "'");
+			string xml = PaneTasks.TaskXml(id, "Echo", "/bin/sh", "-c 'echo ran &gt; " + file + "'");
 
 			ITaskReference first = (ITaskReference)_factory.CreateTask(xml);
 			ITaskReference second = (ITaskReference)_factory.CreateTask(xml);
@@ -40,16 +33,13 @@ namespace AppShell.Tests
 			Assert.Equal("Echo", second.Name);
 
 			second.Execute();
-			for (int i = 0; i < 50 && !File.Exists(file); i++)
-				Thread.Sleep(100);
-			Assert.Equal("ran", File.ReadAllText(file).Trim());
-			File.Delete(file);
+			Assert.Equal("ran", PaneTasks.Ran(file));
 		}
 
 		[Fact]
 		public void ReferenceKeepsItsOwnNameAndIdThroughItsXml()
 		{
-			ITaskReference reference = (ITaskReference)_factory.CreateTask(ExternalTaskXml(Guid.NewGuid().ToString(), "true", ""));
+			ITaskReference reference = (ITaskReference)_factory.CreateTask(PaneTasks.TaskXml(Guid.NewGuid().ToString(), "Echo", "true", ""));
 			reference.Name = "Renamed";
 			reference.ID = "Copy";
 
