@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using Sage.UI.AppShell;
 using Xunit;
 
