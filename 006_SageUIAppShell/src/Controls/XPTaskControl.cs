@@ -1136,8 +1136,6 @@ namespace Sage.UI.AppShell.Controls
 			// Dropping onto a box follows the same AllowTaskCustomization value that
 			// ApplyApplicationSettings applies to the bar itself. The property must hold a bool.
 			newBox.AllowDrop = (bool) _appShell.ApplicationInfo.GetPropertyValue("AllowTaskCustomization");
-			newBox.MouseMove += new MouseEventHandler(OnGroupMouseMove);
-			newBox.DragOver += new DragEventHandler(OnGroupDragOver);
 			newBox.DragDrop += new DragEventHandler(OnGroupDragDrop);
 			newBox.DragLeave += new EventHandler(OnGroupDragLeave);
 			// Groups start collapsed. AddTask expands a group only outside LoadFromXml, so loaded
