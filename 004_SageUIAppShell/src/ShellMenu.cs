@@ -89,10 +89,10 @@ namespace Sage.UI.AppShell
 		{
 			ValidateReference("element", element);
 
-			int count = _elements.Add(element);
 			// This registers the element by ID in _menuItems before it reaches the bar. A
 			// duplicate or null ID throws from SortedList.Add.
 			MenuElementAdded(element);
+			int count = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
 				((ArrayList)_mainMenu.Items).Add(((MenuBase)element).InternalItem);
@@ -120,21 +120,30 @@ namespace Sage.UI.AppShell
 			// end.
 			ValidateIndex(index);
 
-			_elements.Insert(index, element);
 			// Registration happens before the bar is updated, as in Append.
 			MenuElementAdded(element);
+			_elements.Insert(index, element);
 			
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
-				((ArrayList)_mainMenu.Items).Insert(index, ((MenuBase)element).InternalItem);
-				// The same index is used for both _elements and the bar's Items here. If the new
-				// item now follows a separator, it takes over the group start.
+				// Separators have no bar item, so those before the index are left out of the
+				// index on the bar.
+				int barIndex = index;
+				for (int i = 0; i < index; i++)
+				{
+					if (_elements[i] is MenuSeparator)
+					{
+						barIndex--;
+					}
+				}
+				((ArrayList)_mainMenu.Items).Insert(barIndex, ((MenuBase)element).InternalItem);
+				// If the new item now follows a separator, it takes over the group start.
 				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					// The item that used to begin the group is now second in it, so its group
 					// start is removed.
-					if (index + 1 < ((ArrayList)_mainMenu.Items).Count)
-						_mainMenu.RemoveGroupAt(_mainMenu.Items[index + 1]); // item after beginning of group needs begin group removed
+					if (barIndex + 1 < ((ArrayList)_mainMenu.Items).Count)
+						_mainMenu.RemoveGroupAt(_mainMenu.Items[barIndex + 1]); // item after beginning of group needs begin group removed
 					_mainMenu.BeginGroupAt(((MenuBase)element).InternalItem); // item at beginning of group needs a separator before it
 				}
 			}
