@@ -277,8 +277,8 @@ namespace Sage.UI.AppShell
 			// Compensate for separators, as they have no MenuItem in this class
 			// and are represented by BeginGroupAt() in Syncfusion
 			int numSeparators = 0;
-			foreach (IMenuElement value in _elements)			
-				if (value is MenuSeparator)
+			for (int i = 0; i < index; i++)
+				if (_elements[i] is MenuSeparator)
 					numSeparators++;
 
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
@@ -345,11 +345,6 @@ namespace Sage.UI.AppShell
 			}
 			
 			FireMenuElementRemoved(element);
-			
-			if (element is IDisposable)
-			{
-				((IDisposable)element).Dispose();
-			}
 		}
 
 		/// <summary>
