@@ -246,16 +246,30 @@ namespace Sage.UI.AppShell
             {
                 _internalBar.BeginGroupAt(((ToolBarItemBase)_toolBarItems[index + 1]).InternalItem);
             }
-            // Begin a new group if there was a separator before this item.
-            else if (index - 1 > 0 && _toolBarItems[index - 1] is ToolBarSeparator)
-            {
-                _internalBar.BeginGroupAt(((ToolBarItemBase)item).InternalItem);
-            }
             else
             {
                 // The index is the position in the full child list; because separators are absent
-                // from the bar, it can point further along in the bar's Items.
-                _internalBar.Items.Insert(index, ((ToolBarItemBase)item).InternalItem);
+                // from the bar, those before it are left out of the position in the bar's Items.
+                int barIndex = index;
+                for (int i = 0; i < index; i++)
+                {
+                    if (_toolBarItems[i] is ToolBarSeparator)
+                    {
+                        barIndex--;
+                    }
+                }
+                _internalBar.Items.Insert(barIndex, ((ToolBarItemBase)item).InternalItem);
+
+                // Begin a new group if there was a separator before this item; the item that
+                // began it is now second in it.
+                if (index - 1 > 0 && _toolBarItems[index - 1] is ToolBarSeparator)
+                {
+                    if (barIndex + 1 < _internalBar.Items.Count)
+                    {
+                        _internalBar.RemoveGroupAt(_internalBar.Items[barIndex + 1]);
+                    }
+                    _internalBar.BeginGroupAt(((ToolBarItemBase)item).InternalItem);
+                }
             }
         }
 
