@@ -46,6 +46,7 @@ namespace Sage.UI.AppShell
 
             // Perform configuration.
             _item             = new ComboBoxBarItem();
+            _item.Text        = text;
             // Clicking the combo item posts its message to the message board, the same way a
             // button click does.
             _item.Click      += new EventHandler(OnToolBarButtonClick);
