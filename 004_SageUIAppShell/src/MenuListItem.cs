@@ -281,9 +281,9 @@ namespace Sage.UI.AppShell
 			
 			int listIndex = ((Syncfusion.Windows.Forms.Tools.XPMenus.ListBarItemClickedEventArgs)arguments).IndexClicked;
 			if (_item.Tags[listIndex] != null)
-				messageType.ExtendedXml = String.Format("<MenuData Text=\"{0}\" ExtendedData=\"{1}\"/>", _item.ChildCaptions[listIndex], _item.Tags[listIndex]);
+				messageType.ExtendedXml = String.Format("<MenuData Text=\"{0}\" ExtendedData=\"{1}\"/>", System.Security.SecurityElement.Escape(_item.ChildCaptions[listIndex]), System.Security.SecurityElement.Escape((string)_item.Tags[listIndex]));
 			else
-				messageType.ExtendedXml = String.Format("<MenuData Text=\"{0}\"/>", _item.ChildCaptions[listIndex]);
+				messageType.ExtendedXml = String.Format("<MenuData Text=\"{0}\"/>", System.Security.SecurityElement.Escape(_item.ChildCaptions[listIndex]));
 
 			((IAppShell)_host).LocalMessageBoard.SendMessage(messageType.Xml, null);
 		}
