@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Windows.Forms;
+using System.Xml;
 using Sage.Messaging;
 using Sage.UI.AppShell;
 using Xunit;
@@ -22,8 +24,11 @@ namespace AppShell.Tests
 
 		public void Dispose()
 		{
-			if (_menu.Contains("TEST_MENU"))
-				_menu.Remove("TEST_MENU");
+			for (int i = _menu.Count - 1; i >= 0; i--)
+			{
+				if (_menu.Item(i).OwnerID == OWNER)
+					_menu.RemoveAt(i);
+			}
 		}
 
 		private void Listen(string messageId)
@@ -71,6 +76,97 @@ namespace AppShell.Tests
 			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 1"));
 			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 2"));
 			Assert.Null(ScreenUser.Find(_shell, "Test", "Opened 1"));
+		}
+
+		/// <summary>
+		/// The texts shown on the bar or menu that holds the item, a separator as "|".
+		/// </summary>
+		private static string Shown(ToolStripItem item)
+		{
+			string shown = "";
+			foreach (ToolStripItem entry in item.Owner.Items)
+			{
+				if (entry.Available)
+					shown += entry is ToolStripSeparator ? "| " : entry.Text + " ";
+			}
+			return shown.Trim();
+		}
+
+		[Fact]
+		public void ElementsInsertedBeforeOrAfterASeparatorShowAtTheIndexAsked()
+		{
+			_menu.Append(_menu.CreateSeparator(OWNER));
+			IParentMenuItem testMenu = _menu.CreateParentMenuItem("&Test", OWNER, "TEST_MENU");
+			_menu.Append(testMenu);
+			_menu.insertAt(_menu.CreateParentMenuItem("&Before", OWNER, "TEST_BEFORE_MENU"), _menu.IndexOf("TEST_MENU"));
+			_menu.insertAt(_menu.CreateParentMenuItem("&Last", OWNER, "TEST_LAST_MENU"), _menu.Count);
+			int count = _menu.Count;
+			Assert.Throws<ArgumentException>(() => _menu.Append(_menu.CreateParentMenuItem("Again", OWNER, "TEST_MENU")));
+			Assert.Equal(count, _menu.Count);
+			Assert.EndsWith("| &Before &Test &Last", Shown(ScreenUser.Find(_shell, "Test")));
+
+			testMenu.Append(_menu.CreateMenuItem("A", "TEST_RUN", OWNER, "TEST_A"));
+			testMenu.Append(_menu.CreateSeparator(OWNER));
+			testMenu.Append(_menu.CreateMenuItem("B", "TEST_RUN", OWNER, "TEST_B"));
+			testMenu.insertAt(_menu.CreateMenuItem("X", "TEST_RUN", OWNER, "TEST_X"), 0);
+			testMenu.insertAt(_menu.CreateMenuItem("Y", "TEST_RUN", OWNER, "TEST_Y"), 3);
+			Assert.Equal("X A | Y B", Shown(ScreenUser.Find(_shell, "Test", "A")));
+
+			ShellToolBar toolBar = new ShellToolBar("Testing", "TEST_TOOLBAR", OWNER, _shell.BarManager, _shell);
+			toolBar.Append(toolBar.CreateButton(-1, "Tool A", "TEST_RUN", OWNER, "TEST_TOOL_A"));
+			toolBar.Append(toolBar.CreateSeparator(OWNER));
+			toolBar.Append(toolBar.CreateButton(-1, "Tool B", "TEST_RUN", OWNER, "TEST_TOOL_B"));
+			toolBar.Append(toolBar.CreateButton(-1, "Tool C", "TEST_RUN", OWNER, "TEST_TOOL_C"));
+			toolBar.insertAt(toolBar.CreateButton(-1, "Tool X", "TEST_RUN", OWNER, "TEST_TOOL_X"), 2);
+			toolBar.insertAt(toolBar.CreateButton(-1, "Tool Y", "TEST_RUN", OWNER, "TEST_TOOL_Y"), 4);
+			toolBar.Activate();
+			toolBar.Visible = true;
+			try
+			{
+				Assert.Equal("Tool A | Tool X Tool B Tool Y Tool C", Shown(ScreenUser.Find(_shell, "Tool A")));
+			}
+			finally
+			{
+				toolBar.DeActivate();
+			}
+		}
+
+		[Fact]
+		public void ItemRemovedFromOneSubmenuShowsAndSendsItsMessageInAnother()
+		{
+			IParentMenuItem testMenu = AddTestMenu();
+			IParentMenuItem other = _menu.CreateParentMenuItem("&Other", OWNER, "TEST_OTHER_MENU");
+			testMenu.Append(other);
+			IMenuItem move = _menu.CreateMenuItem("&Move", "TEST_RUN", OWNER, "TEST_MOVE_MENU");
+			testMenu.Append(move);
+			Listen("TEST_RUN");
+
+			testMenu.RemoveAt(testMenu.IndexOf("TEST_MOVE_MENU"));
+			other.Append(move);
+			ScreenUser.Click(_shell, "Test", "Other", "Move");
+
+			Assert.Equal(new object[] { move }, _received.ToArray());
+		}
+
+		[Fact]
+		public void ListItemWithMarkupInCaptionAndTagSendsThemInItsMessage()
+		{
+			IParentMenuItem testMenu = AddTestMenu();
+			IMenuListItem list = _menu.CreateMenuListItem("List", "TEST_EXPAND", "TEST_LIST", OWNER, "TEST_LIST_MENU");
+			list.AddListItem("&Notes <new>", false, "a&b<c");
+			testMenu.Append(list);
+			string sent = null;
+			MessageTargetDelegator target = new MessageTargetDelegator("TEST_LIST");
+			target.MessageRecieved += delegate(string message, object attachment) { sent = message; };
+			_shell.LocalMessageBoard.TargetCache.AddRunningTarget("TEST_LIST", target);
+
+			ScreenUser.Click(_shell, "Test", "Notes <new>");
+
+			XmlDocument document = new XmlDocument();
+			document.LoadXml(sent);
+			XmlElement data = (XmlElement)document.DocumentElement.FirstChild;
+			Assert.Equal("&Notes <new>", data.GetAttribute("Text"));
+			Assert.Equal("a&b<c", data.GetAttribute("ExtendedData"));
 		}
 
 		[Fact]
