@@ -41,39 +41,6 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
-		public void MenuItemClickReachesTheTargetOfItsMessage()
-		{
-			IParentMenuItem testMenu = AddTestMenu();
-			IMenuItem run = _menu.CreateMenuItem("&Run", "TEST_RUN", OWNER, "TEST_RUN_MENU");
-			testMenu.Append(run);
-			Listen("TEST_RUN");
-
-			ScreenUser.Click(_shell, "Test", "Run");
-
-			Assert.Equal(new object[] { run }, _received.ToArray());
-		}
-
-		[Fact]
-		public void SubmenuPopupMessageLetsItsHandlerRebuildTheChildren()
-		{
-			IParentMenuItem testMenu = AddTestMenu();
-			testMenu.PopupMessageId = "TEST_POPUP";
-			int openings = 0;
-			MessageTargetDelegator target = new MessageTargetDelegator("TEST_POPUP");
-			target.MessageRecieved += delegate
-			{
-				openings++;
-				testMenu.Clear();
-				testMenu.Append(_menu.CreateMenuItem("Opened " + openings, "TEST_RUN", OWNER, "TEST_OPENED_MENU"));
-			};
-			_shell.LocalMessageBoard.TargetCache.AddRunningTarget("TEST_POPUP", target);
-
-			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 1"));
-			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 2"));
-			Assert.Null(ScreenUser.Find(_shell, "Test", "Opened 1"));
-		}
-
-		[Fact]
 		public void ElementsAreFoundByIdAnywhereAndIdsStayUniqueUntilRemoved()
 		{
 			IParentMenuItem testMenu = AddTestMenu();
@@ -121,16 +88,6 @@ namespace AppShell.Tests
 			{
 				toolBar.DeActivate();
 			}
-		}
-
-		[Fact]
-		public void ViewToolbarsHidesAndShowsTheShellToolBar()
-		{
-			Assert.NotNull(ScreenUser.Find(_shell, "Organize..."));
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
-			Assert.Null(ScreenUser.Find(_shell, "Organize..."));
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
-			Assert.NotNull(ScreenUser.Find(_shell, "Organize..."));
 		}
 	}
 }

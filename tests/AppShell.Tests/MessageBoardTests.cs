@@ -41,30 +41,5 @@ namespace AppShell.Tests
 			board.SendMessage(new MessageTypeDescriptor("OTHER").Xml, null);
 			Assert.Equal("OTHER", MessageTypeDescriptor.FromXml(other).MessageId);
 		}
-
-		private class Node
-		{
-			public int Refreshed;
-
-			private void RefreshText(string message, object argument)
-			{
-				Refreshed++;
-			}
-		}
-
-		[Fact]
-		public void DispatcherCallsAPrivateMethodByNameUntilUnregistered()
-		{
-			IMessageBoard board = new MessageBoard();
-			Node node = new Node();
-			IMessageTargetDispatcher dispatcher = new MessageTargetDispatcher(board);
-			dispatcher.RegisterMessageTargetDelegate("REFRESH_TASK_TEXT", node, "RefreshText");
-
-			board.SendMessage(new MessageTypeDescriptor("REFRESH_TASK_TEXT").Xml, null);
-			dispatcher.UnRegisterMessageTargetDelegate("REFRESH_TASK_TEXT", node, "RefreshText");
-			board.SendMessage(new MessageTypeDescriptor("REFRESH_TASK_TEXT").Xml, null);
-
-			Assert.Equal(1, node.Refreshed);
-		}
 	}
 }

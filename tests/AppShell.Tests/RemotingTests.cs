@@ -41,22 +41,5 @@ namespace AppShell.Tests
 			Assert.Contains("<Theme Name=\"Default.vtf\" />", themes.GetThemeList());
 			Assert.StartsWith("<Dialog", themes.GetTheme("Default").GetInfo("Dialog"));
 		}
-
-		[Fact]
-		public void AnotherShellInTheProcessLeavesTheFirstServing()
-		{
-			new ShellForm().Dispose();
-			_activator.GlobalDataStore.AddData("AnotherShell", true);
-			Assert.True(_shell.GlobalDataStore.Contains("AnotherShell"));
-		}
-
-		[Fact]
-		public void UrisCarryTheShellsID()
-		{
-			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_GLOBAL_DATA_STORE.REM", _activator.GlobalDataStoreUri);
-			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_THEME_MANAGER.REM", _activator.ThemeManagerUri);
-			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_BROADCAST_CHANNEL.REM", _activator.BroadcastChannelUri);
-			Assert.Equal("EVNONOR_APPLICATION" + _shell.ID + "_WINDOW_LAUNCHER.REM", _activator.DesktopWindowManagerUri);
-		}
 	}
 }

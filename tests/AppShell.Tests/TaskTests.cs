@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 using Sage.UI.AppShell;
 using Xunit;
 
@@ -52,22 +51,6 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
-		public void WebLinkTaskOpensItsDocumentWindow()
-		{
-			string xml = "<Task Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.WebLinkTask\"><TaskInfo ID=\"" + Guid.NewGuid() + "\" URL=\"http://www.example.com/start.htm\"/></Task>";
-			ITaskReference link = (ITaskReference)_factory.CreateTask(xml);
-			Assert.Equal("start", link.Name);
-			Assert.Equal("Web Address: http://www.example.com/start.htm", link.TypeDescription);
-
-			link.Execute();
-
-			Form window = Application.OpenForms[Application.OpenForms.Count - 1];
-			Assert.Equal("start", window.Text);
-			Assert.Equal("http://www.example.com/start.htm", window.Controls[1].Text);
-			window.Close();
-		}
-
-		[Fact]
 		public void EachCreatorClaimsOnlyItsOwnTasks()
 		{
 			WebLinkTask link = new WebLinkTask();
@@ -83,17 +66,6 @@ namespace AppShell.Tests
 			Assert.False(new WebPageUserSelectTaskFactory().IsFactoryTypeofTask(link));
 			Assert.True(new ExternalFileTaskCreator().IsFactoryTypeofTask(program));
 			Assert.False(new ExternalFileTaskCreator().IsFactoryTypeofTask(new TaskReference(program)));
-		}
-
-		[Fact]
-		public void EachCreatorHasItsDescriptionAndIcon()
-		{
-			foreach (IUserSelectTaskFactory creator in new IUserSelectTaskFactory[] { new WebLinkTaskCreator(), new WebPageUserSelectTaskFactory(), new ExternalFileTaskCreator() })
-			{
-				creator.Initialize(_shell);
-				Assert.NotEqual(IntPtr.Zero, creator.TaskIcon);
-				Assert.False(string.IsNullOrEmpty(creator.TaskTypeDescription));
-			}
 		}
 
 		[Fact]

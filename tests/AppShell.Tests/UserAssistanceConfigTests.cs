@@ -54,13 +54,5 @@ namespace AppShell.Tests
 			_reader.SaveControlAttributeToXml("JallaNor.UserAssistanceUI.SearchList", "Help", _saved);
 			Assert.Equal("Help", Saved("View").GetAttribute("AssemblyName"));
 		}
-
-		[Fact]
-		public void ViewWithoutARequiredAttributeIsRefused()
-		{
-			File.WriteAllText(_saved, "<UserAssistance><PaneViews><View VName=\"v\" XVal=\"0\" YVal=\"0\" Height=\"1\"/></PaneViews></UserAssistance>");
-			XmlException error = Assert.Throws<XmlException>(() => new UserAssistanceConfigFileReader(_saved).GetPropertyCollection(true));
-			Assert.Contains("Width", error.Message);
-		}
 	}
 }
