@@ -54,25 +54,12 @@ namespace Sage.UI.Help
 				if (_parent != null)
 				{
 					_parent.HelpRequested -= OnHelpRequested;
-					_parent.KeyDown -= OnKeyDown;
 				}
 				_parent = value;
 				if (_parent != null)
 				{
 					_parent.HelpRequested += OnHelpRequested;
-					// Mono raises no HelpRequested for F1, so the form watches for the key.
-					_parent.KeyPreview = true;
-					_parent.KeyDown += OnKeyDown;
 				}
-			}
-		}
-
-		private void OnKeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.F1)
-			{
-				e.SuppressKeyPress = true;
-				OnHelpRequested(sender, new HelpEventArgs(Control.MousePosition));
 			}
 		}
 
