@@ -23,7 +23,6 @@ namespace Syncfusion.Runtime.Serialization
 		/// <summary>Opens the store in <paramref name="fileName"/>, reading it if it exists.</summary>
 		public AppStateSerializer(SerializeMode mode, string fileName)
 		{
-			if (string.IsNullOrEmpty(fileName)) throw new ArgumentNullException("fileName");
 			_fileName = fileName;
 			if (!File.Exists(fileName)) return;
 			XmlDocument document = new XmlDocument();

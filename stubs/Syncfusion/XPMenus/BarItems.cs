@@ -32,12 +32,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		public override void RemoveAt(int index) { base.RemoveAt(index); Changed(); }
 		/// <summary>Removes all items.</summary>
 		public override void Clear() { base.Clear(); Changed(); }
-		/// <summary>Appends items.</summary>
-		public override void AddRange(ICollection c) { base.AddRange(c); Changed(); }
-		/// <summary>Inserts items.</summary>
-		public override void InsertRange(int index, ICollection c) { base.InsertRange(index, c); Changed(); }
-		/// <summary>Removes a range of items.</summary>
-		public override void RemoveRange(int index, int count) { base.RemoveRange(index, count); Changed(); }
 
 		void Changed()
 		{

@@ -15,7 +15,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		/// <summary>Creates the manager of <paramref name="form"/>'s bars.</summary>
 		public BarManager(Form form)
 		{
-			if (form == null) throw new ArgumentNullException("form");
 			_form = form;
 			Items = new BarItems(null);
 			Bars = new BarCollection(this);
@@ -97,11 +96,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		/// <summary>Whether the bar is in the list.</summary>
 		public bool Contains(Bar bar) { return List.Contains(bar); }
 
-		/// <summary>Only bars are accepted.</summary>
-		protected override void OnValidate(object value)
-		{
-			if (!(value is Bar)) throw new ArgumentException("Only Bar objects can be added.", "value");
-		}
 		/// <summary>Shows the new bar.</summary>
 		protected override void OnInsertComplete(int index, object value) { _manager.Attach((Bar)value); }
 		/// <summary>Takes the bar away.</summary>
