@@ -142,14 +142,6 @@ namespace Sage.UI.AppShell
 				EnabledChanged(this, EventArgs.Empty);
 		}
 
-		/// <summary>
-		/// Votes for (or against) the task being visible.
-		/// </summary>
-		public void SetVisible(object changer, bool visible, string reason)
-		{
-			_state.SetVisible(changer, visible, reason);
-		}
-
 		public abstract void Execute();
 		#endregion
 

@@ -108,10 +108,6 @@ namespace AppShell.Tests
 			Assert.True(reference.Enabled);
 			Assert.Empty(reference.DisabledReasons);
 			Assert.Equal(2, changes);
-
-			task.SetVisible(network, false, "Hidden");
-			Assert.False(reference.Visible);
-			Assert.True(reference.Enabled);
 		}
 	}
 }
