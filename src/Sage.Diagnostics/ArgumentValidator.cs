@@ -20,7 +20,7 @@ namespace Sage.Diagnostics
 		}
 
 		/// <summary>
-		/// Throws ArgumentNullException when value is null and ArgumentException when it is empty.
+		/// Throws ArgumentNullException when value is null or empty.
 		/// </summary>
 		/// <param name="value">The argument to check.</param>
 		/// <param name="paramName">The argument's name.</param>
@@ -29,7 +29,7 @@ namespace Sage.Diagnostics
 		{
 			ValidateNonNullReference(value, paramName, source);
 			if (value.Length == 0)
-				throw new ArgumentException(string.Format("{0}: {1} is empty.", source, paramName), paramName);
+				throw new ArgumentNullException(paramName, string.Format("{0}: {1} is empty.", source, paramName));
 		}
 	}
 }
