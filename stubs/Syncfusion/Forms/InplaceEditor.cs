@@ -19,13 +19,17 @@ namespace Syncfusion.Windows.Forms
 			bool done = false;
 			Action<bool> end = delegate(bool accept)
 			{
-				if (done) return;
+				if (done)
+					return;
 				done = true;
 				string value = box.Text;
 				MethodInvoker remove = delegate { host.Controls.Remove(box); box.Dispose(); };
-				if (host.IsHandleCreated) host.BeginInvoke(remove);
-				else remove();
-				if (accept) commit(value);
+				if (host.IsHandleCreated)
+					host.BeginInvoke(remove);
+				else
+					remove();
+				if (accept)
+					commit(value);
 			};
 			box.KeyDown += delegate(object sender, KeyEventArgs e)
 			{

@@ -17,14 +17,15 @@ namespace Syncfusion.Runtime.Serialization
 	/// construction (a bad one throws), PersistNow writes it.</summary>
 	public class AppStateSerializer
 	{
-		readonly string _fileName;
-		readonly SortedDictionary<string, string> _values = new SortedDictionary<string, string>(StringComparer.Ordinal);
+		private readonly string _fileName;
+		private readonly SortedDictionary<string, string> _values = new SortedDictionary<string, string>(StringComparer.Ordinal);
 
 		/// <summary>Opens the store in <paramref name="fileName"/>, reading it if it exists.</summary>
 		public AppStateSerializer(SerializeMode mode, string fileName)
 		{
 			_fileName = fileName;
-			if (!File.Exists(fileName)) return;
+			if (!File.Exists(fileName))
+				return;
 			XmlDocument document = new XmlDocument();
 			document.Load(fileName);
 			foreach (XmlElement entry in document.SelectNodes("/AppState/Entry"))

@@ -10,7 +10,7 @@ namespace Syncfusion.Windows.Forms.Tools
 	/// It is rebuilt from the bar's Items whenever they change.</summary>
 	public class CommandBar : MenuStrip
 	{
-		readonly Bar _bar;
+		private readonly Bar _bar;
 
 		internal CommandBar(Bar bar)
 		{
@@ -27,7 +27,8 @@ namespace Syncfusion.Windows.Forms.Tools
 			Size size = base.GetPreferredSize(proposedSize);
 			int height = Font.Height + 4;
 			foreach (ToolStripItem item in Items)
-				if (item.Available) height = Math.Max(height, item.GetPreferredSize(Size.Empty).Height + item.Margin.Vertical);
+				if (item.Available)
+					height = Math.Max(height, item.GetPreferredSize(Size.Empty).Height + item.Margin.Vertical);
 			return new Size(size.Width, height + Padding.Vertical);
 		}
 

@@ -24,18 +24,19 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	/// manager's Bars and has the Visible style.</summary>
 	public class Bar
 	{
-		BarStyle _style = BarStyle.Visible;
+		private BarStyle _style = BarStyle.Visible;
 		internal readonly BarManager Manager;
 		internal readonly string Name;
 		internal readonly HashSet<BarItem> Groups = new HashSet<BarItem>();
 		internal CommandBar Control;
+		private readonly BarItems _items;
 
 		/// <summary>Creates a bar of <paramref name="manager"/>; add it to manager.Bars to show it.</summary>
 		public Bar(BarManager manager, string name)
 		{
 			Manager = manager;
 			Name = name ?? "";
-			Items = new BarItems(Changed);
+			_items = new BarItems(Changed);
 		}
 
 		/// <summary>Style flags; Visible shows or hides the bar at once.</summary>
@@ -45,29 +46,37 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			set
 			{
 				_style = value;
-				if ((value & BarStyle.IsMainMenu) != 0 && Manager != null) Manager.SetMainMenu(this);
-				if (Control != null) Control.Visible = (value & BarStyle.Visible) != 0;
+				if ((value & BarStyle.IsMainMenu) != 0 && Manager != null)
+					Manager.SetMainMenu(this);
+				if (Control != null)
+					Control.Visible = (value & BarStyle.Visible) != 0;
 			}
 		}
 
 		/// <summary>The items shown on the bar, in order.</summary>
-		public BarItems Items { get; }
+		public BarItems Items
+		{
+			get { return _items; }
+		}
 
 		/// <summary>Shows a separator before <paramref name="item"/>; null is ignored.</summary>
 		public void BeginGroupAt(BarItem item)
 		{
-			if (item != null && Groups.Add(item)) Changed();
+			if (item != null && Groups.Add(item))
+				Changed();
 		}
 
 		/// <summary>Removes the separator before <paramref name="item"/>; null is ignored.</summary>
 		public void RemoveGroupAt(BarItem item)
 		{
-			if (item != null && Groups.Remove(item)) Changed();
+			if (item != null && Groups.Remove(item))
+				Changed();
 		}
 
 		void Changed()
 		{
-			if (Control != null) Control.Rebuild();
+			if (Control != null)
+				Control.Rebuild();
 		}
 	}
 }

@@ -11,10 +11,10 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	/// ToolStripItem view; property changes update every view at once.</summary>
 	public class BarItem : Component
 	{
-		string _text = "", _tooltip;
-		ImageList _imageList;
-		int _imageIndex = -1;
-		bool _checked, _enabled = true, _visible = true, _mnemonicAlways;
+		private string _text = "", _tooltip;
+		private ImageList _imageList;
+		private int _imageIndex = -1;
+		private bool _checked, _enabled = true, _visible = true, _mnemonicAlways;
 
 		/// <summary>The live views of this item, one per bar or menu that shows it.</summary>
 		internal readonly List<ToolStripItem> Views = new List<ToolStripItem>();
@@ -22,41 +22,117 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		internal BarManager Manager;
 
 		/// <summary>Creates an item without caption.</summary>
-		public BarItem() { }
+		public BarItem()
+		{
+		}
 
 		/// <summary>Creates an item; <paramref name="text"/> may mark a mnemonic with &amp;, <paramref name="click"/> goes to Click.</summary>
 		public BarItem(string text, EventHandler click)
 		{
 			_text = text ?? "";
-			if (click != null) Click += click;
+			if (click != null)
+				Click += click;
 		}
 
 		/// <summary>Raised when the user clicks the item.</summary>
 		public event EventHandler Click;
 
 		/// <summary>Caption; &amp; marks the mnemonic.</summary>
-		public string Text { get { return _text; } set { _text = value ?? ""; Refresh(); } }
+		public string Text
+		{
+			get { return _text; }
+			set
+			{
+				_text = value ?? "";
+				Refresh();
+			}
+		}
+
 		/// <summary>Tool tip text.</summary>
-		public string Tooltip { get { return _tooltip; } set { _tooltip = value; Refresh(); } }
+		public string Tooltip
+		{
+			get { return _tooltip; }
+			set
+			{
+				_tooltip = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Image list that ImageIndex points into.</summary>
-		public ImageList ImageList { get { return _imageList; } set { _imageList = value; Refresh(); } }
+		public ImageList ImageList
+		{
+			get { return _imageList; }
+			set
+			{
+				_imageList = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Index of the image in ImageList, -1 for none.</summary>
-		public int ImageIndex { get { return _imageIndex; } set { _imageIndex = value; Refresh(); } }
+		public int ImageIndex
+		{
+			get { return _imageIndex; }
+			set
+			{
+				_imageIndex = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Check mark in menus, pressed look in bars.</summary>
-		public bool Checked { get { return _checked; } set { _checked = value; Refresh(); } }
+		public bool Checked
+		{
+			get { return _checked; }
+			set
+			{
+				_checked = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Whether the item can be clicked.</summary>
-		public bool Enabled { get { return _enabled; } set { _enabled = value; Refresh(); } }
+		public bool Enabled
+		{
+			get { return _enabled; }
+			set
+			{
+				_enabled = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Whether the item shows in the bars and menus it sits in.</summary>
-		public bool Visible { get { return _visible; } set { _visible = value; Refresh(); } }
+		public bool Visible
+		{
+			get { return _visible; }
+			set
+			{
+				_visible = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>Underline the mnemonic even when keyboard cues are off.</summary>
-		public bool ShowMnemonicUnderlinesAlways { get { return _mnemonicAlways; } set { _mnemonicAlways = value; Refresh(); } }
+		public bool ShowMnemonicUnderlinesAlways
+		{
+			get { return _mnemonicAlways; }
+			set
+			{
+				_mnemonicAlways = value;
+				Refresh();
+			}
+		}
+
 		/// <summary>User data.</summary>
 		public object Tag { get; set; }
 
 		/// <summary>Raises Click.</summary>
 		protected virtual void OnClick(EventArgs e)
 		{
-			if (Click != null) Click(this, e);
+			if (Click != null)
+				Click(this, e);
 		}
 
 		internal Image Image
@@ -65,11 +141,22 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		}
 
 		/// <summary>True for items that show a list of entries (ListBarItem, ToolbarListBarItem).</summary>
-		internal virtual bool HasEntries { get { return false; } }
+		internal virtual bool HasEntries
+		{
+			get { return false; }
+		}
+
 		/// <summary>True if the entries sit inline in a menu rather than in a submenu.</summary>
-		internal virtual bool InlineEntries { get { return false; } }
+		internal virtual bool InlineEntries
+		{
+			get { return false; }
+		}
+
 		/// <summary>Builds the entry views; <paramref name="opening"/> is true when a menu is about to show them.</summary>
-		internal virtual List<ToolStripItem> Entries(bool opening) { return new List<ToolStripItem>(); }
+		internal virtual List<ToolStripItem> Entries(bool opening)
+		{
+			return new List<ToolStripItem>();
+		}
 
 		/// <summary>Adds this item's views for one strip, reusing the view it already has there.</summary>
 		internal virtual void AddViews(List<ToolStripItem> into, Dictionary<BarItem, ToolStripItem> reuse, bool inMenu, bool opening)
@@ -125,7 +212,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				button.DisplayStyle = image != null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Text;
 			}
 			ToolStripMenuItem menuItem = view as ToolStripMenuItem;
-			if (menuItem != null && !HasEntries) menuItem.Checked = _checked;
+			if (menuItem != null && !HasEntries)
+				menuItem.Checked = _checked;
 		}
 
 		/// <summary>Shows a property change in every view.</summary>
@@ -144,7 +232,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			if (disposing)
 				foreach (ToolStripItem view in Views.ToArray())
 				{
-					if (view.Owner != null) view.Owner.Items.Remove(view);
+					if (view.Owner != null)
+						view.Owner.Items.Remove(view);
 					BarView.DisposeView(view);
 				}
 			base.Dispose(disposing);

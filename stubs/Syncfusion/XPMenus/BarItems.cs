@@ -8,7 +8,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	/// the ArrayList base, update the bar or menu that owns it.</summary>
 	public class BarItems : ArrayList
 	{
-		readonly Action _changed;
+		private readonly Action _changed;
 
 		internal BarItems(Action changed)
 		{
@@ -19,23 +19,54 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		public new BarItem this[int index]
 		{
 			get { return (BarItem)base[index]; }
-			set { base[index] = value; Changed(); }
+			set
+			{
+				base[index] = value;
+				Changed();
+			}
 		}
 
 		/// <summary>Appends an item.</summary>
-		public override int Add(object value) { int index = base.Add(value); Changed(); return index; }
+		public override int Add(object value)
+		{
+			int index = base.Add(value);
+			Changed();
+			return index;
+		}
+
 		/// <summary>Inserts an item.</summary>
-		public override void Insert(int index, object value) { base.Insert(index, value); Changed(); }
+		public override void Insert(int index, object value)
+		{
+			base.Insert(index, value);
+			Changed();
+		}
+
 		/// <summary>Removes an item; an item not in the list (or null) is ignored.</summary>
-		public override void Remove(object obj) { int index = IndexOf(obj); if (index >= 0) RemoveAt(index); }
+		public override void Remove(object obj)
+		{
+			int index = IndexOf(obj);
+			if (index >= 0)
+				RemoveAt(index);
+		}
+
 		/// <summary>Removes the item at <paramref name="index"/>.</summary>
-		public override void RemoveAt(int index) { base.RemoveAt(index); Changed(); }
+		public override void RemoveAt(int index)
+		{
+			base.RemoveAt(index);
+			Changed();
+		}
+
 		/// <summary>Removes all items.</summary>
-		public override void Clear() { base.Clear(); Changed(); }
+		public override void Clear()
+		{
+			base.Clear();
+			Changed();
+		}
 
 		void Changed()
 		{
-			if (_changed != null) _changed();
+			if (_changed != null)
+				_changed();
 		}
 	}
 }

@@ -9,23 +9,31 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	/// <summary>Shows the bars in Bars docked at the top of a form, one row each, in the order added.</summary>
 	public class BarManager : Component
 	{
-		readonly Form _form;
+		private readonly Form _form;
+		private readonly BarItems _items;
+		private readonly BarCollection _bars;
 		internal Bar MainMenuBar;
 
 		/// <summary>Creates the manager of <paramref name="form"/>'s bars.</summary>
 		public BarManager(Form form)
 		{
 			_form = form;
-			Items = new BarItems(null);
-			Bars = new BarCollection(this);
+			_items = new BarItems(null);
+			_bars = new BarCollection(this);
 			_form.ControlAdded += delegate { Arrange(); };
 		}
 
 		/// <summary>Registry of all items used with this manager (does not change what is shown).</summary>
-		public BarItems Items { get; }
+		public BarItems Items
+		{
+			get { return _items; }
+		}
 
 		/// <summary>The bars of this manager; adding shows a bar, removing takes it away.</summary>
-		public BarCollection Bars { get; }
+		public BarCollection Bars
+		{
+			get { return _bars; }
+		}
 
 		/// <summary>The control showing <paramref name="bar"/>, or null if the bar is not in Bars.</summary>
 		public CommandBar GetBarControl(Bar bar)
@@ -36,15 +44,18 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		internal void SetMainMenu(Bar bar)
 		{
 			MainMenuBar = bar;
-			if (bar.Control != null) _form.MainMenuStrip = bar.Control;
+			if (bar.Control != null)
+				_form.MainMenuStrip = bar.Control;
 		}
 
 		internal void Attach(Bar bar)
 		{
-			if (bar.Control != null) return;
+			if (bar.Control != null)
+				return;
 			bar.Control = new CommandBar(bar);
 			bar.Control.Visible = (bar.BarStyle & BarStyle.Visible) != 0;
-			if (bar == MainMenuBar) _form.MainMenuStrip = bar.Control;
+			if (bar == MainMenuBar)
+				_form.MainMenuStrip = bar.Control;
 			_form.Controls.Add(bar.Control);
 			Arrange();
 		}
@@ -52,9 +63,11 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		internal void Detach(Bar bar)
 		{
 			CommandBar control = bar.Control;
-			if (control == null) return;
+			if (control == null)
+				return;
 			bar.Control = null;
-			if (_form.MainMenuStrip == control) _form.MainMenuStrip = null;
+			if (_form.MainMenuStrip == control)
+				_form.MainMenuStrip = null;
 			_form.Controls.Remove(control);
 			while (control.Items.Count > 0)
 			{
@@ -72,7 +85,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			for (int i = Bars.Count - 1; i >= 0; i--)
 			{
 				CommandBar control = Bars[i].Control;
-				if (control != null && control.Parent == _form) _form.Controls.SetChildIndex(control, _form.Controls.Count - 1);
+				if (control != null && control.Parent == _form)
+					_form.Controls.SetChildIndex(control, _form.Controls.Count - 1);
 			}
 		}
 	}
@@ -80,7 +94,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	/// <summary>The bars of a BarManager, in row order.</summary>
 	public class BarCollection : CollectionBase
 	{
-		readonly BarManager _manager;
+		private readonly BarManager _manager;
 
 		internal BarCollection(BarManager manager)
 		{
@@ -88,19 +102,46 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		}
 
 		/// <summary>The bar at <paramref name="index"/>.</summary>
-		public Bar this[int index] { get { return (Bar)List[index]; } }
+		public Bar this[int index]
+		{
+			get { return (Bar)List[index]; }
+		}
+
 		/// <summary>Adds and shows a bar (if it has the Visible style).</summary>
-		public int Add(Bar bar) { return List.Add(bar); }
+		public int Add(Bar bar)
+		{
+			return List.Add(bar);
+		}
+
 		/// <summary>Removes a bar from the form; a bar not in the list is ignored.</summary>
-		public void Remove(Bar bar) { if (List.Contains(bar)) List.Remove(bar); }
+		public void Remove(Bar bar)
+		{
+			if (List.Contains(bar))
+				List.Remove(bar);
+		}
+
 		/// <summary>Whether the bar is in the list.</summary>
-		public bool Contains(Bar bar) { return List.Contains(bar); }
+		public bool Contains(Bar bar)
+		{
+			return List.Contains(bar);
+		}
 
 		/// <summary>Shows the new bar.</summary>
-		protected override void OnInsertComplete(int index, object value) { _manager.Attach((Bar)value); }
+		protected override void OnInsertComplete(int index, object value)
+		{
+			_manager.Attach((Bar)value);
+		}
+
 		/// <summary>Takes the bar away.</summary>
-		protected override void OnRemoveComplete(int index, object value) { _manager.Detach((Bar)value); }
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			_manager.Detach((Bar)value);
+		}
+
 		/// <summary>Takes all bars away.</summary>
-		protected override void OnClear() { foreach (Bar bar in InnerList) _manager.Detach(bar); }
+		protected override void OnClear()
+		{
+			foreach (Bar bar in InnerList) _manager.Detach(bar);
+		}
 	}
 }

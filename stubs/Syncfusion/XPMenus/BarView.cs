@@ -19,27 +19,33 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			foreach (ToolStripItem view in strip.Items)
 			{
 				BarItem owner = view.Tag as BarItem;
-				if (owner != null && owner.Views.Contains(view)) reuse[owner] = view;
+				if (owner != null && owner.Views.Contains(view))
+					reuse[owner] = view;
 			}
 			List<ToolStripItem> views = new List<ToolStripItem>();
 			foreach (object o in items)
 			{
 				BarItem item = o as BarItem;
-				if (item == null) continue;
-				if (manager != null) item.Manager = manager;
+				if (item == null)
+					continue;
+				if (manager != null)
+					item.Manager = manager;
 				int before = views.Count;
 				item.AddViews(views, reuse, inMenu, opening);
 				if (before > 0 && views.Count > before && groups.Contains(item))
 					views.Insert(before, new ToolStripSeparator());
 			}
-			if (inMenu) Replace(strip, views);
-			else Set(strip, views);
+			if (inMenu)
+				Replace(strip, views);
+			else
+				Set(strip, views);
 		}
 
 		/// <summary>Replaces the entries of a drop-down; an empty menu gets a disabled placeholder.</summary>
 		internal static void Replace(ToolStrip strip, List<ToolStripItem> views)
 		{
-			if (views.Count == 0) views.Add(new ToolStripMenuItem("(empty)") { Enabled = false });
+			if (views.Count == 0)
+				views.Add(new ToolStripMenuItem("(empty)") { Enabled = false });
 			Set(strip, views);
 		}
 
@@ -51,7 +57,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			strip.Items.Clear();
 			strip.Items.AddRange(views.ToArray());
 			foreach (ToolStripItem view in old)
-				if (!views.Contains(view)) DisposeView(view);
+				if (!views.Contains(view))
+					DisposeView(view);
 			FixSeparators(views);
 			strip.ResumeLayout(true);
 		}
@@ -59,7 +66,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		/// <summary>Shows a separator only between two groups that each have a shown item.</summary>
 		internal static void FixSeparators(ToolStrip strip)
 		{
-			if (strip == null) return;
+			if (strip == null)
+				return;
 			List<ToolStripItem> views = new List<ToolStripItem>();
 			foreach (ToolStripItem view in strip.Items) views.Add(view);
 			FixSeparators(views);
@@ -74,11 +82,13 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				if (view is ToolStripSeparator)
 				{
 					view.Available = false;
-					if (seen) pending = view;
+					if (seen)
+						pending = view;
 				}
 				else if (view.Available)
 				{
-					if (pending != null) pending.Available = true;
+					if (pending != null)
+						pending.Available = true;
 					pending = null;
 					seen = true;
 				}
@@ -104,7 +114,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
 			{
 				BarItem item = e.Item.Tag as BarItem;
-				if (item != null && item.ShowMnemonicUnderlinesAlways) e.TextFormat &= ~TextFormatFlags.HidePrefix;
+				if (item != null && item.ShowMnemonicUnderlinesAlways)
+					e.TextFormat &= ~TextFormatFlags.HidePrefix;
 				base.OnRenderItemText(e);
 			}
 		}

@@ -10,35 +10,42 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	public class ParentBarItem : BarItem
 	{
 		internal readonly HashSet<BarItem> Groups = new HashSet<BarItem>();
+		private readonly BarItems _items;
 
 		/// <summary>Creates a submenu with the caption <paramref name="text"/>.</summary>
 		public ParentBarItem(string text) : base(text, null)
 		{
-			Items = new BarItems(RefreshMenus);
+			_items = new BarItems(RefreshMenus);
 		}
 
 		/// <summary>Raised before the submenu opens; sender is this item.</summary>
 		public event EventHandler Popup;
 
 		/// <summary>The items of the submenu, in order.</summary>
-		public BarItems Items { get; }
+		public BarItems Items
+		{
+			get { return _items; }
+		}
 
 		/// <summary>Shows a separator before <paramref name="item"/>; null is ignored.</summary>
 		public void BeginGroupAt(BarItem item)
 		{
-			if (item != null && Groups.Add(item)) RefreshMenus();
+			if (item != null && Groups.Add(item))
+				RefreshMenus();
 		}
 
 		/// <summary>Removes the separator before <paramref name="item"/>; null is ignored.</summary>
 		public void RemoveGroupAt(BarItem item)
 		{
-			if (item != null && Groups.Remove(item)) RefreshMenus();
+			if (item != null && Groups.Remove(item))
+				RefreshMenus();
 		}
 
 		/// <summary>Raises Popup.</summary>
 		protected virtual void OnPopup(EventArgs e)
 		{
-			if (Popup != null) Popup(this, e);
+			if (Popup != null)
+				Popup(this, e);
 		}
 
 		internal override ToolStripItem CreateView(bool inMenu)

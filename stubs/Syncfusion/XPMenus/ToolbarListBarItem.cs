@@ -9,17 +9,24 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	public class ToolbarListBarItem : BarItem
 	{
 		/// <summary>Creates the item.</summary>
-		public ToolbarListBarItem() { }
+		public ToolbarListBarItem()
+		{
+		}
 
-		internal override bool HasEntries { get { return true; } }
+		internal override bool HasEntries
+		{
+			get { return true; }
+		}
 
 		internal override List<ToolStripItem> Entries(bool opening)
 		{
 			List<ToolStripItem> entries = new List<ToolStripItem>();
-			if (Manager == null) return entries;
+			if (Manager == null)
+				return entries;
 			foreach (Bar bar in Manager.Bars)
 			{
-				if (bar == Manager.MainMenuBar) continue;
+				if (bar == Manager.MainMenuBar)
+					continue;
 				Bar toolbar = bar;
 				ToolStripMenuItem entry = new ToolStripMenuItem(toolbar.Name);
 				entry.Checked = (toolbar.BarStyle & BarStyle.Visible) != 0;
