@@ -2,12 +2,12 @@ using System;
 
 namespace JallaNor.UserAssistanceUI.UIComponents
 {
-	public delegate void FTSearchEventHandler(object sender, SearchEventArgs e);
+    public delegate void FTSearchEventHandler(object sender, SearchEventArgs e);
 
-	/// <summary>
-	/// A request for a full-text search.
-	/// </summary>
-	public class SearchEventArgs : EventArgs
-	{
-	}
+    /// <summary>
+    /// A request for a full-text search.
+    /// </summary>
+    public class SearchEventArgs : EventArgs
+    {
+    }
 }

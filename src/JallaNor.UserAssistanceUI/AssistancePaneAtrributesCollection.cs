@@ -2,10 +2,10 @@ using System.Collections.ObjectModel;
 
 namespace JallaNor.UserAssistanceUI
 {
-	/// <summary>
-	/// The Views read from a user-assistance configuration file.
-	/// </summary>
-	public class AssistancePaneAtrributesCollection : Collection<AssistancePaneAttributes>
-	{
-	}
+    /// <summary>
+    /// The Views read from a user-assistance configuration file.
+    /// </summary>
+    public class AssistancePaneAtrributesCollection : Collection<AssistancePaneAttributes>
+    {
+    }
 }
