@@ -316,7 +316,10 @@ namespace Sage.Desktop
                 {
                     // remove nodes that come from modules not installed.
                     FilterMissingAssemblyNodes(currentNode);
-                    if (currentNode.ParentNode == null) continue;
+                    if (currentNode.ParentNode == null)
+                    {
+                        continue;
+                    }
                 }
 
                 // use the Type Factory to create the ITaskElement 

@@ -479,7 +479,9 @@ namespace Sage.UI.AppShell
                 }
             }
             else if (e.Label != null)
+            {
                 e.CancelEdit = true;
+            }
         }
 
         private void _renameBtn_Click(object sender, EventArgs e)

@@ -1182,8 +1182,12 @@ namespace Sage.UI.AppShell.Controls
 			// The task list follows the items the groups hold, so removed tasks are forgotten.
 			_tasks.Clear();
 			foreach (GroupBarItem barItem in _taskBar.GroupBarItems)
+			{
 				foreach (GroupViewItem item in ((GroupView)barItem.Client).GroupViewItems)
+				{
 					_tasks[((ITask)item.Tag).ID] = item.Tag;
+				}
+			}
 			if (TaskBarModified != null) 
 			{
 				// Subscribers should persist the layout here, for example through ToXml.

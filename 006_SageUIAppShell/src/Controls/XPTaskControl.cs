@@ -2944,8 +2944,12 @@ namespace Sage.UI.AppShell.Controls
 			// The task list follows the items the groups hold, so removed tasks are forgotten.
 			_tasks.Clear();
 			foreach(XPTaskBarBoxEx box in _taskBar.Controls)
+			{
 				foreach(XPTaskBarItem item in box.Items)
+				{
 					_tasks[((ITask) item.Tag).ID] = item.Tag;
+				}
+			}
 			// This is also raised during LoadFromXml, once for each group and each task added;
 			// _loadingTasks does not hold it back.
 			EnableTaskReset(true);
