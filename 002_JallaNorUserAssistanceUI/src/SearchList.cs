@@ -356,7 +356,7 @@ namespace JallaNor.UserAssistanceUI
             // 
             // rating
             // 
-            this.rating.Text = "Rating";
+            this.rating.Text = Strings.Rating;
             // 
             // SearchList
             // 
