@@ -12,7 +12,7 @@ namespace Sage.UI.AppShell {
     internal partial class Strings {
         
         /// <summary>
-        ///   Looks up a localized string similar to Add To....
+        ///   Looks up a localized string similar to Add To {0}....
         /// </summary>
         internal static string AddToEllipsisFormat {
             get {
@@ -21,7 +21,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add To.
+        ///   Looks up a localized string similar to Add To {0}.
         /// </summary>
         internal static string AddToFormat {
             get {
@@ -30,7 +30,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add To Item....
+        ///   Looks up a localized string similar to Add To {0}....
         /// </summary>
         internal static string AddToItemFormat {
             get {
@@ -138,7 +138,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The Current Group Is Not Empty.  Are You Sure You Want To Remove It?.
+        ///   Looks up a localized string similar to Are You Sure You Want To Remove {0}?.
         /// </summary>
         internal static string ConfirmRemoveFormat {
             get {
@@ -147,7 +147,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The Group {0} Is Not Empty.  Are You Sure You Want To Remove It?.
+        ///   Looks up a localized string similar to Are You Sure You Want To Remove The Group {0}?.
         /// </summary>
         internal static string ConfirmRemoveGroupFormat {
             get {
@@ -174,7 +174,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Description Of.
+        ///   Looks up a localized string similar to Description Of {0}.
         /// </summary>
         internal static string DescriptionOfFormat {
             get {
@@ -219,7 +219,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error Occurred Adding Task From {0} {1}.
+        ///   Looks up a localized string similar to Error Occurred Adding Task From Xml {0}.
         /// </summary>
         internal static string ErrorAddingTaskFromXmlFormat {
             get {
@@ -390,7 +390,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A Group With The Name {0} Already Exits.
+        ///   Looks up a localized string similar to A Group With This Name Already Exists.
         /// </summary>
         internal static string GroupWithNameAlreadyExists {
             get {
@@ -462,7 +462,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Loading.
+        ///   Looks up a localized string similar to Loading {0}....
         /// </summary>
         internal static string LoadingFormat {
             get {
@@ -625,7 +625,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Null Passed To TaskGroupBrowser {0}.
+        ///   Looks up a localized string similar to Null Passed To TaskGroupBrowser.
         /// </summary>
         internal static string NullPassedToTaskGroupBrowserFormat {
             get {
@@ -670,7 +670,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Organize.
+        ///   Looks up a localized string similar to Organize {0}.
         /// </summary>
         internal static string OrganizeFormat {
             get {
@@ -679,7 +679,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Organize Item....
+        ///   Looks up a localized string similar to Organize {0}....
         /// </summary>
         internal static string OrganizeItemFormat {
             get {
@@ -697,7 +697,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remove From.
+        ///   Looks up a localized string similar to Remove From {0}.
         /// </summary>
         internal static string RemoveFromFormat {
             get {
@@ -706,7 +706,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remove From Item....
+        ///   Looks up a localized string similar to Remove from {0}.
         /// </summary>
         internal static string RemoveFromItemFormat {
             get {
@@ -715,7 +715,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Rename.
+        ///   Looks up a localized string similar to Rename {0}.
         /// </summary>
         internal static string RenameFormat {
             get {
@@ -742,7 +742,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select A %s ....
+        ///   Looks up a localized string similar to Select A {0}....
         /// </summary>
         internal static string SelectAFormat {
             get {
@@ -751,7 +751,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select A Group In Which To Place This Task.
+        ///   Looks up a localized string similar to Select A Group In Which To Place This {0}.
         /// </summary>
         internal static string SelectAGroupInWhichToPlaceFormat {
             get {
@@ -760,7 +760,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select A Type Of %s ....
+        ///   Looks up a localized string similar to Select A Type Of {0}....
         /// </summary>
         internal static string SelectATypeOfFormat {
             get {
@@ -769,7 +769,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select From.
+        ///   Looks up a localized string similar to Select From {0}.
         /// </summary>
         internal static string SelectFromFormat {
             get {
@@ -796,7 +796,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The TaskID {0} Is Not Valid For The Current Collection.  {1} Is Used To Specify The Current Collection..
+        ///   Looks up a localized string similar to The TaskID {0} Is Not Valid For The Current Collection.
         /// </summary>
         internal static string TaskIDIsNotValidForCollectionFormat {
             get {
@@ -814,7 +814,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type A Name For The %s!.
+        ///   Looks up a localized string similar to Type A Name For The {0}!.
         /// </summary>
         internal static string TypeANameForTheFormat {
             get {
@@ -832,7 +832,7 @@ namespace Sage.UI.AppShell {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Warning!  Resetting The Defaults ...   Will Move All Items Back Into The Catalog. Continue?.
+        ///   Looks up a localized string similar to Warning!  Resetting The Defaults For {0} Will Move All Items Back Into The Catalog. Continue?.
         /// </summary>
         internal static string WarningResettingTheDefaultsForFormat {
             get {
