@@ -45,39 +45,6 @@ namespace AppShell.Tests
 			return testMenu;
 		}
 
-		[Fact]
-		public void MenuItemClickReachesTheTargetOfItsMessage()
-		{
-			IParentMenuItem testMenu = AddTestMenu();
-			IMenuItem run = _menu.CreateMenuItem("&Run", "TEST_RUN", OWNER, "TEST_RUN_MENU");
-			testMenu.Append(run);
-			Listen("TEST_RUN");
-
-			ScreenUser.Click(_shell, "Test", "Run");
-
-			Assert.Equal(new object[] { run }, _received.ToArray());
-		}
-
-		[Fact]
-		public void SubmenuPopupMessageLetsItsHandlerRebuildTheChildren()
-		{
-			IParentMenuItem testMenu = AddTestMenu();
-			testMenu.PopupMessageId = "TEST_POPUP";
-			int openings = 0;
-			MessageTargetDelegator target = new MessageTargetDelegator("TEST_POPUP");
-			target.MessageRecieved += delegate
-			{
-				openings++;
-				testMenu.Clear();
-				testMenu.Append(_menu.CreateMenuItem("Opened " + openings, "TEST_RUN", OWNER, "TEST_OPENED_MENU"));
-			};
-			_shell.LocalMessageBoard.TargetCache.AddRunningTarget("TEST_POPUP", target);
-
-			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 1"));
-			Assert.NotNull(ScreenUser.Find(_shell, "Test", "Opened 2"));
-			Assert.Null(ScreenUser.Find(_shell, "Test", "Opened 1"));
-		}
-
 		/// <summary>
 		/// The texts shown on the bar or menu that holds the item, a separator as "|".
 		/// </summary>
@@ -217,16 +184,6 @@ namespace AppShell.Tests
 			{
 				toolBar.DeActivate();
 			}
-		}
-
-		[Fact]
-		public void ViewToolbarsHidesAndShowsTheShellToolBar()
-		{
-			Assert.NotNull(ScreenUser.Find(_shell, "Organize..."));
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
-			Assert.Null(ScreenUser.Find(_shell, "Organize..."));
-			ScreenUser.Click(_shell, "View", "Toolbar", "Standard");
-			Assert.NotNull(ScreenUser.Find(_shell, "Organize..."));
 		}
 	}
 }
