@@ -705,8 +705,11 @@ namespace Sage.UI.AppShell.Controls
 					newTaskItem.Tag = newTask;
 					newTaskItem.PropertyChanged+=new System.ComponentModel.PropertyChangedEventHandler(TaskItemChangedHandler);
 					((GroupView)barItem.Client).GroupViewItems.Add(newTaskItem);
-					// Task IDs must be unique across the whole bar. SortedList.Add throws on a
-					// duplicate or null key, and by then the item is already in the group view.
+					// Task IDs must be unique across the whole bar, so a task the bar already
+					// holds gets a new key. SortedList.Add throws on a null key, and by then the
+					// item is already in the group view.
+					if (_tasks.Contains(newTask.ID))
+						((ITaskReference)newTask).ID = Guid.NewGuid().ToString();
 					_tasks.Add(newTask.ID, newTask);
 					// This runs for every task added, including those loaded from XML. Each one
 					// shows the reset menu items and raises TaskBarModified.

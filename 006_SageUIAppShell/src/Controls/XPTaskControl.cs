@@ -808,9 +808,8 @@ namespace Sage.UI.AppShell.Controls
 					{
 						// there was some error creating the task 
 						string errorAddingTask = string.Format(Strings.ErrorAddingTaskFromXmlFormat, exc.Message);
-						// AddTask throws when the group lookup fails or the ID is already in
-						// _tasks. Each such error is logged here and loading goes on with the next
-						// task.
+						// AddTask throws when the group lookup fails. Each such error is logged
+						// here and loading goes on with the next task.
 						EventLogger.WriteMessage(COMPONENT_SOURCE_NAME, errorAddingTask, MessageType.Error);
 						// moving on
 					}
@@ -1185,6 +1184,11 @@ namespace Sage.UI.AppShell.Controls
 				box.ExpandContent();
 			}
 
+			// Scramble the key of a task this bar already holds so that copies can be made
+			if(_tasks.Contains(newTask.ID))
+			{
+				((ITaskReference) newTask).ID = Guid.NewGuid().ToString();
+			}
 			// add the control to the sorted list
 			_tasks.Add(newTask.ID, newTask);
 			// set the modified flag
@@ -1204,6 +1208,11 @@ namespace Sage.UI.AppShell.Controls
 
 			// add the new item
 			group.Items.Insert(index, NewBarItem((ITaskReference) newTask));
+			// Scramble the key of a task this bar already holds so that copies can be made
+			if(_tasks.Contains(newTask.ID))
+			{
+				((ITaskReference) newTask).ID = Guid.NewGuid().ToString();
+			}
 			// add the control to the sorted list
 			_tasks.Add(newTask.ID, newTask);
 			// set the modified flag
@@ -2160,8 +2169,7 @@ namespace Sage.UI.AppShell.Controls
 			if(dea.Data.GetData(typeof(TaskDragContainer)) != null || dea.Data.GetDataPresent(DataFormats.FileDrop) || dea.Data.GetData(typeof(ItemDragContainer)) != null || dea.Data.GetData(typeof(XPTaskBarItemEx)) != null)
 			{
 				// A TaskDragContainer carries task XML. The factory builds a new task from it and
-				// AddTask registers its ID, so dropping a task whose ID is already in this bar
-				// throws.
+				// AddTask registers its ID, or a new one if the ID is already in this bar.
 				if(dea.Data.GetData(typeof(TaskDragContainer)) != null)
 				{
 					TaskDragContainer container = (TaskDragContainer) dea.Data.GetData(typeof(TaskDragContainer));
