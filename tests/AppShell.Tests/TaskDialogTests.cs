@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Sage.UI.AppShell;
@@ -77,6 +78,37 @@ namespace AppShell.Tests
 			Assert.Equal(new[] { "Added" }, group.Items.Cast<ITaskItem>().Select(item => item.Name));
 			Assert.Equal(group.Name, opensOn);
 			group.Delete();
+		}
+
+		[Fact]
+		public void CatalogTaskTheLayoutHoldsIsAddedAgainAndBothEntriesRunAndComeBack()
+		{
+			_shell.TaskBar.LoadFromXml(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/DefaultTasks.xml")));
+			TreeView catalog = (TreeView)((Control)_shell.Catalog).Controls[0];
+			ITask task = (ITask)catalog.Nodes.Cast<TreeNode>().Single(n => n.Text == "Example Web Site").Tag;
+			AddTaskForm form = new AddTaskForm(_shell, task, "Catalog");
+			form.Show();
+			try
+			{
+				Find<ComboBox>(form, "_groupList").SelectedIndex = 0;
+				Find<TextBox>(form, "_nameTxt").Text = "Example Again";
+				Find<Button>(form, "_okBtn").PerformClick();
+			}
+			finally
+			{
+				form.Close();
+			}
+
+			foreach (string name in new[] { "Example Web Site", "Example Again" })
+			{
+				ScreenUser.Click(_shell, "My Tasks", "Getting Started", name);
+				Form window = Application.OpenForms[Application.OpenForms.Count - 1];
+				Assert.Equal("Example Web Site", window.Text);
+				window.Close();
+			}
+			_shell.TaskBar.LoadFromXml(_shell.TaskBar.ToXml());
+			Assert.Equal(new[] { "Example Web Site", "List Home Folder", "Example Again" },
+				((ITaskGroup)_shell.TaskBar.TaskGroups[0]).Items.Cast<ITaskItem>().Select(item => item.Name));
 		}
 
 		[Fact]
