@@ -362,9 +362,10 @@ namespace Sage.UI.AppShell
 		
 		public void InitializeCatalog()
 		{
-			// The catalog is created once, and only when ShowCatalog has been set beforehand.
-			// Later calls, or calls made while ShowCatalog is false, do nothing.
-			if (_showCatalog && _catalog == null)
+			// The catalog is created once, and only when ShowCatalog has been set beforehand and
+			// a task bar style has made the Tasks menu and its handlers, which the catalog needs.
+			// Later calls, or calls made while ShowCatalog is false or the style is NONE, do nothing.
+			if (_showCatalog && _taskbar != null && _catalog == null)
 			{
 				_catalog = new Catalog();
 				_catalog.DisplayName = _catalogName;

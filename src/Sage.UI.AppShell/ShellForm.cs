@@ -187,10 +187,12 @@ namespace Sage.UI.AppShell
 		}
 
 		/// <summary>
-		/// The toolbar with the shell's own task commands.
+		/// The toolbar with the shell's own task commands; none without a task pane.
 		/// </summary>
 		private void CreateToolBar()
 		{
+			if (TaskBar == null)
+				return;
 			_toolBar.Append(_toolBar.CreateButton(_imageManager.IndexOfIcon("AddTask"), "Add To...", "ADD_TO_TASKS", OWNER_ID, "ADD_TO_TASKS_BUTTON"));
 			_toolBar.Append(_toolBar.CreateButton(_imageManager.IndexOfIcon("OrganizeTasks"), "Organize...", "ORGANIZE_TASKS", OWNER_ID, "ORGANIZE_TASKS_BUTTON"));
 			_toolBar.Append(_toolBar.CreateSeparator(OWNER_ID));

@@ -118,5 +118,24 @@ namespace AppShell.Tests
 			Assert.True(_shell.DockingManager.GetDockVisibility(pane));
 			Assert.True(((IMenuItem)_shell.MainMenu.GetMenuItem("MY_TASKS_MENU")).Checked);
 		}
+
+		[Fact]
+		public void NoneStyleStartsWithNoPaneTasksMenuCatalogOrPaneButtons()
+		{
+			ShellFixture.RunWithSetting("TaskBarStyle", "NONE", delegate
+			{
+				using (ShellForm shell = new ShellForm())
+				{
+					shell.Show();
+					System.Windows.Forms.Application.DoEvents();
+					Assert.Null(shell.TaskBar);
+					Assert.Null(shell.Catalog);
+					Assert.Null(ScreenUser.Find(shell, "My Tasks"));
+					Assert.Null(ScreenUser.Find(shell, "Add To..."));
+					Assert.Null(ScreenUser.Find(shell, "Organize..."));
+					Assert.Null(ScreenUser.Find(shell, "Catalog"));
+				}
+			});
+		}
 	}
 }
