@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Sage.AppShell.Messages;
+using Sage.Diagnostics;
 using Sage.Messaging;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
@@ -57,7 +58,19 @@ namespace Sage.UI.AppShell
 				_imageManager.AddIconToImageList(name, icon.Handle);
 			}
 
-			_theme = _themeManager.GetTheme(ConfigurationManager.AppSettings["ThemeName"]);
+			// With no theme of that name the shell goes on with the defaults; ThemeManager has
+			// logged a name it could not load, but not a name left out.
+			try
+			{
+				_theme = _themeManager.GetTheme(ConfigurationManager.AppSettings["ThemeName"]);
+			}
+			catch (InvalidOperationException)
+			{
+			}
+			catch (ArgumentException e)
+			{
+				EventLogger.WriteMessage(OWNER_ID, e.Message, MessageType.Error);
+			}
 
 			_barManager = new BarManager(this);
 			Bar menuBar = new Bar(_barManager, "MainMenu");
@@ -95,7 +108,7 @@ namespace Sage.UI.AppShell
 		}
 
 		/// <summary>
-		/// The theme named in the settings.
+		/// The theme named in the settings, or null.
 		/// </summary>
 		public ITheme Theme
 		{

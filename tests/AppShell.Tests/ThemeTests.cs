@@ -66,6 +66,20 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
+		public void ShellStartsWithNoThemeWhenItsNameNamesNone()
+		{
+			ShellFixture.RunWithSetting("ThemeName", "Missing", delegate
+			{
+				using (ShellForm shell = new ShellForm())
+				{
+					shell.Show();
+					System.Windows.Forms.Application.DoEvents();
+					Assert.Null(shell.Theme);
+				}
+			});
+		}
+
+		[Fact]
 		public void ThemeListNamesEveryThemeFile()
 		{
 			WriteTheme("Blue", "<Dialog/>");
