@@ -13,6 +13,9 @@ namespace Sage.UI.AppShell
 		public ShellStatusBar()
 		{
 			_label.Spring = true;
+			// A line of text high, text or none: Mono sizes an empty label to nothing.
+			_label.AutoSize = false;
+			_label.Height = _label.Font.Height;
 			_label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			_progress.Visible = false;
 			Items.Add(_label);
