@@ -54,5 +54,19 @@ namespace AppShell.Tests
 			Assert.Throws<InvalidOperationException>(() => _manager.GetTheme("Nothing"));
 			Assert.Throws<ArgumentException>(() => _manager.ThemeFolder = Path.Combine(_folder, "none"));
 		}
+
+		[Fact]
+		public void ShellStartsWithNoThemeWhenItsNameNamesNone()
+		{
+			ShellFixture.RunWithSetting("ThemeName", "Missing", delegate
+			{
+				using (ShellForm shell = new ShellForm())
+				{
+					shell.Show();
+					System.Windows.Forms.Application.DoEvents();
+					Assert.Null(shell.Theme);
+				}
+			});
+		}
 	}
 }
