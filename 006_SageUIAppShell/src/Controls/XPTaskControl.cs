@@ -1182,11 +1182,7 @@ namespace Sage.UI.AppShell.Controls
 				box.ExpandContent();
 			}
 
-			// Scramble the key of a task this bar already holds so that copies can be made
-			if(_tasks.Contains(newTask.ID))
-			{
-				((ITaskReference) newTask).ID = Guid.NewGuid().ToString();
-			}
+			ScrambleHeldKey(newTask);
 			// add the control to the sorted list
 			_tasks.Add(newTask.ID, newTask);
 			// set the modified flag
@@ -1206,15 +1202,23 @@ namespace Sage.UI.AppShell.Controls
 
 			// add the new item
 			group.Items.Insert(index, NewBarItem((ITaskReference) newTask));
-			// Scramble the key of a task this bar already holds so that copies can be made
-			if(_tasks.Contains(newTask.ID))
-			{
-				((ITaskReference) newTask).ID = Guid.NewGuid().ToString();
-			}
+			ScrambleHeldKey(newTask);
 			// add the control to the sorted list
 			_tasks.Add(newTask.ID, newTask);
 			// set the modified flag
 			OnTaskBarModified();
+		}
+
+		/// <summary>
+		/// Scrambles the key of a task this bar already holds so that copies can be made.
+		/// </summary>
+		/// <param name="newTask">The task reference about to be added.</param>
+		private void ScrambleHeldKey(ITask newTask)
+		{
+			if(_tasks.Contains(newTask.ID))
+			{
+				((ITaskReference) newTask).ID = Guid.NewGuid().ToString();
+			}
 		}
 
 		/// <summary>
