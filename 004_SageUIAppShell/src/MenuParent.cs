@@ -271,6 +271,8 @@ namespace Sage.UI.AppShell
 		{
 			ArgumentValidator.ValidateNonNullReference(element, "element", this.GetType().Name);
 			ValidateIndex(index);
+			// Registered first, as in Append, so that an element whose ID is taken is refused before it is added.
+			FireMenuElementAdded(element);
 
 			_elements.Insert(index, element);
 
@@ -297,8 +299,6 @@ namespace Sage.UI.AppShell
 					_parentBar.RemoveGroupAt(_parentBar.Items[index - numSeparators + 1]); // items after beginning of group need begin group removed
 				_parentBar.BeginGroupAt(((MenuBase)element).InternalItem); // item at beginning of group needs a separator before it
 			}
-
-			FireMenuElementAdded(element);
 		}
 
 		/// <summary>

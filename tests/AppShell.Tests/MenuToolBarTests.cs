@@ -77,6 +77,8 @@ namespace AppShell.Tests
 			testMenu.Append(_menu.CreateMenuItem("B", "TEST_RUN", OWNER, "TEST_B"));
 			testMenu.insertAt(_menu.CreateMenuItem("X", "TEST_RUN", OWNER, "TEST_X"), 0);
 			testMenu.insertAt(_menu.CreateMenuItem("Y", "TEST_RUN", OWNER, "TEST_Y"), 3);
+			Assert.Throws<ArgumentException>(() => testMenu.insertAt(_menu.CreateMenuItem("Dup", "TEST_RUN", OWNER, "TEST_A"), 1));
+			Assert.Equal(5, testMenu.Count);
 			Assert.Equal("X A | Y B", Shown(ScreenUser.Find(_shell, "Test", "A")));
 
 			ShellToolBar toolBar = new ShellToolBar("Testing", "TEST_TOOLBAR", OWNER, _shell.BarManager, _shell);
