@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using Sage.Configuration;
 using Sage.Activation;
@@ -133,6 +134,8 @@ namespace Sage.ComponentServices
         {
             //Validate the argument.
             ValidateCategoryName(categoryName);
+            // The * wild card stands for any run of characters and ? for any one character.
+            Regex namePattern = new Regex( "^" + Regex.Escape( categoryName ).Replace( @"\*", ".*" ).Replace( @"\?", "." ) + "$" );
             
             //Get the directory info for the specified location.
             DirectoryInfo info = GetDirectoryInfo(location);
@@ -162,8 +165,8 @@ namespace Sage.ComponentServices
                         // only matching paths contribute.
                         doc.Load( file.FullName );
 
-                        //Select the components with the specified category name in the xml document.
-                        XmlNodeList list = doc.SelectNodes( string.Format( "//Components/Component/Category[@Name={0}]", XPathLiteral( categoryName ) ) );
+                        //Select the named categories of the .NET components in the xml document; COM entries are left to the COM lister.
+                        XmlNodeList list = doc.SelectNodes( "//Components/Component[not(@ActivationType) or @ActivationType='DOT_NET']/Category[@Name]" );
 
                         //Add all of the components that are found to the output stream is ComponentActivationType of DotNet.
                         foreach( XmlNode node in list )
@@ -172,14 +175,14 @@ namespace Sage.ComponentServices
                             // entry that gets written out.
                             XmlNode componentNode = node.ParentNode;
 
-                            // Every match sits under a Component element, so this test never fails
-                            // for the nodes this query returns.
-                            if( componentNode  != null)
+                            // Every match sits under a Component element, so only the category
+                            // name decides.
+                            if( componentNode  != null && namePattern.IsMatch( node.Attributes["Name"].Value ) )
                             {
                             //We found a component. Add it the output stream.
                                 writer.WriteStartElement( "Component" );
-                                // Every entry is written as DOT_NET, whatever ActivationType the
-                                // source file gives.
+                                // Only entries marked DOT_NET or not marked at all are selected, so
+                                // each is written as DOT_NET.
                                 writer.WriteAttributeString( "ActivationType" , "DOT_NET" );
                                 // If this helper throws partway through an entry, the catch skips
                                 // the rest of the file and leaves that element open.
@@ -325,10 +328,9 @@ namespace Sage.ComponentServices
                             //Attribute this type has.
                             foreach( Attribute attribute in typeInfo.GetCustomAttributes( false ) )
                             {
-                                // Only the short type name is compared, so "Foo.Bar" never
-                                // matches; attributes with the same name in different namespaces
-                                // all match.
-                                if( attribute.GetType().Name == attributeName )
+                                // The short or the full type name is compared, so a short name
+                                // matches attributes of that name in every namespace.
+                                if( attribute.GetType().Name == attributeName || attribute.GetType().FullName == attributeName )
                                 {
                                     //We found a component. Add it the output stream.
                                     writer.WriteStartElement( "Component" );

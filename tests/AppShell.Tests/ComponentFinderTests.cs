@@ -49,6 +49,7 @@ namespace AppShell.Tests
 		{
 			File.WriteAllText(Path.Combine(_folder, "a.xml"),
 				"<Components><Component Assembly=\"A\" Type=\"A.One\" Codebase=\"lib\"><Category Name=\"Kinds\"/></Component>" +
+				"<Component ActivationType=\"COM\" ClassID=\"461c636a-7bbb-40cb-90c0-8d7410698385\"><Category Name=\"Kinds\"/></Component>" +
 				"<Component Assembly=\"A\" Type=\"A.Two\"><Category Name=\"Other\"/></Component></Components>");
 			File.WriteAllText(Path.Combine(_folder, "broken.xml"), "<Components><Component");
 
@@ -57,6 +58,11 @@ namespace AppShell.Tests
 			Assert.Equal(1, components.Count);
 			Assert.Equal("A.One", components[0].Attributes["Type"].Value);
 			Assert.Equal("lib", components[0].Attributes["Codebase"].Value);
+			// The * and ? wild cards match any run of characters and any one character.
+			components = Components(DotNetComponentFinder.ComponentsInCategory("K?nd*", _folder));
+			Assert.Equal(1, components.Count);
+			Assert.Equal("A.One", components[0].Attributes["Type"].Value);
+			Assert.Equal(2, Components(DotNetComponentFinder.ComponentsInCategory("*", _folder)).Count);
 			Assert.Equal(0, Components(CategorizedComponentFinder.ComponentsInCategory("Missing", _folder)).Count);
 		}
 
@@ -76,6 +82,7 @@ namespace AppShell.Tests
 			string byType = DotNetComponentFinder.ComponentsOfType(typeof(EventArgs), folder);
 
 			Assert.Contains("Type=\"AppShell.Tests.TaggedComponent\"", byAttribute);
+			Assert.Contains("Type=\"AppShell.Tests.TaggedComponent\"", DotNetComponentFinder.ComponentsWithAttribute("Sage.ComponentServices.ComponentCategory", folder));
 			Assert.Contains("Type=\"AppShell.Tests.TaggedComponent\"", byType);
 			Assert.DoesNotContain("ComponentFinderTests\"", byType);
 		}
