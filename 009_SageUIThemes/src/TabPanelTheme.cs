@@ -63,8 +63,8 @@ namespace Sage.UI.Themes
         /// </summary>
         public Color TabForeColor
         {
-            // Also falls back to Window, the same default as ActiveTabColor.
-            get {return GetThemeColor(KnownColor.Window, "//TabPanel/@TabForeColor"); }
+            // Falls back to the system ControlText colour, so the text shows on the Window-coloured tab.
+            get {return GetThemeColor(KnownColor.ControlText, "//TabPanel/@TabForeColor"); }
         }
         #endregion
     }

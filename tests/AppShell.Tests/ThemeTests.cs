@@ -34,6 +34,7 @@ namespace AppShell.Tests
 			ITheme theme = new ThemeManager().GetTheme("Default");
 			Assert.Equal(Color.FromKnownColor(KnownColor.Control), new DialogTheme(theme).BackColor);
 			Assert.Equal("3D", new TabPanelTheme(theme).TabStyle);
+			Assert.Equal(Color.FromKnownColor(KnownColor.ControlText), new TabPanelTheme(theme).TabForeColor);
 			XPTaskBarTheme xp = new XPTaskBarTheme();
 			xp.LoadThemeData(theme);
 			Assert.True(xp.UseXPThemes);
