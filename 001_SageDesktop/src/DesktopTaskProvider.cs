@@ -500,13 +500,13 @@ namespace Sage.Desktop
         private static void FilterMissingAssemblyNodes(XmlNode node)
         {
             XmlNodeList nodes =
-                node.SelectNodes("//TaskElement/TaskInfo/@VerifyAssemblyExistence");
+                node.SelectNodes("child::TaskInfo/@VerifyAssemblyExistence");
 
             foreach (XmlNode xmlNode in nodes)
             {
                 XmlAttribute attribute = xmlNode as XmlAttribute;
 
-                if (attribute == null || attribute.Value == null || !attribute.Value.Equals("true")) return;
+                if (attribute == null || attribute.Value == null || !attribute.Value.Equals("true")) continue;
 
                 XmlElement element = attribute.OwnerElement;
 

@@ -33,6 +33,12 @@ namespace AppShell.Tests
 		{
 			string broken = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/Providers/Utilities/Broken.xml");
 			File.WriteAllText(broken, "<TaskSource><Common>");
+			// A checked task of an installed module, one of a missing module, then an unchecked task.
+			string modules = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/Providers/Utilities/Modules.xml");
+			string link = "<TaskElement {0} Assembly=\"AppShell\" Type=\"Sage.UI.AppShell.WebLinkTask\"><TaskInfo ID=\"Modules.{1}\" ShortName=\"{1}\" {0} Assembly=\"{2}\" URL=\"http://www.example.com/\" /></TaskElement>";
+			string check = "VerifyAssemblyExistence=\"true\"";
+			File.WriteAllText(modules, "<TaskSource><Common>" + string.Format(link, check, "Backup", "AppShell.exe")
+				+ string.Format(link, check, "Ledger", "Ledger.dll") + string.Format(link, "", "Clock", "Clock.dll") + "</Common></TaskSource>");
 			TextWriter error = Console.Error;
 			StringWriter log = new StringWriter();
 			Console.SetError(log);
@@ -45,6 +51,7 @@ namespace AppShell.Tests
 			{
 				Console.SetError(error);
 				File.Delete(broken);
+				File.Delete(modules);
 			}
 
 			Assert.Equal(new[] { "Example Web Site", "Disk Usage", "News", "About the Shell", "Utilities" }, Names(provider.Tasks));
@@ -52,7 +59,7 @@ namespace AppShell.Tests
 			foreach (ITaskElement element in provider.Tasks)
 				root.Add(element);
 			// A top task, then old and new format alike by name; not the task of a missing module.
-			Assert.Equal(new[] { "Utilities Guide", "Free Memory", "Mono Project", "Uptime" }, Names(((ITaskFolder)root[4]).SubElements));
+			Assert.Equal(new[] { "Utilities Guide", "Backup", "Clock", "Free Memory", "Mono Project", "Uptime" }, Names(((ITaskFolder)root[4]).SubElements));
 			Assert.Contains("Broken.xml", log.ToString());
 		}
 
