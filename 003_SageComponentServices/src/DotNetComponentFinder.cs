@@ -604,31 +604,6 @@ namespace Sage.ComponentServices
             }
         }
 
-        /// <summary>Quotes a value as an XPath string literal.</summary>
-        private static string XPathLiteral( string value )
-        {
-            // The common case: a value without double quotes is wrapped in them, so My"Cat is
-            // handled below and MyCat becomes "MyCat".
-            if( value.IndexOf( '"' ) < 0 )
-            {
-                // Wrapping is enough here because XPath string literals have no escape sequences.
-                return "\"" + value + "\"";
-            }
-
-            // A value that has double quotes but no single quotes is wrapped in single quotes
-            // instead.
-            if( value.IndexOf( '\'' ) < 0 )
-            {
-                // Example: say "hi" becomes 'say "hi"'.
-                return "'" + value + "'";
-            }
-
-            // The value has both quote kinds, so it is split at each double quote. Example: a"b'c
-            // becomes concat("a", '"', "b'c").
-            return "concat(\"" + value.Replace( "\"", "\", '\"', \"" ) + "\")";
-        }
-
-
         /// <summary>Validates the attribute name as not being null or empty and does not exceed the max size.</summary>
         private static string ValidAttributeArgument( string attributeName )
         {
