@@ -116,9 +116,9 @@ namespace Sage.UI.AppShell
 		/// <param name="index">Index at which to insert the element</param>
 		public void insertAt(IMenuElement element, int index)
 		{
-			// ValidateIndex accepts 0 through Count inclusive, so index == Count inserts at the
-			// end.
-			ValidateIndex(index);
+			// Index Count is also legal here, and inserts at the end.
+			if (index != _elements.Count)
+				ValidateIndex(index);
 
 			// Registration happens before the bar is updated, as in Append.
 			MenuElementAdded(element);
@@ -416,10 +416,9 @@ namespace Sage.UI.AppShell
 		private void ValidateIndex(int index)
 		{
 			// Check index is legal
-			if (index < 0 || index > _elements.Count)
+			if (index < 0 || index >= _elements.Count)
 			{
-				// Reached only for an index below 0 or above Count. The message reports the
-				// current Count as the upper bound.
+				// The message reports the current Count as the upper bound.
 				string message = String.Format(Strings.TheProvidedIndexOutOfRangeFormat, index, _elements.Count);
 				throw new ArgumentOutOfRangeException("index", index, message);
 			}
