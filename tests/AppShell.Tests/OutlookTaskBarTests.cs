@@ -60,6 +60,8 @@ namespace AppShell.Tests
 			Bar.LoadFromXml(Bar.ToXml());
 			Assert.Equal("Outlook.List", Bar.StartupTask.ID);
 			Assert.IsAssignableFrom<ITaskReference>(Bar.StartupTask);
+			Bar.LoadFromXml(Bar.ToXml().Replace(" StartupTask=\"Outlook.List\"", ""));
+			Assert.Null(Bar.StartupTask);
 		}
 
 		[Fact]
@@ -71,6 +73,13 @@ namespace AppShell.Tests
 			Group(2).Name = "Support";
 			PaneTasks.Item(Group(0), 1).Name = "Listing";
 			Assert.Equal("Listing", ((ITaskReference)Bar.GetTask("Outlook.List")).Name);
+			// A task dropped on the bar that already holds it, made as the drop makes it.
+			TaskReferenceFactory factory = new TaskReferenceFactory();
+			factory.Initialize(_shell);
+			ITask copy = factory.CreateTask(Bar.GetTask("Outlook.List").Xml);
+			Bar.AddTask("Sales", copy);
+			Assert.Same(copy, Bar.GetTask(copy.ID));
+			Assert.Equal("Outlook.List", Bar.GetTask("Outlook.List").ID);
 
 			ITask write = Bar.GetTask("Outlook.Write");
 			Bar.RemoveTask("Outlook.Write");

@@ -530,6 +530,7 @@ namespace Sage.UI.AppShell.Controls
 		{
 			// Clear out anything before loading up.
 			ClearCurrentTasks();
+			_startupTaskID = null;
 
 			XmlDocument xml = new XmlDocument();
 			// External DTDs and entities are never resolved, so loading layout XML never reaches
@@ -629,8 +630,7 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		private void ClearCurrentTasks()
 		{
-			// _startupTaskID is not reset here. A later load without a StartupTask attribute keeps
-			// the previous ID.
+			// _startupTaskID is not reset here; LoadFromXml resets it before reading the layout's.
 			this._taskBar.GroupBarItems.Clear();
 			_taskGroups.Clear();
 			_tasks.Clear();
@@ -657,11 +657,12 @@ namespace Sage.UI.AppShell.Controls
 		{
 			GroupView taskGroupView = new GroupView();
 			taskGroupView.Name = groupName + "View";
-			// Each view receives the image lists current at the time the group is created. Set
-			// LargeTaskIcons and SmallTaskIcons before adding groups, because later changes do not
-			// reach existing views.
+			// Each view receives the image lists and icon size current at the time the group is
+			// created. Set LargeTaskIcons, SmallTaskIcons and IconSize before adding groups, because
+			// later changes do not reach existing views.
 			taskGroupView.LargeImageList = this._largeTaskImages;
 			taskGroupView.SmallImageList = this._smallTaskImages;
+			taskGroupView.SmallImageView = _defaultIconSize == TaskBarIconSize.Small;
 			taskGroupView.ThemesEnabled = _theme.UseXPThemes;
 			taskGroupView.BackColor = _theme.BackColor;
 			taskGroupView.FlatLook = _theme.UseFlatStyle;
