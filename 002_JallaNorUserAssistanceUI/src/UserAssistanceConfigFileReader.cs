@@ -12,6 +12,7 @@ namespace JallaNor.UserAssistanceUI
         private const string ROOT_NODE = "UserAssistance";
         private const string PANEVIEW = "PaneViews";
         private const string VIEW = "View";
+        private const string NEXTVIEW = "following-sibling::" + VIEW;
         private const string CLASSNAME = "ClassName";
         private const string ASSEMBLYNAME = "AssemblyName";
         private const string ASSEMBLYPATH = "AssemblyPath";
@@ -31,8 +32,7 @@ namespace JallaNor.UserAssistanceUI
 
         #region Constructor
         /// <summary>
-        /// When the file does not exist, no document is created and the reader has nothing loaded;
-        /// the other members read _xmlDoc and rely on this load having happened.
+        /// When the file does not exist, the reader starts from an empty UserAssistance document.
         /// </summary>
         public UserAssistanceConfigFileReader(string sConfigFileName)
         {
@@ -41,6 +41,10 @@ namespace JallaNor.UserAssistanceUI
                 // The property creates the document on first use, so a new instance loads into a
                 // fresh XmlDocument.
                 UAConfigFile.Load(sConfigFileName);
+            }
+            else
+            {
+                UAConfigFile.LoadXml(DOCELEMENT);
             }
         }
         #endregion  Constructor
@@ -60,14 +64,14 @@ namespace JallaNor.UserAssistanceUI
             // PaneViews section. Views placed under any later child are never loaded.
             foreach (XmlNode node in nodal.ChildNodes)
             {
-                // Only the first View is found by name. NextSibling then walks every following
-                // sibling, whatever its element name, so each later sibling is read as a view.
+                // The first View and then each following View sibling are read; comments and
+                // other elements between them are passed over.
                 nodeAttr = node.SelectSingleNode(VIEW);
                 while (nodeAttr != null)
                 {
                     _UserAssistAttrCollection.Add(GetConfigAttribute(nodeAttr));
                     //Go to next node.
-                    nodeAttr = nodeAttr.NextSibling;
+                    nodeAttr = nodeAttr.SelectSingleNode(NEXTVIEW);
                 }
                 break;
             }
@@ -89,7 +93,7 @@ namespace JallaNor.UserAssistanceUI
                 while (nodeControl != null)
                 {
                     _UserAssistAttrCollection.Add(GetControlAttribute(nodeControl));
-                    nodeControl = nodeControl.NextSibling;
+                    nodeControl = nodeControl.SelectSingleNode(NEXTVIEW);
                 }
                 break;
             }
@@ -122,7 +126,7 @@ namespace JallaNor.UserAssistanceUI
                         // The empty namespace URI matches attributes written without a prefix.
                         xmlAssemblyNode = nodeAttrCollection.GetNamedItem(ASSEMBLYNAME, "");
                         xmlClassNode = nodeAttrCollection.GetNamedItem(CLASSNAME, "");
-                        // ClassName must be present on every sibling reached here. A matching view
+                        // ClassName must be present on every View reached here. A matching view
                         // with no AssemblyName attribute is left unchanged.
                         if (xmlClassNode.Value.Equals(sId) && xmlAssemblyNode != null)
                         {
@@ -132,7 +136,7 @@ namespace JallaNor.UserAssistanceUI
                             nodeAttrCollection.SetNamedItem(xmlAssemblyNode);
                         }
                     }
-                    viewElement = viewElement.NextSibling;
+                    viewElement = viewElement.SelectSingleNode(NEXTVIEW);
                 }
             }
             // The whole document is written, including changes made by earlier saves. The method
@@ -174,7 +178,7 @@ namespace JallaNor.UserAssistanceUI
                     viewNodeAttrColl = viewElement.Attributes;
                     if (viewNodeAttrColl != null)
                     {
-                        // Height, Width, XVal and YVal must exist on every sibling reached. Only
+                        // Height, Width, XVal and YVal must exist on every View reached. Only
                         // their values are replaced.
                         formHeigtNode = viewNodeAttrColl.GetNamedItem(FORMHEIGHT, "");
                         formWidthNode = viewNodeAttrColl.GetNamedItem(FORMWIDTH, "");
@@ -189,7 +193,7 @@ namespace JallaNor.UserAssistanceUI
                         locationYNode.Value = yVal.ToString();
                         viewNodeAttrColl.SetNamedItem(locationYNode);
                     }
-                    viewElement = viewElement.NextSibling;
+                    viewElement = viewElement.SelectSingleNode(NEXTVIEW);
                 }
 
                 // This walk starts at the first QuickSearch under each child and runs through all
@@ -201,7 +205,10 @@ namespace JallaNor.UserAssistanceUI
                     if (quickSearchAttrColl != null)
                     {
                         AppNameNode = quickSearchAttrColl.GetNamedItem(APPNAME, "");
-                        AppNameNode.Value = sAppName;
+                        if (AppNameNode != null)
+                        {
+                            AppNameNode.Value = sAppName;
+                        }
                     }
                 }
             }

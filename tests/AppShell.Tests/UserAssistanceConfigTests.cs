@@ -12,9 +12,18 @@ namespace AppShell.Tests
 		private readonly UserAssistanceConfigFileReader _reader = new UserAssistanceConfigFileReader(
 			Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserAssistance.xml"));
 
+		private const string Pane = "<View VName=\"searchList\" XVal=\"1\" YVal=\"2\" Height=\"3\" Width=\"4\" ClassName=\"C\" AssemblyName=\"A\" AssemblyPath=\"A.dll\"/>";
+
 		public void Dispose()
 		{
 			File.Delete(_saved);
+		}
+
+		// A reader of a file whose PaneViews section holds the given nodes.
+		private UserAssistanceConfigFileReader Reader(string paneViews)
+		{
+			File.WriteAllText(_saved, "<UserAssistance><PaneViews>" + paneViews + "</PaneViews></UserAssistance>");
+			return new UserAssistanceConfigFileReader(_saved);
 		}
 
 		private XmlElement Saved(string element)
@@ -34,6 +43,11 @@ namespace AppShell.Tests
 			AssistancePaneAttributes component = _reader.GetPropertyCollection(false)[0];
 			Assert.Equal(new[] { "AppShell", "AppShell.exe", "JallaNor.UserAssistanceUI.SearchList" },
 				new[] { component.AssemblyName, component.AssemblyPath, component.ClassName });
+
+			// A comment or a QuickSearch after the View is no view.
+			UserAssistanceConfigFileReader mixed = Reader(Pane + "<!-- search --><QuickSearch AppName=\"X\"/>");
+			Assert.Equal("searchList", Assert.Single(mixed.GetPropertyCollection(true)).ViewName);
+			Assert.Equal("C", Assert.Single(mixed.GetPropertyCollection(false)).ClassName);
 		}
 
 		[Fact]
@@ -44,6 +58,17 @@ namespace AppShell.Tests
 			Assert.Equal(new[] { "400", "350", "10", "20" },
 				new[] { view.GetAttribute("Height"), view.GetAttribute("Width"), view.GetAttribute("XVal"), view.GetAttribute("YVal") });
 			Assert.Equal("Demo", Saved("QuickSearch").GetAttribute("AppName"));
+
+			// The View walk passes the QuickSearch, the QuickSearch walk the View.
+			Assert.True(Reader("<QuickSearch AppName=\"X\"/>" + Pane + "<QuickSearch AppName=\"Y\"/>").SaveConfigFileAttribute(400, 350, 10, 20, _saved, "Demo"));
+			Assert.Equal("400", Saved("View").GetAttribute("Height"));
+			Assert.Equal("Demo", Saved("QuickSearch").GetAttribute("AppName"));
+
+			// A reader of a missing file starts from an empty document.
+			UserAssistanceConfigFileReader fresh = new UserAssistanceConfigFileReader(_saved + ".none");
+			Assert.Empty(fresh.GetPropertyCollection(true));
+			Assert.True(fresh.SaveConfigFileAttribute(400, 350, 10, 20, _saved, "Demo"));
+			Assert.NotNull(Saved("UserAssistance"));
 		}
 
 		[Fact]
@@ -53,6 +78,9 @@ namespace AppShell.Tests
 			Assert.Equal("AppShell", Saved("View").GetAttribute("AssemblyName"));
 			_reader.SaveControlAttributeToXml("JallaNor.UserAssistanceUI.SearchList", "Help", _saved);
 			Assert.Equal("Help", Saved("View").GetAttribute("AssemblyName"));
+
+			Reader(Pane + "<QuickSearch AppName=\"X\"/>").SaveControlAttributeToXml("C", "B", _saved);
+			Assert.Equal("B", Saved("View").GetAttribute("AssemblyName"));
 		}
 	}
 }
