@@ -194,12 +194,13 @@ namespace JallaNor.UserAssistanceUI
 
         private void OnDoubleClick(object sender, EventArgs e)
         {
-            // With nothing selected, double-clicking does nothing.
-            if (searchLst.SelectedItems.Count == 0)
+            // With nothing selected, or with one-click activation, where OnItemActivate has
+            // already handled the click, double-clicking does nothing.
+            if (searchLst.SelectedItems.Count == 0 || searchLst.Activation == ItemActivation.OneClick)
             {
                 return;
             }
-            if (FullTextFlg)
+            if (FullTextFlg && searchLst.SelectedItems[0].Tag is HitEventArgs)
             {
                 OnHitSelected((HitEventArgs)searchLst.SelectedItems[0].Tag);
                 return;
@@ -209,8 +210,8 @@ namespace JallaNor.UserAssistanceUI
             // throws.
             if (searchLst.SelectedItems[0].Tag.Equals("Click to broaden search results"))
             {
-                // From now on both handlers cast every selected Tag to HitEventArgs, so the
-                // listener must fill the list with full-text results before the next activation.
+                // From now on both handlers raise HitSelected for the full-text hit rows that
+                // the listener puts in the list.
                 FullTextFlg = true;
                 SearchListClickedEvent?.Invoke(sender, e);
                 return;
@@ -265,8 +266,9 @@ namespace JallaNor.UserAssistanceUI
         {
             // The wait cursor is restored on each return path below.
             Cursor.Current = Cursors.WaitCursor;
-            // Checked before the broaden Tag, so in full-text mode every row is treated as a hit.
-            if (FullTextFlg)
+            // In full-text mode a hit row raises HitSelected; rows left from the index search,
+            // such as the broaden row after a full-text search that found nothing, go on below.
+            if (FullTextFlg && searchLst.SelectedItems[0].Tag is HitEventArgs)
             {
                 OnHitSelected((HitEventArgs)searchLst.SelectedItems[0].Tag);
                 Cursor.Current = Cursors.Default;

@@ -110,8 +110,15 @@ namespace AppShell.Tests
 		public void BroadenRowTurnsToFullTextWhereAClickSelectsTheHit()
 		{
 			ShowIndexTopics();
+			int broadened = 0;
+			_search.SearchListClickedEvent += delegate { broadened++; };
 			Activate(2);
 			Assert.True(_search.FullTextFlg);
+
+			// A full-text search that finds nothing leaves the broaden row, which searches again.
+			Assert.False(_search.SetResults(Hits().Clone()));
+			Activate(2);
+			Assert.Equal(2, broadened);
 
 			_search.SetResults(Hits());
 			HitEventArgs hit = null;
