@@ -32,9 +32,12 @@ namespace AppShell.Tests
 			((ITaskReference)_bar.GetTask("Pane.List")).Name = "Listing";
 			_bar.StartupTask = _bar.GetTask("Pane.Write");
 			string xml = _bar.ToXml();
+			_bar.LoadFromXml(xml.Replace("<Tasks>", "<Tasks><SecondaryStartupTask>" + PaneTasks.TaskXml("Pane.Second", "Second", "/bin/true", "") + "</SecondaryStartupTask>"));
+			Assert.Contains("<SecondaryStartupTask>", _bar.ToXml());
 
 			_bar.LoadFromXml("<Tasks/>");
 			Assert.Empty(_bar.TaskGroups);
+			Assert.DoesNotContain("StartupTask", _bar.ToXml());
 			_bar.LoadFromXml(xml);
 
 			Assert.Equal(new[] { "Sales", "R&D" }, new[] { Group(0).Name, Group(1).Name });

@@ -904,6 +904,8 @@ namespace Sage.UI.AppShell.Controls
 		/// <param name="taskDocument"></param>
 		public void LoadSecondaryStartupTask(XmlDocument taskDocument, ITaskFactory factory)
 		{
+			// set the secondary startup task to null to reset it.
+			_secondaryStartupTask = null;
 			// check for a startup task element
 			XmlNode secondaryStartupNode = taskDocument.SelectSingleNode("//Tasks/SecondaryStartupTask/Task");
 			// see if we have a task to create
