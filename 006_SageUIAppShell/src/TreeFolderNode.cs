@@ -98,6 +98,7 @@ namespace Sage.UI.AppShell
                 _taskFolder.FolderContentsChanged -= new EventHandler(FolderChangedHandler);
                 _taskFolder = null;
             }
+            DisposeChildNodes();
             MessageTargetDispatcher.UnRegisterMessageTargetDelegate(Sage.AppShell.Messages.tsAppShellMessages.REFRESH_TASK_TEXT, this, "RefreshText");
             // The class declares no finalizer, so this call has no finalizer of its own to
             // suppress.
@@ -162,8 +163,11 @@ namespace Sage.UI.AppShell
         {
             // Any alterations to the collection of subordinate folders and tasks will raise this event.
             // Because this method is called by a thread not in the main UI thread, we need to marshal the call
-            // to that UI thread.
-            TreeView.Invoke(new UpdateFolderDelegate(UpdateFolder));
+            // to that UI thread. A node no longer in a tree has nothing to update.
+            if (TreeView != null)
+            {
+                TreeView.Invoke(new UpdateFolderDelegate(UpdateFolder));
+            }
         }
 
         /// <summary>
@@ -193,6 +197,7 @@ namespace Sage.UI.AppShell
                     // folder's current contents.
                     Collapse();
 
+                    DisposeChildNodes();
                     Nodes.Clear();
 
                     // A lone "Child" node is a placeholder so the tree draws an expand button;
@@ -211,6 +216,7 @@ namespace Sage.UI.AppShell
                 }
                 else
                 {
+                    DisposeChildNodes();
                     Nodes.Clear();
 
                     TreeNode node = new TreeNode("Child");
@@ -229,6 +235,25 @@ namespace Sage.UI.AppShell
 
             // Permit the redraws again
             TreeView.EndUpdate();
+        }
+
+        /// <summary>
+        /// Disposes the folder and task nodes below this node, so that those about to be cleared
+        /// leave their folders, tasks and messages.
+        /// </summary>
+        private void DisposeChildNodes()
+        {
+            foreach (TreeNode child in Nodes)
+            {
+                if (child is TreeFolderNode)
+                {
+                    ((TreeFolderNode)child).Dispose();
+                }
+                else if (child is TreeTaskNode)
+                {
+                    ((TreeTaskNode)child).Dispose();
+                }
+            }
         }
 
         /// <summary>
