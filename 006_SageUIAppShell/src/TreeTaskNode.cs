@@ -107,10 +107,10 @@ namespace Sage.UI.AppShell
 			}
 
 			// Selected and normal images are kept equal so selection does not change the icon.
-			if (this.ImageIndex != _task.IconIndex)
+			if (this.ImageIndex != TaskDisplayIcon())
 			{
-				this.ImageIndex = _task.IconIndex;
-				this.SelectedImageIndex = _task.IconIndex;
+				this.ImageIndex = TaskDisplayIcon();
+				this.SelectedImageIndex = TaskDisplayIcon();
 			}
 
 		}
