@@ -475,7 +475,7 @@ namespace Sage.UI.AppShell
                     ((ITaskItem)e.Node.Tag).Name = e.Label;
 
                     _selectedItemLbl.Text = ((ITaskItem)e.Node.Tag).Name.Replace("&", "&&");
-                    _taskTypeLbl.Text = ((ITaskItem)e.Node.Tag).TypeDescription;
+                    _taskTypeLbl.Text = ((ITaskItem)e.Node.Tag).TypeDescription.Replace("&", "&&");
                 }
             }
             else if (e.Label != null)
@@ -549,9 +549,11 @@ namespace Sage.UI.AppShell
             }
 
             // Removing the selected node can leave nothing selected, so the first node is selected
-            // again when any remain.
+            // again when any remain; with none left the buttons and labels are emptied.
             if (_taskTree.Nodes.Count > 0 && _taskTree.SelectedNode == null)
                 _taskTree.SelectedNode = _taskTree.Nodes[0];
+            else if (_taskTree.Nodes.Count == 0)
+                SetEmptyTreeState();
         }
 
         private void SetEmptyTreeState()
@@ -568,9 +570,9 @@ namespace Sage.UI.AppShell
         {
             if (e.Button == MouseButtons.Left)
             {
-                _clicked = true;
-
                 TreeNode node = _taskTree.GetNodeAt(e.X, e.Y);
+                // A click on empty space selects nothing, so it must not mark the next selection.
+                _clicked = node != null;
                 // Clicking a node that is already selected raises no AfterSelect, so the expand
                 // toggle happens here. _clicked is cleared so a later keyboard selection is not
                 // treated as a click.
@@ -725,10 +727,11 @@ namespace Sage.UI.AppShell
             ArrayList groups = new ArrayList();
             foreach (TreeNode grp in _taskTree.Nodes)
                 groups.Add(grp);
-            TaskGroupBrowser dlg = new TaskGroupBrowser(_appshell, groups);
-
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-                selectedNode = dlg.SelectedNode;
+            using (TaskGroupBrowser dlg = new TaskGroupBrowser(_appshell, groups))
+            {
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    selectedNode = dlg.SelectedNode;
+            }
 
             return selectedNode;
         }
