@@ -2733,15 +2733,6 @@ namespace Sage.UI.AppShell.Controls
 		private void OnPaint(object sender, PaintEventArgs arguments)
 		{
 			Graphics g;
-			if(DrawDragLine)
-			{
-				using (Pen pen = new Pen(_theme.DraglineColor, 2))
-				{
-					// draw the line
-					arguments.Graphics.DrawLine(pen, 0, DragLinePosition, _taskBar.ClientRectangle.Width, DragLinePosition);
-				}
-			}
-
 			if(XPThemes.IsThemedOS && XPThemes.IsThemeActive && _taskBar.ThemesEnabled)
 			{
 				IntPtr hTheme = VisualStyles.OpenThemeData(_taskBar.Handle, "EXPLORERBAR");
@@ -2753,6 +2744,15 @@ namespace Sage.UI.AppShell.Controls
 				VisualStyles.DrawThemeBackground(hTheme, hdc, 1,  1, ref bounds, ref bounds);
 				g.ReleaseHdc(hdc);
 				VisualStyles.CloseThemeData(hTheme);
+			}
+
+			if(DrawDragLine)
+			{
+				using (Pen pen = new Pen(_theme.DraglineColor, 2))
+				{
+					// draw the line
+					arguments.Graphics.DrawLine(pen, 0, DragLinePosition, _taskBar.ClientRectangle.Width, DragLinePosition);
+				}
 			}
 
 		}
@@ -3064,6 +3064,8 @@ namespace Sage.UI.AppShell.Controls
 						OnTaskBarModified();
 					}
 				}
+				// release the browser's window and controls
+				browser.Dispose();
 			}
 		}
 
