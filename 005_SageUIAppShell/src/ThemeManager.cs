@@ -68,13 +68,13 @@ namespace Sage.UI.AppShell
 			XmlTextWriter xmlWriter = new XmlTextWriter(sw);
 			xmlWriter.WriteStartElement("Themes");
 			FileInfo fileInfo;
-			// Only *.vtf files are listed; the Name attribute keeps the extension, e.g.
-			// "Blue.vtf", while GetTheme expects "Blue".
+			// Only *.vtf files are listed; the Name attribute drops the extension, e.g. "Blue"
+			// for Blue.vtf, as GetTheme expects.
 			foreach (FileInfo foundFile in dirInfo.GetFiles("*.vtf"))
 			{
                 fileInfo = foundFile;
 				xmlWriter.WriteStartElement("Theme");
-				xmlWriter.WriteAttributeString("Name", fileInfo.Name);
+				xmlWriter.WriteAttributeString("Name", Path.GetFileNameWithoutExtension(fileInfo.Name));
 				xmlWriter.WriteEndElement();
 			}
 

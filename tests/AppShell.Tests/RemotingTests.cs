@@ -38,7 +38,7 @@ namespace AppShell.Tests
 		{
 			IThemeManager themes = _activator.ThemeManager;
 			Assert.True(RemotingServices.IsTransparentProxy(themes));
-			Assert.Contains("<Theme Name=\"Default.vtf\" />", themes.GetThemeList());
+			Assert.Contains("<Theme Name=\"Default\" />", themes.GetThemeList());
 			Assert.StartsWith("<Dialog", themes.GetTheme("Default").GetInfo("Dialog"));
 		}
 	}

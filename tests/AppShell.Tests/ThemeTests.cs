@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Xml;
 using Sage.UI.AppShell;
 using Sage.UI.Themes;
 using Xunit;
@@ -40,10 +41,13 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
-		public void ThemeIsLoadedOnceAndCached()
+		public void ListedThemeIsLoadedOnceAndCached()
 		{
 			WriteTheme("Blue", "<Dialog/>");
 			ITheme first = _manager.GetTheme("Blue");
+			XmlDocument list = new XmlDocument();
+			list.LoadXml(_manager.GetThemeList());
+			Assert.Same(first, _manager.GetTheme(list.DocumentElement["Theme"].GetAttribute("Name")));
 			File.Delete(Path.Combine(_folder, "Blue.vtf"));
 			Assert.Same(first, _manager.GetTheme("Blue"));
 		}
