@@ -59,12 +59,12 @@ namespace Sage.UI.AppShell
 		/// <param name="data">The new data to store. Caller should create a copy of data before passing in.</param>
 		public void UpdateData(string ID,object data)
 		{
-			ValidateContainedID(ID);
-			ArgumentValidator.ValidateNonNullReference(data,"data", "GlobalDataStore");
 			lock (_dataStore.SyncRoot)
 			{
-				// The indexer would add a missing key, but ValidateContainedID has already thrown
-				// for one, so this only replaces.
+				ValidateContainedID(ID);
+				ArgumentValidator.ValidateNonNullReference(data,"data", "GlobalDataStore");
+				// The indexer would add a missing key, but ValidateContainedID, under this same
+				// lock, has already thrown for one, so this only replaces.
 				_dataStore[ID] = data;
 			}
 		}
@@ -78,11 +78,11 @@ namespace Sage.UI.AppShell
 		/// Callers should make a copy.</returns>
 		public object GetData(string ID)
 		{
-			// The key can be removed by another caller between the check and the read; the read
-			// then returns null.
-			ValidateContainedID(ID);
 			lock (_dataStore.SyncRoot)
 			{
+				// Checked under the lock of the read, so a key another caller removes throws here
+				// rather than reading null.
+				ValidateContainedID(ID);
 				return _dataStore[ID];
 			}
 			
@@ -95,10 +95,9 @@ namespace Sage.UI.AppShell
 		/// <param name="ID">The key to remove.</param>
 		public void RemoveData(string ID)
 		{
-			ValidateContainedID(ID);
-
 			lock (_dataStore.SyncRoot)
 			{
+				ValidateContainedID(ID);
 				_dataStore.Remove(ID);
 			}
 		}
