@@ -37,14 +37,15 @@ namespace Sage.UI.AppShell
 				// With no resolver, external DTDs and entities are not fetched while loading the
 				// theme.
 				themeDocument.XmlResolver = null;
-				// A load failure is logged but not rethrown, so the theme stays empty and the
-				// caller still caches and returns it.
+				// A load failure is logged and rethrown, so the caller neither caches nor returns
+				// an empty theme.
 				themeDocument.Load(themeFile);
 			}
 			catch (Exception e)
 			{
 				string message = string.Format(Strings.ErrorLoadingFormat, themeFile, e.Message);
 				EventLogger.WriteMessage("Theme", message, MessageType.Error);
+				throw;
 			}
 		}
 
