@@ -88,6 +88,7 @@ namespace Sage.UI.AppShell
 
                 returnValue = factory.CreateTaskReference(dlg.FileName);
             }
+            dlg.Dispose();
 
             return returnValue;
         }

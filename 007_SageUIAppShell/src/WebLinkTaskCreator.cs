@@ -106,6 +106,7 @@ namespace Sage.UI.AppShell
 
 				_url = selectTaskForm.URL;
 			}
+			selectTaskForm.Dispose();
 			
 			return task;
 		}

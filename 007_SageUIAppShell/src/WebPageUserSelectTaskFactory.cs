@@ -110,6 +110,7 @@ namespace Sage.UI.AppShell
 				newTask.Initialize( _appshell, webPageDlg.FileName );
 				task = new TaskReference( newTask );
 			}
+			webPageDlg.Dispose();
 			
 			return task;
 		}
