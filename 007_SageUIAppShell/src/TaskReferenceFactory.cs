@@ -438,10 +438,14 @@ namespace Sage.UI.AppShell
 				taskRef.Initialize( _appshell );
 			}
 
-			//the task is new, thus we add it to the active task list
+			//the task is new, thus we add it to the active task list, unless another
+			//thread has added one of its ID since TaskIsActive
 			lock ( _activeTasks.SyncRoot )
 			{
-				_activeTasks.Add( taskRef.ReferencedTask.ID, taskRef.ReferencedTask );
+				if ( !_activeTasks.Contains( taskRef.ReferencedTask.ID ) )
+				{
+					_activeTasks.Add( taskRef.ReferencedTask.ID, taskRef.ReferencedTask );
+				}
 			}
 
 			return taskRef;
