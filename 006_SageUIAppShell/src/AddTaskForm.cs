@@ -313,7 +313,7 @@ namespace Sage.UI.AppShell
 			string types = Sage.ComponentServices.CategorizedComponentFinder.ComponentsInCategory("EVNONOR_TASK_CREATOR", categoryFile);
 			XPathNavigator nav = new XPathDocument(new StringReader(types)).CreateNavigator();
 			XPathNodeIterator nodes = nav.Select("//Component");
-			int indexToSelect = 0;
+			ComboBoxExItem itemToSelect = null;
 			while(nodes.MoveNext()) {
 				try {
 					object component = Sage.Activation.TypeFactory.CreateObject(nodes);
@@ -325,19 +325,19 @@ namespace Sage.UI.AppShell
 						// always use image 0.
 						ComboBoxExItem item = new ComboBoxExItem(taskFactory.TaskTypeDescription, _iconList.Images.Count - 1);
 						item.Tag = taskFactory;
-						// Because the list is sorted, Add returns the item's position in the
-						// sorted list at the time it is added.
-						int index = _taskTypeList.Items.Add(item);
+						// The list is sorted, so a later Add can move this item; the item itself,
+						// not its index now, is kept for selection.
+						_taskTypeList.Items.Add(item);
 						// This is an exact, case-sensitive match on the description. If nothing
 						// matches, the first item is selected.
 						if (taskFactory.TaskTypeDescription == _initialSelectedType) {
-	                        indexToSelect = index;
+	                        itemToSelect = item;
 						}
 					}
 				} catch (Exception) {}
 			}
 			if (_taskTypeList.Items.Count > 0) {
-				_taskTypeList.SelectedIndex = indexToSelect;
+				_taskTypeList.SelectedIndex = itemToSelect != null ? _taskTypeList.Items.IndexOf(itemToSelect) : 0;
 			} else {
 				_selectTaskBtn.Enabled = false;
 			}

@@ -65,6 +65,7 @@ namespace AppShell.Tests
 			ITaskGroup group = NewGroup();
 			AddTaskForm form = new AddTaskForm(_shell, NewTask("/bin/true"), "File or Application");
 			form.Show();
+			Assert.Equal("File or Application", Find<ComboBox>(form, "_taskTypeList").SelectedItem.ToString());
 			ComboBox groups = Find<ComboBox>(form, "_groupList");
 			groups.SelectedIndex = groups.Items.Count - 1;
 			Find<TextBox>(form, "_nameTxt").Text = "Added";
