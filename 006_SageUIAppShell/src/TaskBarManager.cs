@@ -250,13 +250,14 @@ namespace Sage.UI.AppShell
 			{
 				IMenuItem viewFavoritesItem = (IMenuItem)mainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM);
                 // With no task bar style, the View entry for the task bar is hidden. Otherwise it
-                // is labelled with the application's task bar name and checked.
+                // is shown, labelled with the application's task bar name and checked.
                 if (_style == TaskBarStyle.NONE)
 				{
 					viewFavoritesItem.Visible = false;
 				}
 				else
 				{
+					viewFavoritesItem.Visible = true;
 					viewFavoritesItem.Text = string.Format("&{0}", (string) _hostWindow.ApplicationInfo.GetPropertyValue("TaskBarName"));
 					viewFavoritesItem.Checked = true;
 				}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Sage.UI.AppShell;
 using Xunit;
 
@@ -120,7 +121,7 @@ namespace AppShell.Tests
 		}
 
 		[Fact]
-		public void NoneStyleStartsWithNoPaneTasksMenuCatalogOrPaneButtons()
+		public void NoneStyleStartsWithNoPaneTasksMenuCatalogOrPaneButtonsAndXpLaterShowsTheViewEntry()
 		{
 			ShellFixture.RunWithSetting("TaskBarStyle", "NONE", delegate
 			{
@@ -134,6 +135,9 @@ namespace AppShell.Tests
 					Assert.Null(ScreenUser.Find(shell, "Add To..."));
 					Assert.Null(ScreenUser.Find(shell, "Organize..."));
 					Assert.Null(ScreenUser.Find(shell, "Catalog"));
+					TaskBarManager manager = (TaskBarManager)typeof(ShellForm).GetField("_taskBarManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shell);
+					manager.Style = TaskBarStyle.XP;
+					Assert.NotNull(ScreenUser.Find(shell, "View", "My Tasks"));
 				}
 			});
 		}
