@@ -132,7 +132,8 @@ namespace Sage.UI.AppShell
 
 		/// <summary>
 		/// The task bar, command and catalog icons are registered with the host's image manager
-		/// under names that are later looked up through IndexOfIcon.
+		/// under names that are later looked up through IndexOfIcon; the image lists keep their
+		/// own copies, so each icon is disposed once added.
 		/// </summary>
 		private void AddIconsToShell()
 		{
@@ -140,26 +141,31 @@ namespace Sage.UI.AppShell
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("TaskBar", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.AddTask.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("AddTask", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.OrgTasks.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("OrganizeTasks", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.StartupTask.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("StartupTask", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.Tasks.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("Catalog", icon.Handle);
+				icon.Dispose();
 			}
 		}
 
