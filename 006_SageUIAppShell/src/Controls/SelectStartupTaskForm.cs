@@ -289,6 +289,7 @@ namespace Sage.UI.AppShell.Controls
             {
                 SetSelectedTask(form.SelectedTask);
             } // if
+            form.Dispose();
         } // _selectBtn_Click(object,EventArgs)
 
         private void _okBtn_Click(object sender, System.EventArgs e)
