@@ -132,7 +132,8 @@ namespace Sage.UI.AppShell
 
 		/// <summary>
 		/// The task bar, command and catalog icons are registered with the host's image manager
-		/// under names that are later looked up through IndexOfIcon.
+		/// under names that are later looked up through IndexOfIcon; the image lists keep their
+		/// own copies, so each icon is disposed once added.
 		/// </summary>
 		private void AddIconsToShell()
 		{
@@ -140,26 +141,31 @@ namespace Sage.UI.AppShell
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("TaskBar", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.AddTask.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("AddTask", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.OrgTasks.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("OrganizeTasks", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.StartupTask.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("StartupTask", icon.Handle);
+				icon.Dispose();
 			}
 			icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("Sage.UI.AppShell.Res.Tasks.ico"));
 			if (icon != null)
 			{
 				_hostWindow.ImageManager.AddIconToImageList("Catalog", icon.Handle);
+				icon.Dispose();
 			}
 		}
 
@@ -250,13 +256,14 @@ namespace Sage.UI.AppShell
 			{
 				IMenuItem viewFavoritesItem = (IMenuItem)mainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM);
                 // With no task bar style, the View entry for the task bar is hidden. Otherwise it
-                // is labelled with the application's task bar name and checked.
+                // is shown, labelled with the application's task bar name and checked.
                 if (_style == TaskBarStyle.NONE)
 				{
 					viewFavoritesItem.Visible = false;
 				}
 				else
 				{
+					viewFavoritesItem.Visible = true;
 					viewFavoritesItem.Text = string.Format("&{0}", (string) _hostWindow.ApplicationInfo.GetPropertyValue("TaskBarName"));
 					viewFavoritesItem.Checked = true;
 				}
