@@ -293,7 +293,7 @@ namespace JallaNor.UserAssistanceUI
             Cursor.Current = Cursors.Default;
         }
 
-        private void OnKeyDown(object sender, KeyPressEventArgs e)
+        private void OnKeyPress(object sender, KeyPressEventArgs e)
         {
             // Marks Enter as handled so no further key processing occurs for it.
             if (e.KeyChar == '\r')
@@ -366,7 +366,7 @@ namespace JallaNor.UserAssistanceUI
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Controls.Add(this.searchLst);
             this.Name = "SearchList";
-            this.KeyPress += new KeyPressEventHandler(this.OnKeyDown);
+            this.KeyPress += new KeyPressEventHandler(this.OnKeyPress);
             this.ResumeLayout(false);
         }
 
