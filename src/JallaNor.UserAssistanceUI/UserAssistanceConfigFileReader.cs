@@ -57,12 +57,12 @@ namespace JallaNor.UserAssistanceUI
         {
             // SelectSingleNode with a bare name is relative to the document node, so this finds
             // the document element only when it is named UserAssistance.
-            XmlNode nodal = _xmlDoc.SelectSingleNode(ROOT_NODE);
+            XmlNode xmlRootNode = _xmlDoc.SelectSingleNode(ROOT_NODE);
             XmlNode nodeAttr;
 
             // The break at the end means only the first child of the root is scanned, normally the
             // PaneViews section. Views placed under any later child are never loaded.
-            foreach (XmlNode node in nodal.ChildNodes)
+            foreach (XmlNode node in xmlRootNode.ChildNodes)
             {
                 // The first View and then each following View sibling are read; comments and
                 // other elements between them are passed over.
