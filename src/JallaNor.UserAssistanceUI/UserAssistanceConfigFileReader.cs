@@ -265,13 +265,13 @@ namespace JallaNor.UserAssistanceUI
         /// Get all the pane view control property values
         /// </summary>
         /// <returns></returns>
-        public AssistancePaneAtrributesCollection GetPropertyCollection(bool sConfig)
+        public AssistancePaneAtrributesCollection GetPropertyCollection(bool bConfig)
         {
             // Each call fills a new collection, so the flag picks the attribute set every time.
             _UserAssistAttrCollection = new AssistancePaneAtrributesCollection();
             // true loads view name, position and size; false loads assembly name, path and
             // class name.
-            if (sConfig)
+            if (bConfig)
             {
                 LoadConfigValues();
             }
