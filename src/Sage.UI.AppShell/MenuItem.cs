@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using Sage.Messaging;
 using Sage.Diagnostics;
 
@@ -44,9 +43,9 @@ namespace Sage.UI.AppShell
 
 			// Create the menu item
 			_item = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem( text, new EventHandler(OnMenuClick));
-			((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ShowMnemonicUnderlinesAlways = true;
-			((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageList = (System.Windows.Forms.ImageList)_host.SmallAppImages;
-			((ArrayList)_host.BarManager.Items).Add(_item);
+			_item.ShowMnemonicUnderlinesAlways = true;
+			_item.ImageList = _host.SmallAppImages;
+			_host.BarManager.Items.Add(_item);
 		}
 
 		/// <summary>
@@ -56,8 +55,8 @@ namespace Sage.UI.AppShell
 		{
 			if ((_item != null))
 			{
-				((ArrayList)_host.BarManager.Items).Remove(_item);
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Dispose();
+				_host.BarManager.Items.Remove(_item);
+				_item.Dispose();
 				_item = null;
 			}
 		}
@@ -103,14 +102,14 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Text;
+				return _item.Text;
 			}
 
 			set
 			{
 				ArgumentValidator.ValidateNonEmptyString(value, "Text", this.GetType().Name);
 
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Text = value; 
+				_item.Text = value; 
 			}
 		}
 
@@ -121,12 +120,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tooltip;
+				return _item.Tooltip;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tooltip = value; 
+				_item.Tooltip = value; 
 			}
 		}
 		
@@ -137,12 +136,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageIndex;
+				return _item.ImageIndex;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageIndex = value; 
+				_item.ImageIndex = value; 
 			}
 		}
 		
@@ -153,12 +152,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Checked;
+				return _item.Checked;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Checked = value; 
+				_item.Checked = value; 
 			}
 		}
 		
@@ -169,12 +168,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Enabled;
+				return _item.Enabled;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Enabled = value; 
+				_item.Enabled = value; 
 			}
 		}
 
@@ -185,12 +184,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Visible;
+				return _item.Visible;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Visible = value; 
+				_item.Visible = value; 
 			}
 		}
 				
@@ -212,12 +211,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tag;
+				return _item.Tag;
 			}
 
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tag = value; 
+				_item.Tag = value; 
 			}
 		}
 		

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using Sage.Messaging;
 using Sage.Diagnostics;
 
@@ -52,8 +51,8 @@ namespace Sage.UI.AppShell
 			_item.Text = text;
 			_item.BeforeExpand += new EventHandler(OnBeforeListExpand);
 			_item.Click += new EventHandler(OnMenuClick);
-			((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageList = (System.Windows.Forms.ImageList)_host.SmallAppImages;
-			((ArrayList)_host.BarManager.Items).Add(_item);
+			_item.ImageList = _host.SmallAppImages;
+			_host.BarManager.Items.Add(_item);
 		}
 
 		/// <summary>
@@ -63,8 +62,8 @@ namespace Sage.UI.AppShell
 		{
 			if ((_item != null))
 			{
-				((ArrayList)_host.BarManager.Items).Remove(_item);
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Dispose(); // Cast necessary
+				_host.BarManager.Items.Remove(_item);
+				_item.Dispose();
 				_item = null;
 			}
 		}
@@ -110,14 +109,14 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Text;
+				return _item.Text;
 			}
 
 			set
 			{
 				ArgumentValidator.ValidateNonEmptyString(value, "Text", this.GetType().Name);
 
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Text = value; 
+				_item.Text = value; 
 			}
 		}
 
@@ -128,12 +127,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tooltip;
+				return _item.Tooltip;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Tooltip = value; 
+				_item.Tooltip = value; 
 			}
 		}
 		
@@ -144,12 +143,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageIndex;
+				return _item.ImageIndex;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).ImageIndex = value; 
+				_item.ImageIndex = value; 
 			}
 		}
 					
@@ -160,12 +159,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Enabled;
+				return _item.Enabled;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Enabled = value; 
+				_item.Enabled = value; 
 			}
 		}
 
@@ -176,12 +175,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Visible;
+				return _item.Visible;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_item).Visible = value; 
+				_item.Visible = value; 
 			}
 		}
 				

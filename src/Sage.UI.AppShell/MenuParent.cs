@@ -42,10 +42,10 @@ namespace Sage.UI.AppShell
 			
 			// Create the menu item			
 			_parentBar = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem(text);
-			((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).ShowMnemonicUnderlinesAlways = true;
-			((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).ImageList = (System.Windows.Forms.ImageList)_host.SmallAppImages;
+			_parentBar.ShowMnemonicUnderlinesAlways = true;
+			_parentBar.ImageList = _host.SmallAppImages;
 			_parentBar.Popup += new EventHandler(Menu_Popup);
-			((ArrayList)_host.BarManager.Items).Add(_parentBar);
+			_host.BarManager.Items.Add(_parentBar);
 		}
 		
 		/// <summary>
@@ -55,8 +55,8 @@ namespace Sage.UI.AppShell
 		{
 			if ((_parentBar != null))
 			{
-				((ArrayList)_host.BarManager.Items).Remove(_parentBar);
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Dispose();
+				_host.BarManager.Items.Remove(_parentBar);
+				_parentBar.Dispose();
 				_parentBar = null;
 			}
 		}
@@ -137,14 +137,14 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Text;
+				return _parentBar.Text;
 			}
 
 			set
 			{
 				ArgumentValidator.ValidateNonEmptyString(value, "Text", this.GetType().Name);
 
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Text = value; 
+				_parentBar.Text = value; 
 			}
 		}
 
@@ -155,12 +155,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Tooltip;
+				return _parentBar.Tooltip;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Tooltip = value; 
+				_parentBar.Tooltip = value; 
 			}
 		}
 		
@@ -171,12 +171,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).ImageIndex;
+				return _parentBar.ImageIndex;
 			}
 			
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).ImageIndex = value; 
+				_parentBar.ImageIndex = value; 
 			}
 		}
 		
@@ -187,12 +187,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Checked;
+				return _parentBar.Checked;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Checked = value; 
+				_parentBar.Checked = value; 
 			}
 		}
 		
@@ -203,12 +203,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Enabled;
+				return _parentBar.Enabled;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Enabled = value; 
+				_parentBar.Enabled = value; 
 			}
 		}
 
@@ -219,12 +219,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Visible;
+				return _parentBar.Visible;
 			}
 			
 			set 
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Visible = value; 
+				_parentBar.Visible = value; 
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace Sage.UI.AppShell
 			int count = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{				
-				((ArrayList)_parentBar.Items).Add(((MenuBase)element).InternalItem);
+				_parentBar.Items.Add(((MenuBase)element).InternalItem);
 				if (count - 1 > 0 && _elements[count - 1] is MenuSeparator)
 				{
 					_parentBar.BeginGroupAt(((MenuBase)element).InternalItem);					
@@ -285,7 +285,7 @@ namespace Sage.UI.AppShell
 
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
-				((ArrayList)_parentBar.Items).Insert(index - numSeparators, ((MenuBase)element).InternalItem);				
+				_parentBar.Items.Insert(index - numSeparators, ((MenuBase)element).InternalItem);				
 			}
 			else if (element is MenuSeparator && index + 1 < _elements.Count
 				&& _elements[index + 1] is MenuBase)
@@ -295,7 +295,7 @@ namespace Sage.UI.AppShell
 
 			if (index > 0 && _elements[index - 1] is MenuSeparator)
 			{
-				if (index - numSeparators + 1 < ((ArrayList)_parentBar.Items).Count)
+				if (index - numSeparators + 1 < _parentBar.Items.Count)
 					_parentBar.RemoveGroupAt(_parentBar.Items[index - numSeparators + 1]); // items after beginning of group need begin group removed
 				_parentBar.BeginGroupAt(((MenuBase)element).InternalItem); // item at beginning of group needs a separator before it
 			}
@@ -333,7 +333,7 @@ namespace Sage.UI.AppShell
 			}
 			else
 			{
-				((ArrayList)_parentBar.Items).Remove(((MenuBase)_elements[index]).InternalItem);
+				_parentBar.Items.Remove(((MenuBase)_elements[index]).InternalItem);
 			}
 
 			_elements.RemoveAt(index);
@@ -407,12 +407,12 @@ namespace Sage.UI.AppShell
 		{
 			get
 			{
-				return ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Tag;
+				return _parentBar.Tag;
 			}
 
 			set
 			{
-				((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)_parentBar).Tag = value; 
+				_parentBar.Tag = value; 
 			}
 		}
 		

@@ -95,7 +95,7 @@ namespace Sage.UI.AppShell
 			int count = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
-				((ArrayList)_mainMenu.Items).Add(((MenuBase)element).InternalItem);
+				_mainMenu.Items.Add(((MenuBase)element).InternalItem);
 				// ArrayList.Add returns the new element's index, so _elements[count - 1] is the
 				// element just before it. Separators have no bar item, so the item after a
 				// separator is marked as the start of a group instead. For example, with [A, Sep],
@@ -136,13 +136,13 @@ namespace Sage.UI.AppShell
 						barIndex--;
 					}
 				}
-				((ArrayList)_mainMenu.Items).Insert(barIndex, ((MenuBase)element).InternalItem);
+				_mainMenu.Items.Insert(barIndex, ((MenuBase)element).InternalItem);
 				// If the new item now follows a separator, it takes over the group start.
 				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					// The item that used to begin the group is now second in it, so its group
 					// start is removed.
-					if (barIndex + 1 < ((ArrayList)_mainMenu.Items).Count)
+					if (barIndex + 1 < _mainMenu.Items.Count)
 						_mainMenu.RemoveGroupAt(_mainMenu.Items[barIndex + 1]); // item after beginning of group needs begin group removed
 					_mainMenu.BeginGroupAt(((MenuBase)element).InternalItem); // item at beginning of group needs a separator before it
 				}
@@ -179,7 +179,7 @@ namespace Sage.UI.AppShell
 			}
 			else if (element is MenuBase)
 			{
-				((ArrayList)_mainMenu.Items).Remove(((MenuBase)element).InternalItem);
+				_mainMenu.Items.Remove(((MenuBase)element).InternalItem);
 			}
 			
 			// Remove element from collection
