@@ -250,16 +250,16 @@ namespace Sage.UI.AppShell
 			// Registered first, so that an element whose ID is taken is refused before it is added.
 			FireMenuElementAdded(element);
 
-			int count = _elements.Add(element);
+			int index = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{				
 				_parentBar.Items.Add(((MenuBase)element).InternalItem);
-				if (count - 1 > 0 && _elements[count - 1] is MenuSeparator)
+				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					_parentBar.BeginGroupAt(((MenuBase)element).InternalItem);					
 				}
 			}
-			return count;
+			return index;
 		}
 		
 		/// <summary>

@@ -92,21 +92,21 @@ namespace Sage.UI.AppShell
 			// This registers the element by ID in _menuItems before it reaches the bar. A
 			// duplicate or null ID throws from SortedList.Add.
 			MenuElementAdded(element);
-			int count = _elements.Add(element);
+			int index = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
 				_mainMenu.Items.Add(((MenuBase)element).InternalItem);
-				// ArrayList.Add returns the new element's index, so _elements[count - 1] is the
+				// ArrayList.Add returns the new element's index, so _elements[index - 1] is the
 				// element just before it. Separators have no bar item, so the item after a
 				// separator is marked as the start of a group instead. For example, with [A, Sep],
-				// appending B gives count 2; _elements[1] is Sep, so B begins a group. A separator
+				// appending B gives index 2; _elements[1] is Sep, so B begins a group. A separator
 				// at index 0 never starts a group.
-				if (count - 1 > 0 && _elements[count - 1] is MenuSeparator)
+				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					_mainMenu.BeginGroupAt(((MenuBase)element).InternalItem);					
 				}
 			}
-			return count;
+			return index;
 		}		
 
 		/// <summary>
