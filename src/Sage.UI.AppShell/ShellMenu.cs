@@ -189,7 +189,7 @@ namespace Sage.UI.AppShell
 			{
 				((IParentMenuItem)element).Clear();
 			}
-			MenuElementRemovedHandler(element.ID);
+			MenuElementRemoved(element.ID);
 		}
 
 		/// <summary>
@@ -363,7 +363,7 @@ namespace Sage.UI.AppShell
 			// the elements of every parent menu built by this factory. Separators are never
 			// reported, because MenuParent filters them out.
 			parentMenu.MenuElementAdded += new MenuElementAddedHandler(this.MenuElementAdded);
-			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemovedHandler);
+			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemoved);
 			return parentMenu;
 		}
 		
@@ -381,7 +381,7 @@ namespace Sage.UI.AppShell
 			// The caller's ID must be unique across the tree once the submenu is registered.
 			MenuParent parentMenu = new MenuParent(text, ownerID, ID, _host);
 			parentMenu.MenuElementAdded += new MenuElementAddedHandler(this.MenuElementAdded);
-			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemovedHandler);
+			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemoved);
 			return parentMenu;
 		}
 
@@ -397,7 +397,7 @@ namespace Sage.UI.AppShell
 			_menuItems.Add(newElement.ID, newElement);
 		}
 
-		private void MenuElementRemovedHandler(string ID)
+		private void MenuElementRemoved(string ID)
 		{
 			// ValidateID throws for an unregistered ID, so Remove below only runs for a key that
 			// is present.
