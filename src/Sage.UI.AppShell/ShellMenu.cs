@@ -92,21 +92,21 @@ namespace Sage.UI.AppShell
 			// This registers the element by ID in _menuItems before it reaches the bar. A
 			// duplicate or null ID throws from SortedList.Add.
 			MenuElementAdded(element);
-			int count = _elements.Add(element);
+			int index = _elements.Add(element);
 			if (element is MenuBase && ((MenuBase)element).InternalItem != null)
 			{
-				((ArrayList)_mainMenu.Items).Add(((MenuBase)element).InternalItem);
-				// ArrayList.Add returns the new element's index, so _elements[count - 1] is the
+				_mainMenu.Items.Add(((MenuBase)element).InternalItem);
+				// ArrayList.Add returns the new element's index, so _elements[index - 1] is the
 				// element just before it. Separators have no bar item, so the item after a
 				// separator is marked as the start of a group instead. For example, with [A, Sep],
-				// appending B gives count 2; _elements[1] is Sep, so B begins a group. A separator
+				// appending B gives index 2; _elements[1] is Sep, so B begins a group. A separator
 				// at index 0 never starts a group.
-				if (count - 1 > 0 && _elements[count - 1] is MenuSeparator)
+				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					_mainMenu.BeginGroupAt(((MenuBase)element).InternalItem);					
 				}
 			}
-			return count;
+			return index;
 		}		
 
 		/// <summary>
@@ -136,13 +136,13 @@ namespace Sage.UI.AppShell
 						barIndex--;
 					}
 				}
-				((ArrayList)_mainMenu.Items).Insert(barIndex, ((MenuBase)element).InternalItem);
+				_mainMenu.Items.Insert(barIndex, ((MenuBase)element).InternalItem);
 				// If the new item now follows a separator, it takes over the group start.
 				if (index - 1 > 0 && _elements[index - 1] is MenuSeparator)
 				{
 					// The item that used to begin the group is now second in it, so its group
 					// start is removed.
-					if (barIndex + 1 < ((ArrayList)_mainMenu.Items).Count)
+					if (barIndex + 1 < _mainMenu.Items.Count)
 						_mainMenu.RemoveGroupAt(_mainMenu.Items[barIndex + 1]); // item after beginning of group needs begin group removed
 					_mainMenu.BeginGroupAt(((MenuBase)element).InternalItem); // item at beginning of group needs a separator before it
 				}
@@ -179,7 +179,7 @@ namespace Sage.UI.AppShell
 			}
 			else if (element is MenuBase)
 			{
-				((ArrayList)_mainMenu.Items).Remove(((MenuBase)element).InternalItem);
+				_mainMenu.Items.Remove(((MenuBase)element).InternalItem);
 			}
 			
 			// Remove element from collection
@@ -189,7 +189,7 @@ namespace Sage.UI.AppShell
 			{
 				((IParentMenuItem)element).Clear();
 			}
-			MenuElementRemovedHandler(element.ID);
+			MenuElementRemoved(element.ID);
 		}
 
 		/// <summary>
@@ -363,7 +363,7 @@ namespace Sage.UI.AppShell
 			// the elements of every parent menu built by this factory. Separators are never
 			// reported, because MenuParent filters them out.
 			parentMenu.MenuElementAdded += new MenuElementAddedHandler(this.MenuElementAdded);
-			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemovedHandler);
+			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemoved);
 			return parentMenu;
 		}
 		
@@ -381,7 +381,7 @@ namespace Sage.UI.AppShell
 			// The caller's ID must be unique across the tree once the submenu is registered.
 			MenuParent parentMenu = new MenuParent(text, ownerID, ID, _host);
 			parentMenu.MenuElementAdded += new MenuElementAddedHandler(this.MenuElementAdded);
-			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemovedHandler);
+			parentMenu.MenuElementRemoved += new MenuElementRemovedHandler(this.MenuElementRemoved);
 			return parentMenu;
 		}
 
@@ -397,7 +397,7 @@ namespace Sage.UI.AppShell
 			_menuItems.Add(newElement.ID, newElement);
 		}
 
-		private void MenuElementRemovedHandler(string ID)
+		private void MenuElementRemoved(string ID)
 		{
 			// ValidateID throws for an unregistered ID, so Remove below only runs for a key that
 			// is present.
