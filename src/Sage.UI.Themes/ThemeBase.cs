@@ -125,20 +125,20 @@ namespace Sage.UI.Themes
         public bool GetThemeBoolean(bool defaultValue, string xpathExpression)
         {
             // Returned unchanged when no theme is loaded or the query finds nothing.
-            var theme = defaultValue;
+            var themeBoolean = defaultValue;
 
             if (_themeNavigator != null)
             {
-                XPathNodeIterator themeColorSelector = _themeNavigator.Select(xpathExpression);
-                if (themeColorSelector.MoveNext())
+                XPathNodeIterator themeBooleanSelector = _themeNavigator.Select(xpathExpression);
+                if (themeBooleanSelector.MoveNext())
                 {
                     // Convert.ToBoolean accepts "True" or "False" in any case. Any other text
                     // throws FormatException to the caller.
-                    theme = Convert.ToBoolean(themeColorSelector.Current.Value);
+                    themeBoolean = Convert.ToBoolean(themeBooleanSelector.Current.Value);
                 }
             }
 
-            return theme;
+            return themeBoolean;
         }
 
         /// <summary>
@@ -150,20 +150,20 @@ namespace Sage.UI.Themes
         public string GetThemeString(string defaultValue, string xpathExpression)
         {
             // Returned unchanged when no theme is loaded or the query finds nothing.
-            var theme = defaultValue;
+            var themeString = defaultValue;
 
             if (_themeNavigator != null)
             {
-                XPathNodeIterator themeColorSelector = _themeNavigator.Select(xpathExpression);
-                if (themeColorSelector.MoveNext())
+                XPathNodeIterator themeStringSelector = _themeNavigator.Select(xpathExpression);
+                if (themeStringSelector.MoveNext())
                 {
                     // An attribute that is present but empty returns an empty string, not the
                     // default.
-                    theme = themeColorSelector.Current.Value;
+                    themeString = themeStringSelector.Current.Value;
                 }
             }
 
-            return theme;
+            return themeString;
         }
         #endregion
 
