@@ -180,14 +180,14 @@ namespace Sage.Desktop
                 // Save any existing message
                 IStatusBar statBar = _appshell.StatusBar;
                 string priorMessage = statBar.Text;
-                bool oldProgressState = false;
+                bool showProgress = false;
 
                 // Display Provider's folder name in status bar message
 
                 string[] fileNames = this.ProviderFiles(providerPath);
                 if (fileNames.Length > 2)
                 {
-                    oldProgressState = true;
+                    showProgress = true;
                     string displayMsg = String.Format(Strings.LoadingFormat, this._appshell.ApplicationInfo.GetPropertyValue("CatalogName"));
                     statBar.ShowProgress(displayMsg, 0, fileNames.Length, 0, 1);
                     System.Windows.Forms.Application.DoEvents();
@@ -205,7 +205,7 @@ namespace Sage.Desktop
                         string msg = String.Format(Strings.ErrorOccuredLoadingFileFromProviderFolderFormat, file, provider.Path, e.Message);
                         EventLogger.WriteMessage("DesktopTaskProvider", msg, MessageType.Error);
                     }
-                    if (oldProgressState)
+                    if (showProgress)
                     {
                         statBar.IncrementProgress();
                         System.Windows.Forms.Application.DoEvents();
@@ -213,7 +213,7 @@ namespace Sage.Desktop
                 }
 
                 // ReSet status bar message
-                if (oldProgressState)
+                if (showProgress)
                 {
                     statBar.Text = priorMessage;
                     System.Windows.Forms.Application.DoEvents();
@@ -543,15 +543,15 @@ namespace Sage.Desktop
         {
             if (sCodeBase.Length != 0)
             {
-                string sCodebase = ExpandCodebaseKey(sCodeBase);
-                if (sCodebase.Length != 0)
+                string sCodebaseFolder = ExpandCodebaseKey(sCodeBase);
+                if (sCodebaseFolder.Length != 0)
                 {
-                    FileInfo fileInfo = new FileInfo(Path.Combine(sCodebase, sAssembly + ".dll"));
+                    FileInfo fileInfo = new FileInfo(Path.Combine(sCodebaseFolder, sAssembly + ".dll"));
                     if (fileInfo.Exists)
                     {
                         return true;
                     }
-                    FileInfo exeInfo = new FileInfo(Path.Combine(sCodebase, sAssembly + ".exe"));
+                    FileInfo exeInfo = new FileInfo(Path.Combine(sCodebaseFolder, sAssembly + ".exe"));
                     if (exeInfo.Exists)
                     {
                         return true;
@@ -628,13 +628,13 @@ namespace Sage.Desktop
         // Reads in task xml files into a byte array
         private static byte[] ReadBytes(string path)
         {
-            byte[] reader = null;
+            byte[] bytes = null;
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             BinaryReader r = new BinaryReader(fs);
-            reader = r.ReadBytes((int)fs.Length);
+            bytes = r.ReadBytes((int)fs.Length);
             r.Close();
             fs.Close();
-            return reader;
+            return bytes;
         }
         #endregion
 
