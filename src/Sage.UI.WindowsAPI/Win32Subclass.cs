@@ -41,8 +41,7 @@ namespace Sage.UI.WindowsAPI
 		{
 			// Listeners run first; if any sets Cancel, the message never reaches the original
 			// window procedure and no post notification is raised.
-			bool bResult = this.OnPreWndProc(ref msg);
-			if (bResult) 
+			if (this.OnPreWndProc(ref msg))
 			{
 				base.WndProc(ref msg);
 				this.OnPostWndProc(ref msg);
