@@ -1464,7 +1464,7 @@ namespace Sage.UI.AppShell.Controls
 			{
 				// WriteRaw copies each task's XML unchanged, so it must already be a well-formed
 				// fragment.
-				xmlWriter.WriteRaw(((ITaskElement) (ITask) item.Tag).Xml);
+				xmlWriter.WriteRaw(((ITask) item.Tag).Xml);
 			}
 			// write the end tag
 			xmlWriter.WriteEndElement();
@@ -2223,7 +2223,7 @@ namespace Sage.UI.AppShell.Controls
 							factory.Initialize(_appShell);
 							// make use of the name, version and hash check features of the factory to
 							// auto handle downloads
-							ITask newTask = factory.CreateTask(((ITaskElement)((ITask) theItem.Tag)).Xml);
+							ITask newTask = factory.CreateTask(((ITask) theItem.Tag).Xml);
 							// Do the drag and drop operation
 							InsertExistingTask((XPTaskBarBoxEx)sender, newTask, GetDropIndex((XPTaskBarBoxEx)sender));
 						}
