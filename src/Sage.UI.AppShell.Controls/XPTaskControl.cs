@@ -137,7 +137,7 @@ namespace Sage.UI.AppShell.Controls
 			_taskBar.DragOver += new DragEventHandler(this.OnTaskBarDragOver);
 			_taskBar.DragLeave += new EventHandler(this.OnTaskBarDragLeave);
 			_taskBar.DragDrop += new DragEventHandler(this.OnTaskBarDragDrop);
-			_taskBar.Paint += new PaintEventHandler(this.OnPaint);
+			_taskBar.Paint += new PaintEventHandler(this.OnTaskBarPaint);
 		}
 
 		/// <summary>
@@ -2730,7 +2730,7 @@ namespace Sage.UI.AppShell.Controls
 		/// </summary>
 		/// <param name="sender">The object that raised this event.</param>
 		/// <param name="arguments">The arguments used in this event.</param>
-		private void OnPaint(object sender, PaintEventArgs arguments)
+		private void OnTaskBarPaint(object sender, PaintEventArgs arguments)
 		{
 			Graphics g;
 			if(XPThemes.IsThemedOS && XPThemes.IsThemeActive && _taskBar.ThemesEnabled)
