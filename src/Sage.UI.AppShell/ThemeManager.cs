@@ -67,12 +67,10 @@ namespace Sage.UI.AppShell
 			StringWriter sw = new StringWriter();
 			XmlTextWriter xmlWriter = new XmlTextWriter(sw);
 			xmlWriter.WriteStartElement("Themes");
-			FileInfo fileInfo;
 			// Only *.vtf files are listed; the Name attribute drops the extension, e.g. "Blue"
 			// for Blue.vtf, as GetTheme expects.
-			foreach (FileInfo foundFile in dirInfo.GetFiles("*.vtf"))
+			foreach (FileInfo fileInfo in dirInfo.GetFiles("*.vtf"))
 			{
-                fileInfo = foundFile;
 				xmlWriter.WriteStartElement("Theme");
 				xmlWriter.WriteAttributeString("Name", Path.GetFileNameWithoutExtension(fileInfo.Name));
 				xmlWriter.WriteEndElement();
