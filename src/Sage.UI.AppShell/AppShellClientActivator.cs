@@ -5,7 +5,7 @@ using Sage.Remoting;
 namespace Sage.UI.AppShell
 {
 	/// <summary>
-	/// Provides convenient ways to get the application's remoted synobex
+	/// Provides convenient ways to get the application's remoted objects
 	/// </summary>
 	public class AppShellClientActivator
 	{
