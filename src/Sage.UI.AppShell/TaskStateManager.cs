@@ -59,7 +59,7 @@ namespace Sage.UI.AppShell
 		private short ENABLED_VETO = 0;
 		private short VISIBLE_VETO = 1;
 
-		private Hashtable _StateVotes = new Hashtable();
+		private Hashtable _stateVotes = new Hashtable();
 		#endregion
 
 		#region constructor
@@ -82,13 +82,13 @@ namespace Sage.UI.AppShell
 					"which_state" );
 			}
 
-			if ( !_StateVotes.Contains( changer ) )
+			if ( !_stateVotes.Contains( changer ) )
 			{
-				_StateVotes[ changer ] = new TaskStateInfo( (byte)(ENABLED_STATE | 
+				_stateVotes[ changer ] = new TaskStateInfo( (byte)(ENABLED_STATE | 
 					VISIBLE_STATE), reason );
 			}
 
-			TaskStateInfo taskState = (TaskStateInfo)_StateVotes[ changer ];
+			TaskStateInfo taskState = (TaskStateInfo)_stateVotes[ changer ];
 			int whichLoc = which_state == ENABLED_STATE ? ENABLED_VETO : VISIBLE_VETO;
 
 			if ( turnOn && (taskState.State & which_state) == 0 )
@@ -100,12 +100,12 @@ namespace Sage.UI.AppShell
 					_vetoCount[ whichLoc ] = 0;
 				}
 
-				_StateVotes[ changer ] = new TaskStateInfo( (byte)(taskState.State | which_state), reason );
+				_stateVotes[ changer ] = new TaskStateInfo( (byte)(taskState.State | which_state), reason );
 			}
 			else if ( !turnOn && (taskState.State & which_state) != 0 )
 			{
 				_vetoCount[ whichLoc ]++;
-				_StateVotes[ changer ] = new TaskStateInfo( (byte)(taskState.State & (~which_state)), reason );
+				_stateVotes[ changer ] = new TaskStateInfo( (byte)(taskState.State & (~which_state)), reason );
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace Sage.UI.AppShell
 			{
 				ArrayList reasons = new ArrayList();
 			
-				foreach ( DictionaryEntry de in _StateVotes )
+				foreach ( DictionaryEntry de in _stateVotes )
 				{
 					TaskStateInfo info = (TaskStateInfo)de.Value;
 
