@@ -9,7 +9,7 @@ using Sage.UI.AppShell;
 namespace Sage.UI.AppShell
 {
 	/// <summary>
-	/// WebLinkTaskFactory is the task creator for WebLinkTask tasks.
+	/// WebLinkTaskCreator is the task creator for WebLinkTask tasks.
 	/// </summary>
 	public class WebLinkTaskCreator : TaskCreatorBase
 	{
@@ -79,7 +79,7 @@ namespace Sage.UI.AppShell
         }
 
 		/// <summary>
-		/// Uses a WebLinkDialog instance to allow the user to select and configure 
+		/// Uses an AddWebLinkForm instance to allow the user to select and configure 
 		/// a new WebLinkTask.
 		/// </summary>
 		/// <param name="parentWindowHandle">window to parent the dialog box allowing
