@@ -73,7 +73,7 @@ namespace Sage.UI.AppShell
                 ? _defaultFolder
                 : settings.LastExternalFileLocation;
 
-            Win32Window parent = new Win32Window((int)parentWindowHandle);
+            Win32Window parent = new Win32Window(parentWindowHandle);
 
             // On cancel nothing is saved and null is returned.
             if (dlg.ShowDialog(parent) == DialogResult.OK)

@@ -96,7 +96,7 @@ namespace Sage.UI.AppShell
 			else
 				selectTaskForm.URL = URL;
 
-			Win32Window parent = new Win32Window( (int) parentWindowHandle );
+			Win32Window parent = new Win32Window( parentWindowHandle );
 
 			if ( DialogResult.OK == selectTaskForm.ShowDialog( parent ) )
 			{

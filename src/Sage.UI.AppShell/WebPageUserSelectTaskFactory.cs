@@ -102,7 +102,7 @@ namespace Sage.UI.AppShell
 			webPageDlg.InitialDirectory = _defaultFolder != null && _defaultFolder != String.Empty 
 										? _defaultFolder : settings.LastExternalFileLocation;
 
-			Win32Window parent = new Win32Window( (int) parentWindowHandle );
+			Win32Window parent = new Win32Window( parentWindowHandle );
 
 			if ( DialogResult.OK == webPageDlg.ShowDialog( parent ) )
 			{
