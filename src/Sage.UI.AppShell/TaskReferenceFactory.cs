@@ -150,9 +150,7 @@ namespace Sage.UI.AppShell
 			if ( TaskIsActive( taskId ) )
 			{
 				//the task is already created, thus we return a reference
-				TaskReference taskRef = new TaskReference( GetActiveTask( taskId ) );
-
-				retVal = taskRef;
+				retVal = new TaskReference( GetActiveTask( taskId ) );
 			}
 			else
 			{
