@@ -17,8 +17,7 @@ namespace Sage.UI.AppShell.Controls
 		#region Data Members
 
         /// <summary>
-        /// Shell host used for the theme and the help file; both uses cast it to IAppShell, so it
-        /// must implement that interface as well.
+        /// Shell host used for the theme and the help file.
         /// </summary>
         private readonly ITaskBar _taskbar;
         private readonly IShellHost _appshell;
@@ -203,9 +202,8 @@ namespace Sage.UI.AppShell.Controls
 
         private void ApplyTheme()
         {
-            // The cast throws InvalidCastException if the host does not implement IAppShell. A
-            // null theme keeps the designer colors and button styles.
-            ITheme theme = ((IAppShell)_appshell).Theme;
+            // A null theme keeps the designer colors and button styles.
+            ITheme theme = _appshell.Theme;
 
             if (theme != null)
             {
@@ -244,7 +242,7 @@ namespace Sage.UI.AppShell.Controls
                 // Throws InvalidCastException if the task does not also implement ITaskReference.
                 _task = (ITaskReference)task;
                 _taskName.Text = _task.Name;
-                _taskInfoLbl.Text = ((ITask)_task).TypeDescription;
+                _taskInfoLbl.Text = _task.TypeDescription;
             } // if
             else
             {
@@ -268,7 +266,7 @@ namespace Sage.UI.AppShell.Controls
             // InitializeComponent leaves the help provider's Parent and FormHelpFile null; they
             // are set only here.
             _helpProvider.Parent = this;
-            string helpFile = (string)((IAppShell)_appshell).ApplicationInfo.GetPropertyValue("HelpFile");
+            string helpFile = (string)_appshell.ApplicationInfo.GetPropertyValue("HelpFile");
             // With a ResourceFolder of C:\App\Res and a HelpFile of help.chm this gives
             // C:\App\Res\help.chm. Path.Combine throws if either value is null.
             _helpProvider.FormHelpFile = System.IO.Path.Combine(ConfigLocator.ResourceFolder, helpFile);
@@ -296,7 +294,7 @@ namespace Sage.UI.AppShell.Controls
         {
             // This is the only place the taskbar's startup task changes. The button's DialogResult
             // is OK, so the dialog closes after this handler.
-            _taskbar.StartupTask = (ITask)_task;
+            _taskbar.StartupTask = _task;
         } // _okBtn_Click(object,EventArgs)
 
         #endregion ( Button Event Handlers )

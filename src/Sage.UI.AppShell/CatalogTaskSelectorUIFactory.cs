@@ -99,7 +99,7 @@ namespace Sage.UI.AppShell
                 // Wraps the raw handle so the dialog is owned by the calling window. The handle is
                 // cast to int, which assumes it fits in 32 bits.
                 Win32Window win32Window = new Win32Window((int) parentWindowHandle);
-                if (selectTaskForm.ShowDialog((System.Windows.Forms.IWin32Window) win32Window) ==
+                if (selectTaskForm.ShowDialog(win32Window) ==
                     System.Windows.Forms.DialogResult.OK)
                 {
                     result = selectTaskForm.SelectedTask;
