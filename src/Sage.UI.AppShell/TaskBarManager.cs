@@ -505,8 +505,8 @@ namespace Sage.UI.AppShell
 			{
 				// The check marks are re-read from the docking manager each time the View menu
 				// opens, because a user can also close panels from their own dock captions.
-				bool catalogVisible = _hostWindow.DockingManager.GetDockVisibility((Control) _taskbar);
-				((IMenuItem)MainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM)).Checked = catalogVisible;
+				bool taskBarVisible = _hostWindow.DockingManager.GetDockVisibility((Control) _taskbar);
+				((IMenuItem)MainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM)).Checked = taskBarVisible;
 
 				bool catalogCheck = _hostWindow.DockingManager.GetDockVisibility(_catalog);
 				((IMenuItem) MainMenu.GetMenuItem(View_CATALOG_MENU_ITEM)).Checked = catalogCheck;
