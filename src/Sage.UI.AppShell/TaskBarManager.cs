@@ -741,14 +741,12 @@ namespace Sage.UI.AppShell
 							IParentMenuItem groupMenu = MenuElementFactory.CreateParentMenuItem(grpName, _id, grpMenuID);
 							groupMenu.ImageIndex = _hostWindow.ImageManager.IndexOfIcon("Folder");												
 							taskListMenu.Append(groupMenu);
-							int tskIndex = 0;
 							foreach (ITaskItem task in group.Items)
 							{
 								string name = task.Name.Replace("&", "&&");
 								IMenuItem menuItem = MenuElementFactory.CreateMenuItem(name, "MY_TASK_ITEM_MENU", _id, task.ID);
                                 menuItem.ImageIndex = task.IconIndex;																
                                 groupMenu.Append(menuItem);
-								tskIndex++;
 							}
 						}
 						else
