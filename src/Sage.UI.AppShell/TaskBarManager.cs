@@ -505,8 +505,8 @@ namespace Sage.UI.AppShell
 			{
 				// The check marks are re-read from the docking manager each time the View menu
 				// opens, because a user can also close panels from their own dock captions.
-				bool catalogVisible = _hostWindow.DockingManager.GetDockVisibility((Control) _taskbar);
-				((IMenuItem)MainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM)).Checked = catalogVisible;
+				bool taskBarVisible = _hostWindow.DockingManager.GetDockVisibility((Control) _taskbar);
+				((IMenuItem)MainMenu.GetMenuItem(VIEW_TASKBAR_MENU_ITEM)).Checked = taskBarVisible;
 
 				bool catalogCheck = _hostWindow.DockingManager.GetDockVisibility(_catalog);
 				((IMenuItem) MainMenu.GetMenuItem(View_CATALOG_MENU_ITEM)).Checked = catalogCheck;
@@ -741,14 +741,12 @@ namespace Sage.UI.AppShell
 							IParentMenuItem groupMenu = MenuElementFactory.CreateParentMenuItem(grpName, _id, grpMenuID);
 							groupMenu.ImageIndex = _hostWindow.ImageManager.IndexOfIcon("Folder");												
 							taskListMenu.Append(groupMenu);
-							int tskIndex = 0;
 							foreach (ITaskItem task in group.Items)
 							{
 								string name = task.Name.Replace("&", "&&");
 								IMenuItem menuItem = MenuElementFactory.CreateMenuItem(name, "MY_TASK_ITEM_MENU", _id, task.ID);
                                 menuItem.ImageIndex = task.IconIndex;																
                                 groupMenu.Append(menuItem);
-								tskIndex++;
 							}
 						}
 						else
